@@ -1,0 +1,25 @@
+using System;
+
+using Zalrevel.Ble.Firmware;
+
+namespace Zalrevel.Ble.Exceptions {
+
+    /// <summary>
+    /// Derives directly from Exception, so catch blocks that only catch ZalrevelBleException will
+    /// not catch it.
+    /// </summary>
+    public class BluetoothPairingFailedException : Exception {
+
+        public BluetoothPairingFailedException(
+            string deviceBluetoothAddress,
+            Exception exception
+            )
+            : base(
+                message: $"Bluetooth pairing failed for device '{deviceBluetoothAddress}'",
+                innerException: exception
+            ) {
+            
+        }
+    }
+
+}

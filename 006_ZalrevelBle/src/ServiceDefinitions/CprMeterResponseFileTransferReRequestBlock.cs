@@ -1,0 +1,14 @@
+using Zalrevel.Helpers;
+
+namespace Zalrevel.Ble.ServiceDefinitions
+{
+    public class CprMeterResponseFileTransferReRequestBlock : CprMeterResponse
+    {
+        /// <summary>
+        /// The block data is the whole parameter array, shared rather than copied.
+        /// </summary>
+        public byte[] FileData => Parameters;
+
+        public override string ToString() => $"{MessageId} | {SequenceNumber} | {FileData.ToDebugString()}";
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using Zalrevel.Ble.Attributes;
+
+namespace Zalrevel.Ble.ServiceDefinitions
+{
+    [ServiceDefinition]
+    public static class FitnessMachineServiceDefinition
+    {
+        /// <summary>
+        /// The 16-bit value 0x1826 placed in the Bluetooth base UUID.
+        /// </summary>
+        public static readonly string Name = "Fitness Machine";
+        public static readonly Guid Id = new Guid("00001826-0000-1000-8000-00805f9b34fb");
+    }
+}

@@ -1,0 +1,8 @@
+using Zalrevel.Ble.CharacteristicAccess;
+
+namespace Zalrevel.Ble.ServiceDefinitions.Lsu
+{
+    public partial class LsuChargingControlOverride : IPredefinedWritableCharacteristicObject
+    {
+    }
+}
