@@ -123,9 +123,7 @@ namespace Zalrevel.TeamReporter.SummaryVideoLabelCreator
         public List<ITransition> GetAllPauses(IEnumerable<IEvent> events, bool addLastPauses = false)
         {
             var itemsList = events.ToList();
-            // This is evaluated before the emptiness check below, so with addLastPauses set the
-            // input must not be empty.
-            var addLastPauseBasedInLastInactivity = addLastPauses && events.Last().EventType == EventType.Inactivity;
+            var addLastPauseBasedInLastInactivity = addLastPauses && itemsList.LastOrDefault()?.EventType == EventType.Inactivity;
             if (!itemsList.Any())
             {
                 Logging.Logging.Trace(this, "There are no events, are you sure you had input Ventilations and Compressions?", nameof(GetAllPauses));
@@ -471,8 +469,7 @@ namespace Zalrevel.TeamReporter.SummaryVideoLabelCreator
 
         /// <summary>
         /// Logs every hint from the score and builds a tip from the hint at defaultIndex. The index
-        /// must be within the hint list, and the event collections must not be null, because ToList
-        /// is called on them later.
+        /// must be within the hint list; a missing event collection counts as empty.
         /// </summary>
         public IImprovementTip TipForImprovement(IScore score,
                                                  IEnumerable<ICompressionEvent> compressionEvents = null, IEnumerable<IVentilationEvent> ventilationEvents = null,
@@ -501,8 +498,8 @@ namespace Zalrevel.TeamReporter.SummaryVideoLabelCreator
         }
 
         /// <summary>
-        /// Reports the higher of the hands-on-time level and the total-score level. This assumes
-        /// PerformanceLevel values rise from Novice to Perfect.
+        /// Reports the higher of the hands-on-time level and the total-score level. PerformanceLevel
+        /// values fall from Novice to Perfect, so the higher level is the lower value.
         /// </summary>
         public PerformanceLevel GetSessionPerformanceLevel(IScoreForMessageLevel scoreForMessageLevel)
         {
@@ -512,9 +509,9 @@ namespace Zalrevel.TeamReporter.SummaryVideoLabelCreator
             {
                 [PerformanceScoreType.HandsOnTime] = iScorePerformanceLevelHandsOnTime, [PerformanceScoreType.TotalScore] = iScorePerformanceLevelTotalScore
             };
-            // OrderBy is stable, so on a tie the last entry is TotalScore. Both entries carry the
+            // OrderBy is stable, so on a tie the first entry is HandsOnTime. Both entries carry the
             // same level then, so the result does not change.
-            return summaryPerformanceLevels.OrderBy(entry => entry.Value.PerformanceLevel).Last().Value.PerformanceLevel;
+            return summaryPerformanceLevels.OrderBy(entry => entry.Value.PerformanceLevel).First().Value.PerformanceLevel;
         }
 
         private IEnumerable<ICycle> GetCompressionCyclesOrderedByPctOfGoodEvents(IEnumerable<IEvent> events)
@@ -875,11 +872,10 @@ namespace Zalrevel.TeamReporter.SummaryVideoLabelCreator
         private IImprovementTip GenerateImprovementTip(IEnumerable<ICompressionEvent> compressionEvents, IEnumerable<IVentilationEvent> ventilationEvents, IEnumerable<ICompressionInactivity> compressionInactivityEvents,
                                                        KeyValuePair<HintType, double> improvementHint)
         {
-            // These ToList calls run on the optional arguments from TipForImprovement, so all
-            // three collections must be supplied.
-            var compressionEventsList = compressionEvents.ToList();
-            var ventilationEventsList = ventilationEvents.ToList();
-            var compressionInactivityEventsList = compressionInactivityEvents.ToList();
+            // The optional arguments from TipForImprovement may be null and then count as empty.
+            var compressionEventsList = compressionEvents?.ToList() ?? new List<ICompressionEvent>();
+            var ventilationEventsList = ventilationEvents?.ToList() ?? new List<IVentilationEvent>();
+            var compressionInactivityEventsList = compressionInactivityEvents?.ToList() ?? new List<ICompressionInactivity>();
             // Compressions alone feed the window-based hints, while the merged list of
             // compressions, ventilations and inactivities feeds the cycle-based ones.
             var tempEvents = SingletonWithInterface<DataIngestion, IDataIngestion>.Default.GetListOfEventsFromCprEvents(compressionEventsList).ToList();
