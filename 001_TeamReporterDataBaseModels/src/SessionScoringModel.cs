@@ -66,14 +66,14 @@ namespace TeamReporter.DataBase.Models
         [JsonProperty("VentilationExcessiveScoreReduction")]
         public int? VentExcessiveScoreReduction { get; set; } = 0;
         /// <summary>
-        /// This property carries the "RateLow" JSON key although its name says High.
-        /// </summary>
-        [JsonProperty("VentilationRateLowScoreReduction")]
-        public int? VentRateHighScoreReduction { get; set; } = 0;
-        /// <summary>
-        /// This property carries the "RateHigh" JSON key although its name says Low.
+        /// Ventilation rate too high, part of VentilationScore.
         /// </summary>
         [JsonProperty("VentilationRateHighScoreReduction")]
+        public int? VentRateHighScoreReduction { get; set; } = 0;
+        /// <summary>
+        /// Ventilation rate too low, part of VentilationScore.
+        /// </summary>
+        [JsonProperty("VentilationRateLowScoreReduction")]
         public int? VentRateLowScoreReduction { get; set; } = 0;
         /// <summary>
         /// Counts toward VentilationScore.

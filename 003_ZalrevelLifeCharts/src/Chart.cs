@@ -98,6 +98,9 @@ namespace Zalrevel.Life.Charts
             }
 
             var chartContext = new ChartDrawingContext(this, CanvasSynchronisationContext, e);
+            // Visible sets must be refreshed before drawing, otherwise the previous paint's
+            // filtered areas, paths and points would be rendered.
+            ChartData.SetVisibleContext(chartContext);
             // Layers are drawn as chart, then areas, then paths, then points, so later layers
             // cover earlier ones. A null renderer skips its layer.
             ChartStyle.ChartRenderer?.Invoke(chartContext);
@@ -115,9 +118,6 @@ namespace Zalrevel.Life.Charts
             {
                 ChartStyle.ChartPointRenderer?.Invoke(chartContext, point);
             }
-
-            // Runs after drawing, so the data keeps the context of the most recent paint.
-            ChartData.SetVisibleContext(chartContext);
         }
     }
 }

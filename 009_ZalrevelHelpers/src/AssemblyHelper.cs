@@ -20,7 +20,7 @@ namespace Zalrevel.Helpers
         /// Runs lazily: GetTypes is called on the first enumeration, not when this method is
         /// called.
         /// </summary>
-        public static IEnumerable<(T, Type)> GetTypesWithAttribute<T>(Assembly assembly)
+        public static IEnumerable<(T, Type)> GetTypesWithAttribute<T>(this Assembly assembly)
         {
             var assemblyTypes = assembly.GetTypes();
 

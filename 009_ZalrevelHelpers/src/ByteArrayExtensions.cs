@@ -277,7 +277,7 @@ public static class ByteArrayExtensions
 
         var enumValues = Enum.GetValues(typeof(T))
             .Cast<object>()
-            .Where(enumValue => ((byte)enumValue & enumArrayValue) == (byte)enumValue)
+            .Where(enumValue => (Convert.ToUInt64(enumValue) & enumArrayValue) == Convert.ToUInt64(enumValue))
             .Select(enumValue => Enum.GetName(typeof(T), enumValue))
             .ToList();
 

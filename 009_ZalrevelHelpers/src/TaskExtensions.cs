@@ -37,9 +37,9 @@ namespace Zalrevel.Helpers
         /// On timeout the original task is not cancelled and keeps running.
         /// </summary>
         public static async Task<T> WithTimeoutInMs<T>(this Task<T> task, //https://stackoverflow.com/questions/11191070/using-task-wait-with-a-timeout
-                                                       int timeout)
+                                                       int milliseconds)
         {
-            var delay = Task.Delay(timeout);
+            var delay = Task.Delay(milliseconds);
             // If the task finishes first, the delay still runs until the timeout but nothing
             // observes it.
             var firstTaskCompleted = await Task.WhenAny(task, delay);
@@ -51,9 +51,9 @@ namespace Zalrevel.Helpers
         }
 
         public static async Task WithTimeoutInMs(this Task task, //https://stackoverflow.com/questions/11191070/using-task-wait-with-a-timeout
-                                                 int timeout)
+                                                 int milliseconds)
         {
-            var delay = Task.Delay(timeout);
+            var delay = Task.Delay(milliseconds);
             var firstTaskCompleted = await Task.WhenAny(task, delay);
             if (firstTaskCompleted == delay)
                 throw new TimeoutException();

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Zalrevel.Life
 {
-	[XamlFilePath ("Styles.xaml")]
 	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class Styles : ResourceDictionary
 	{

@@ -74,6 +74,7 @@ namespace Zalrevel.Mobile.SSJEventWriter.SSJFileGenerator.Helper
                   cfg.CreateMap<IGeneralCompressionStatistics, GeneralCompressionStatistics>();
                   cfg.CreateMap<IGeneralVentilationStatistics, GeneralVentilationStatistics>();
                   cfg.CreateMap<IGeneralPauseStatistics, GeneralPauseStatistics>();
+                  cfg.CreateMap<IHandPositionStatistics, HandPositionStatistics>();
                   cfg.CreateMap<IHpCprStatistics, HpCprStatistics>();
                   cfg.CreateMap<IPreVentilationsStatistics, PreVentilationsStatistics>();
                   cfg.CreateMap<ICprStatistics, CprStatistics>();
@@ -103,9 +104,8 @@ namespace Zalrevel.Mobile.SSJEventWriter.SSJFileGenerator.Helper
                   cfg.CreateMap<IInactivityEvent, InactivityEvent>();
                   cfg.CreateMap<IShockEvent, ShockEvent>();
                   cfg.CreateMap<IVentilationEvent, VentilationEvent>();
-                  // Unlike the other entries, this registers the list pair itself rather than
-                  // IWave to Wave.
-                  cfg.CreateMap<List<IWave>, List<Wave>>();
+                  cfg.CreateMap<IWave, Wave>();
+                  cfg.CreateMap<IWavePoint, WavePoint>();
               });
 
             // The configuration is complete before this call; no map can be added to the resulting

@@ -16,6 +16,8 @@ namespace Zalrevel.Events.Models.Enums
         VentilationsOnly,
         HighPerformanceCpr,
         ForeignObjectTraining,
-        Automatic
+        Automatic,
+        ErcAdult,
+        Aha2020
     }
 }

@@ -17,6 +17,7 @@ namespace Zalrevel.Events.Models.Enums
         SmartWatch,
         TV,
         SimPad,
-        Misc
+        Misc,
+        TabletApp
     }
 }

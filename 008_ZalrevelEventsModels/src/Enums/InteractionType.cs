@@ -21,6 +21,22 @@ namespace Zalrevel.Events.Models.Enums
         Close,
         Start,
         Stop,
-        Scroll
+        Scroll,
+        BackNavigation,
+        Button,
+        Enter,
+        Navigate,
+        NoneAvailable,
+        Retry,
+        System_OnAppearing,
+        System_OnDissAppearing,
+        Tab,
+        Tap,
+        Touch,
+        TouchDown,
+        Upload,
+        Uploaded,
+        User,
+        UserInteraction_Button
     }
 }

@@ -17,13 +17,12 @@ namespace Zalrevel.Events.Models.Helpers
                     let memberInfo = typeof(E).GetField(e)
                     select memberInfo;
                 
-                // A member without TypeClass maps to null, and x.Value.Name then throws
-                // NullReferenceException, which the catch below does not handle.
+                // A member without TypeClass maps to null and is passed over.
                 var dict = propInfo.ToDictionary(kv => (E) kv.GetRawConstantValue(), kv => kv.GetCustomAttributes(typeof(TypeClassAttribute), true).Select(x => (TypeClassAttribute) x).FirstOrDefault()?.Type);
                 
                 // Single throws when none or more than one member matches, for example a base and
                 // a subclass both mapped.
-                var typedEvent = dict.Single(x => x.Value.Name == typeof(T).Name || typeof(T).IsSubclassOf(x.Value));
+                var typedEvent = dict.Single(x => x.Value != null && (x.Value.Name == typeof(T).Name || typeof(T).IsSubclassOf(x.Value)));
                 return typedEvent.Key;
             }
             catch (InvalidOperationException exception)

@@ -168,18 +168,17 @@ namespace Zalrevel.Helpers.ThreadSafe {
 
         public void CopyTo(KeyValuePair<TKey, TValue>[] array, int arrayIndex) {
             // The snapshot is taken under the read lock, and the array is filled after the lock is
-            // released. Entries are skipped by arrayIndex - 1, so 0 and 1 both skip none and 3
-            // skips two, and writing always starts at array position 0.
-            var itemz = _itemsLock.GetSafe(() => _items.Skip(Math.Max(arrayIndex - 1, 0)).ToArray());
+            // released, starting at arrayIndex.
+            var itemz = _itemsLock.GetSafe(() => _items.ToArray());
             for (var i = 0; i < itemz.Length; i++) {
-                array.SetValue(itemz[i], i);
+                array.SetValue(itemz[i], arrayIndex + i);
             }
         }
 
         public void CopyTo(Array array, int index) {
-            var itemz = _itemsLock.GetSafe(() => _items.Skip(Math.Max(index - 1, 0)).ToArray());
+            var itemz = _itemsLock.GetSafe(() => _items.ToArray());
             for (var i = 0; i < itemz.Length; i++) {
-                array.SetValue(itemz[i], i);
+                array.SetValue(itemz[i], index + i);
             }
         }
     }

@@ -28,7 +28,7 @@ namespace Zalrevel.Mobile.SSJEventWriter.SSJFileGenerator.ModelAbstractions.Devi
         /// converter is given HardwareCanInfo as its concrete type.
         /// </summary>
         [JsonProperty("hardware_can_info", NullValueHandling = NullValueHandling.Ignore)]
-        [JsonConverter(typeof(ConcreteConverter<HardwareCanInfo>))]
+        [JsonConverter(typeof(ConcreteListConverter<HardwareCanInfo>))]
         List<IHardwareCanInfo> FirmwareVersion { get; set; }
     }
 }

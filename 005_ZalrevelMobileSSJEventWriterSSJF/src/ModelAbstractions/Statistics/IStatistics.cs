@@ -49,6 +49,10 @@ namespace Zalrevel.Mobile.SSJEventWriter.SSJFileGenerator.ModelAbstractions.Stat
         [JsonConverter(typeof(ConcreteConverter<GeneralPauseStatistics>))]
         IGeneralPauseStatistics GeneralPauseStatistics { get; set; }
 
+        [JsonProperty("hand_position_statistics", NullValueHandling = NullValueHandling.Ignore)]
+        [JsonConverter(typeof(ConcreteConverter<HandPositionStatistics>))]
+        IHandPositionStatistics HandPositionStatistics { get; set; }
+
         /// <summary>
         /// The converter is qualified with Models.SessionResults, because the using directives
         /// import both that namespace's interface and the Statistics models.

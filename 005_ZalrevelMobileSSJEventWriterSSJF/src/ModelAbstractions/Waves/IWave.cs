@@ -23,11 +23,11 @@ namespace Zalrevel.Mobile.SSJEventWriter.SSJFileGenerator.ModelAbstractions.Wave
         string CprBase64WaveList { get; set; }
 
         /// <summary>
-        /// The converter reads the points as List&lt;WavePoint&gt; because an interface-typed list
-        /// cannot be created directly.
+        /// The converter reads each point as a WavePoint because an interface cannot be created
+        /// directly.
         /// </summary>
         [JsonProperty("wave_points", NullValueHandling = NullValueHandling.Ignore)]
-        [JsonConverter(typeof(ConcreteConverter<List<WavePoint>>))]
+        [JsonConverter(typeof(ConcreteListConverter<WavePoint>))]
         List<IWavePoint> WavePoints { get; set; }
     }
     

@@ -24,6 +24,7 @@ namespace Zalrevel.Mobile.SSJEventWriter.SSJFileGenerator.Models.Statistics
         private IVentilationRateStatistics _ventilationRateStatistics ;
         private IHpCprStatistics _hpCprStatistics ;
         private IGeneralPauseStatistics _generalPauseStatistics ;
+        private IHandPositionStatistics _handPositionStatistics ;
         private IAdditionalPerformanceMetrics _additionalPerformanceMetrics ;
 
         public IPreVentilationsStatistics PreVentilationStatistics
@@ -91,6 +92,12 @@ namespace Zalrevel.Mobile.SSJEventWriter.SSJFileGenerator.Models.Statistics
             set => _generalPauseStatistics = MapAndValidate.Map<IGeneralPauseStatistics, GeneralPauseStatistics>(value);
             
             
+        }
+
+        public IHandPositionStatistics HandPositionStatistics
+        {
+            get => _handPositionStatistics;
+            set => _handPositionStatistics = MapAndValidate.Validate<IHandPositionStatistics, HandPositionStatistics>(value);
         }
 
         public IAdditionalPerformanceMetrics AdditionalPerformanceMetrics

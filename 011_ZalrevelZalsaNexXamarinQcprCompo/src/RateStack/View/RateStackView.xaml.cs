@@ -34,7 +34,7 @@ namespace Zalrevel.ZalsaNex.XamarinQcpr.Components.RateStack.View
         {
             var view = (RateStackView)bindable;
             if (view.RateLimits == null) {
-                Logging.Logging.Error(nameof(RateStackView), "Limits can not be null, please create new Limits()");
+                Common.Logging.Logging.Error(nameof(RateStackView), "Limits can not be null, please create new Limits()");
                 return;
             }
 

@@ -7,6 +7,11 @@ namespace Zalrevel.ZalsaNex.XamarinQcpr.Components.CompressionStack.Model.Enums
     {
         FeedbackIncompleteRelease,
         FeedbackCompressionTooShallow,
-        FeedbackCompressionTooDeep
+        FeedbackCompressionTooDeep,
+        // Rate feedback; the compression stack shows no arrow for it.
+        SlowerCompression,
+        FasterCompression,
+        // "Push harder" is the too-shallow feedback under the app's name.
+        HarderCompression = FeedbackCompressionTooShallow
     }
 }

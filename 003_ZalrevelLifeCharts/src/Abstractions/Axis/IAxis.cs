@@ -1,0 +1,6 @@
+namespace Zalrevel.Life.Charts.Abstractions.Axis
+{
+    public interface IAxis : ICanvas
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Zalrevel.Life.Charts.Abstractions.Axis
+{
+    public interface IAxisPoint
+    {
+        DateTime Position { get; }
+    }
+}

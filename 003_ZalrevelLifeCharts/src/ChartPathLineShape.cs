@@ -1,0 +1,8 @@
+namespace Zalrevel.Life.Charts
+{
+    public enum ChartPathLineShape
+    {
+        Linear,
+        EaseInOut
+    }
+}

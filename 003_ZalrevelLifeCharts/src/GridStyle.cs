@@ -1,0 +1,9 @@
+namespace Zalrevel.Life.Charts
+{
+    public enum GridStyle
+    {
+        None,
+        Lines,
+        Dots
+    }
+}

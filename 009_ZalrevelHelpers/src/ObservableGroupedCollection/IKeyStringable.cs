@@ -1,0 +1,5 @@
+namespace Zalrevel.Helpers.ObservableGroupedCollection {
+    public interface IKeyStringable {
+        string KeyAsString { get; }
+    }
+}

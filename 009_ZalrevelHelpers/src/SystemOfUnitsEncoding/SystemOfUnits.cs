@@ -1,0 +1,11 @@
+namespace Zalrevel.Helpers.SystemOfUnitsEncoding
+{
+    /// <summary>
+    /// The system of units a measured value is given in.
+    /// </summary>
+    public enum SystemOfUnits
+    {
+        Metric,
+        Imperial
+    }
+}
