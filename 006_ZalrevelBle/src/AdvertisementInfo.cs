@@ -178,7 +178,7 @@ namespace Zalrevel.Ble
             }
             catch (Exception exception)
             {
-                this.Warn($"Failed to parse extended advertisement info: '{(int)manufacturerDataType}', {variablePayload.ToDebugString()}", tag: LoggingFlags.Advertisement, exception: exception);
+                this.Warn($"Failed to parse extended advertisement info: '{(int)manufacturerDataType}', {variablePayload.ToDebugString()}", flag: LoggingFlags.Advertisement, exception: exception);
                 return null;
             }
         }

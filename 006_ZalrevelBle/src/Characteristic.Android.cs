@@ -9,6 +9,8 @@ using Zalrevel.Ble.Constants.Enums;
 using Zalrevel.Ble.Exceptions;
 using Zalrevel.Ble.Specific;
 using Zalrevel.Helpers;
+using Zalrevel.Helpers.Logging;
+using BleLoggingFlags = Zalrevel.Ble.LoggingFlags;
 using TaskCompletionSource = Zalrevel.Helpers.TaskCompletionSource;
 
 #pragma warning disable 4014
@@ -37,11 +39,11 @@ public partial class Characteristic
         // characteristic is still built.
         if (!Known.Characteristics.ContainsKey(Id))
         {
-            this.Trace($"{this} was found in {service}", flags: BleLoggingFlags.ServiceAndCharacteristicsExploration);
+            this.Trace($"{this} was found in {service}", flag: BleLoggingFlags.ServiceAndCharacteristicsExploration);
         }
         else if (AccessService.ServiceId != Service.Id)
         {
-            this.Warn($"API Definition Error : {this} was found in {service} instead of {AccessService.ServiceName} ({AccessService.ServiceId})", flags: BleLoggingFlags.ServiceAndCharacteristicsExploration);
+            this.Warn($"API Definition Error : {this} was found in {service} instead of {AccessService.ServiceName} ({AccessService.ServiceId})", flag: BleLoggingFlags.ServiceAndCharacteristicsExploration);
         }
     }
 
@@ -125,7 +127,7 @@ public partial class Characteristic
                 throw new BluetoothCharacteristicWriteException(this, value, $"Characteristic does not support write : {BluetoothGattCharacteristic.Properties}");
 
             var noResponse = BluetoothGattCharacteristic.WriteType == GattWriteType.NoResponse;
-            this.Trace($"Writing {(noResponse ? "Without" : "With")} Response : {value.ToDebugString()}", flags: BleLoggingFlags.CharacteristicAccess);
+            this.Trace($"Writing {(noResponse ? "Without" : "With")} Response : {value.ToDebugString()}", flag: BleLoggingFlags.CharacteristicAccess);
 
             // The value must be set on the characteristic before WriteCharacteristic, which sends
             // whatever it holds.
@@ -210,7 +212,7 @@ public partial class Characteristic
         var clientConfigDescriptor = Java.Util.UUID.FromString("00002902-0000-1000-8000-00805f9b34fb");
         var descriptor = BluetoothGattCharacteristic!.GetDescriptor(clientConfigDescriptor);
 
-        this.Trace($"Writing {value.ToDebugString()} on {descriptor?.Uuid}", flags: BleLoggingFlags.DeviceIO);
+        this.Trace($"Writing {value.ToDebugString()} on {descriptor?.Uuid}", flag: BleLoggingFlags.DeviceIO);
         // Failures are reported to the device or scanner and logged, not thrown, so callers learn
         // of them only through the listening wait timing out.
         this.Try(() => descriptor?.SetValue(value) ?? false, exception =>
@@ -223,7 +225,7 @@ public partial class Characteristic
             {
                 Scanner.Instance.OnBluetoothError(BluetoothStatus.InternalError);
             }
-            this.Error("descriptor?.SetValue(value) Failed", flags: BleLoggingFlags.BluetoothNative, exception: exception);
+            this.Error("descriptor?.SetValue(value) Failed", flag: BleLoggingFlags.BluetoothNative, exception: exception);
         });
 
         this.Try(() => Service.Device.BluetoothGatt!.WriteDescriptor(descriptor), exception =>
@@ -236,7 +238,7 @@ public partial class Characteristic
             {
                 Scanner.Instance.OnBluetoothError(BluetoothStatus.InternalError);
             }
-            this.Error("Service.Device.BluetoothGatt.WriteDescriptor(descriptor) Failed", flags: BleLoggingFlags.BluetoothNative, exception: exception);
+            this.Error("Service.Device.BluetoothGatt.WriteDescriptor(descriptor) Failed", flag: BleLoggingFlags.BluetoothNative, exception: exception);
         });
     }
 

@@ -7,6 +7,7 @@ using Zalrevel.Ble.CharacteristicAccess;
 using Zalrevel.Ble.Exceptions;
 using Zalrevel.Helpers.Logging;
 using Zalrevel.Ble.Specific;
+using BleLoggingFlags = Zalrevel.Ble.LoggingFlags;
 
 namespace Zalrevel.Ble
 {
@@ -40,7 +41,7 @@ namespace Zalrevel.Ble
                 if (!SetValue(value))
                     return;
 
-                this.Trace(oldValue?.ToDebugString() + " => " + value.ToDebugString(), flags: BleLoggingFlags.CharacteristicAccess);
+                this.Trace(oldValue?.ToDebugString() + " => " + value.ToDebugString(), flag: BleLoggingFlags.CharacteristicAccess);
             }
         }
 
@@ -68,18 +69,18 @@ namespace Zalrevel.Ble
             // is always read again.
             if (Value.Any() && useLastValueIfPreviouslyRead)
             {
-                this.Trace("Using last value", flags: BleLoggingFlags.CharacteristicAccess);
+                this.Trace("Using last value", flag: BleLoggingFlags.CharacteristicAccess);
                 return Value;
             }
 
-            this.Trace("Reading", flags: BleLoggingFlags.CharacteristicAccess);
+            this.Trace("Reading", flag: BleLoggingFlags.CharacteristicAccess);
             // The busy label must match the one removed in finally exactly, or the device stays
             // marked busy.
             Service.Device.AddIsBusy($"Reading characteristic {Id}");
             try
             {
                 Value = await NativeReadValueAsync();
-                this.Info("Reading done " + Value.ToDebugString(), flags: BleLoggingFlags.CharacteristicAccess);
+                this.Info("Reading done " + Value.ToDebugString(), flag: BleLoggingFlags.CharacteristicAccess);
             }
             catch (Exception e)
             {
@@ -110,7 +111,7 @@ namespace Zalrevel.Ble
             // different. Value is also never updated by a write.
             if (Value != value || rewriteEvenIfOldValueMatchesNewValue)
             {
-                this.Trace("Writing " + value.ToDebugString(), flags: BleLoggingFlags.CharacteristicAccess);
+                this.Trace("Writing " + value.ToDebugString(), flag: BleLoggingFlags.CharacteristicAccess);
                 try
                 {
                     // Added inside try so finally always removes it, even if the native write
@@ -119,7 +120,7 @@ namespace Zalrevel.Ble
                     var writeSucceed = await NativeWriteValueAsync(value);
                     if (!writeSucceed)
                         throw new BluetoothCharacteristicWriteException(this, value, "Native write failed");
-                    this.Info("Writing done " + value.ToDebugString(), flags: BleLoggingFlags.CharacteristicAccess);
+                    this.Info("Writing done " + value.ToDebugString(), flag: BleLoggingFlags.CharacteristicAccess);
                 }
                 catch (BluetoothCharacteristicWriteException)
                 {
@@ -137,7 +138,7 @@ namespace Zalrevel.Ble
             }
             else
             {
-                this.Trace($"No need to write : {nameof(rewriteEvenIfOldValueMatchesNewValue)}={rewriteEvenIfOldValueMatchesNewValue}", flags: BleLoggingFlags.CharacteristicAccess);
+                this.Trace($"No need to write : {nameof(rewriteEvenIfOldValueMatchesNewValue)}={rewriteEvenIfOldValueMatchesNewValue}", flag: BleLoggingFlags.CharacteristicAccess);
             }
 
             return true;
@@ -180,11 +181,11 @@ namespace Zalrevel.Ble
 
             if (IsListening)
             {
-                this.Trace("Already listening", flags: BleLoggingFlags.CharacteristicAccess);
+                this.Trace("Already listening", flag: BleLoggingFlags.CharacteristicAccess);
                 return;
             }
 
-            this.Info($"Start listening", flags: BleLoggingFlags.CharacteristicAccess);
+            this.Info($"Start listening", flag: BleLoggingFlags.CharacteristicAccess);
             try
             {
                 Service.Device.AddIsBusy($"Start listening characteristic {Id}");
@@ -217,11 +218,11 @@ namespace Zalrevel.Ble
 
             if (!IsListening)
             {
-                this.Trace("Already not listening", flags: BleLoggingFlags.CharacteristicAccess);
+                this.Trace("Already not listening", flag: BleLoggingFlags.CharacteristicAccess);
                 return;
             }
 
-            this.Info($"Stop listening", flags: BleLoggingFlags.CharacteristicAccess);
+            this.Info($"Stop listening", flag: BleLoggingFlags.CharacteristicAccess);
             try
             {
                 Service.Device.AddIsBusy($"Stop listening characteristic {Id}");

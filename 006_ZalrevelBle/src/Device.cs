@@ -26,6 +26,7 @@ using Zalrevel.Ble.ServiceDefinitions.ModuleInformation;
 using Zalrevel.Ble.Specific;
 using Zalrevel.Helpers;
 using Zalrevel.Helpers.Logging;
+using DfuControl = Zalrevel.Ble.ServiceDefinitions.DfuControl;
 
 namespace Zalrevel.Ble
 {
@@ -233,7 +234,7 @@ namespace Zalrevel.Ble
             {
                 var audioVolumeBytes = await FeedbackServiceDefinition.LocalAlertsAudioVolume.ReadAsync(
                     this /* device */,
-                    forceRead: false);
+                    useLastValueIfPreviouslyRead: true);
 
                 // The device reports whole percent, so 75 becomes 0.75. A value of -1 means no
                 // audio service.
@@ -261,7 +262,7 @@ namespace Zalrevel.Ble
 
                 // AudioVolume changes only when the write is acknowledged.
                 if (await FeedbackServiceDefinition.LocalAlertsAudioVolume
-                    .WriteAsync(this /* device */, newValue, withResponse: true))
+                    .WriteAsync(this /* device */, newValue))
                 {
                     AudioVolume = audioVolume;
                 }
@@ -1313,7 +1314,7 @@ namespace Zalrevel.Ble
             CharacteristicSerialNumber =
                 await DeviceInformationServiceDefinition.SerialNumber.ReadAsync(
                     this /* device */,
-                    forceRead: true);
+                    useLastValueIfPreviouslyRead: false);
 
             return CharacteristicSerialNumber;
         }
@@ -1406,11 +1407,7 @@ namespace Zalrevel.Ble
 
                 switch (DeviceType)
                 {
-                    case ZalrevelDeviceType.LittleAnne:
-                    case ZalrevelDeviceType.LittleJunior:
-                    case ZalrevelDeviceType.LittleAnneQcpr:
-                    case ZalrevelDeviceType.LittleSan:
-                    case ZalrevelDeviceType.LittleBaby:
+                    case var littleDeviceType when ZalrevelDeviceTypes.LittleFamily.Contains(littleDeviceType):
                         this.Warn("In DFU mode : REQUIRES LITTLE FIRMWARE RE-INSTALLATION", "Maintenance");
                         // This picks the highest-version main package whose CompatibleDeviceTypes
                         // flags include this DeviceType. When none exists, no maintenance
@@ -1471,8 +1468,8 @@ namespace Zalrevel.Ble
         {
             this.Info($"Entering DFU mode for {canModuleNodeId} ({(byte) canModuleNodeId}), {firmwareLevel} ({(byte)firmwareLevel}), shouldExitDfuModeAfterUpdate={shouldExitDfuModeAfterUpdate} ", "Maintenance");
             var result = await WriteDfuControlObjectWithResultAsync(new DfuControl.DfuControlObject(
-                shouldEnter: true, 
-                moduleNodeId: canModuleNodeId, 
+                isInitDfuMode: true, 
+                nodeId: canModuleNodeId, 
                 firmwareLevel: firmwareLevel, 
                 shouldExitDfuModeAfterUpdate: shouldExitDfuModeAfterUpdate));
             // The device is cleaned from the scanner whatever the result.
@@ -1488,7 +1485,7 @@ namespace Zalrevel.Ble
         {
             this.Info("Exiting DFU mode", "Maintenance");
 
-            var result = await WriteDfuControlObjectWithResultAsync(new DfuControl.DfuControlObject(shouldEnter: false));
+            var result = await WriteDfuControlObjectWithResultAsync(new DfuControl.DfuControlObject(isInitDfuMode: false));
             Scanner.Instance.Clean(Id);
 
             return result == DfuControlResult.Success;
@@ -1773,7 +1770,7 @@ namespace Zalrevel.Ble
                 // This is recomputed whenever the module list changes. It overwrites an Updating
                 // state set by RunFirmwareInstallationAsync.
                 FirmwareUpdateState = FirmwareModules.Any(f => f.IsUpdateAvailable)
-                    ? FirmwareUpdateState.UpdateAvailable
+                    ? FirmwareUpdateState.UpdatePending
                     : FirmwareUpdateState.NoUpdateNeeded;
             }
         }
@@ -2358,7 +2355,7 @@ namespace Zalrevel.Ble
                 BluetoothGatt?.Close();
                 BluetoothGatt = null;
 
-                OnDisconnected(gattStatus.ToBluetoothStatus());
+                OnDisconnected(((GattCallbackStatusConnection)gattStatus).ToBluetoothStatus());
             }
         }
 

@@ -439,7 +439,7 @@ namespace Zalrevel.Ble
         internal void OnBluetoothError(BluetoothStatus status, Device? device = null)
         {
             // None means success, so it is neither logged nor raised.
-            if (status == BluetoothStatus.None) return;
+            if (status == BluetoothStatus.Success) return;
             
             if (device != null)
             {

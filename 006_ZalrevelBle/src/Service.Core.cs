@@ -5,6 +5,7 @@ using Android.Bluetooth;
 using Zalrevel.Ble.Specific;
 using Zalrevel.Helpers;
 using Zalrevel.Helpers.Logging;
+using static Zalrevel.Ble.LoggingFlags;
 
 namespace Zalrevel.Ble {
 	public partial class Service {

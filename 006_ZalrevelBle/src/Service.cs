@@ -8,6 +8,7 @@ using Zalrevel.Ble.Abstraction;
 using Zalrevel.Ble.Specific;
 using Zalrevel.Helpers;
 using Zalrevel.Helpers.Logging;
+using static Zalrevel.Ble.LoggingFlags;
 
 namespace Zalrevel.Ble {
 	public partial class Service : BindableObject, IService {

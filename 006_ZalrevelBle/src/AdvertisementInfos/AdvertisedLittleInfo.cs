@@ -97,7 +97,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
                 // repeated broadcasts of the same value produce no log entry.
                 if (value != null && SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(FirmwareVersion)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(FirmwareVersion));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(FirmwareVersion)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(FirmwareVersion));
                 }
             }
         }
@@ -113,7 +113,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             { 
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(BatteryLevel)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(BatteryLevel));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(BatteryLevel)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(BatteryLevel));
                 }
             }
         }
@@ -129,7 +129,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(ZalrevelSessionState)} : {value}({(byte) value})", eventName: AdvertisementLogEventName, tag: nameof(ZalrevelSessionState));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(ZalrevelSessionState)} : {value}({(byte) value})", flag: AdvertisementLogEventName, callerFunction: nameof(ZalrevelSessionState));
                 }
             }
         }
@@ -144,7 +144,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(CompressionFlowFractionScoreReduction)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(CompressionFlowFractionScoreReduction));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(CompressionFlowFractionScoreReduction)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(CompressionFlowFractionScoreReduction));
                 }
             }
         }
@@ -156,7 +156,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(ExcessiveVentilationVolumeScoreReduction)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(ExcessiveVentilationVolumeScoreReduction));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(ExcessiveVentilationVolumeScoreReduction)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(ExcessiveVentilationVolumeScoreReduction));
                 }
             }
         }
@@ -168,7 +168,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(HandPositionScoreReduction)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(HandPositionScoreReduction));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(HandPositionScoreReduction)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(HandPositionScoreReduction));
                 }
             }
         }
@@ -180,7 +180,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(PreVentsTooFewScoreReduction)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(PreVentsTooFewScoreReduction));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(PreVentsTooFewScoreReduction)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(PreVentsTooFewScoreReduction));
                 }
             }
         }
@@ -192,7 +192,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(PreVentsTooManyScoreReduction)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(PreVentsTooManyScoreReduction));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(PreVentsTooManyScoreReduction)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(PreVentsTooManyScoreReduction));
                 }
             }
         }
@@ -211,7 +211,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(TotalCompressions)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(TotalCompressions));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(TotalCompressions)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(TotalCompressions));
                 }
             }
         }
@@ -223,7 +223,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(TotalCompressionsWithAdequateDepth)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(TotalCompressionsWithAdequateDepth));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(TotalCompressionsWithAdequateDepth)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(TotalCompressionsWithAdequateDepth));
                 }
             }
         }
@@ -235,7 +235,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(TotalCompressionsWithLeaning)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(TotalCompressionsWithLeaning));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(TotalCompressionsWithLeaning)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(TotalCompressionsWithLeaning));
                 }
             }
         }
@@ -250,7 +250,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(AverageCompressionRate)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(AverageCompressionRate));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(AverageCompressionRate)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(AverageCompressionRate));
                 }
             }
         }
@@ -262,7 +262,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(AverageCompressionDepth)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(AverageCompressionDepth));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(AverageCompressionDepth)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(AverageCompressionDepth));
                 }
             }
         }
@@ -274,7 +274,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(TotalVentilations)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(TotalVentilations));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(TotalVentilations)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(TotalVentilations));
                 }
             }
         }
@@ -289,7 +289,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(PercentNoFlowTime)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(PercentNoFlowTime));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(PercentNoFlowTime)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(PercentNoFlowTime));
                 }
             }
         }
@@ -309,7 +309,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(SerialNumber)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(SerialNumber));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(SerialNumber)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(SerialNumber));
                 }
             }
         }
@@ -325,7 +325,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(CompressionScore)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(CompressionScore));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(CompressionScore)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(CompressionScore));
                 }
             }
         }
@@ -337,7 +337,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(IncompleteReleaseScoreReduction)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(IncompleteReleaseScoreReduction));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(IncompleteReleaseScoreReduction)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(IncompleteReleaseScoreReduction));
                 }
             }
         }
@@ -349,7 +349,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(DepthScoreReduction)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(DepthScoreReduction));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(DepthScoreReduction)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(DepthScoreReduction));
                 }
             }
         }
@@ -361,7 +361,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(TooLowCompressionRateScoreReduction)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(TooLowCompressionRateScoreReduction));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(TooLowCompressionRateScoreReduction)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(TooLowCompressionRateScoreReduction));
                 }
             }
         }
@@ -373,7 +373,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(TooHighCompressionRateScoreReduction)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(TooHighCompressionRateScoreReduction));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(TooHighCompressionRateScoreReduction)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(TooHighCompressionRateScoreReduction));
                 }
             }
         }
@@ -385,7 +385,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(PerSetCompressionsScoreReduction)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(PerSetCompressionsScoreReduction));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(PerSetCompressionsScoreReduction)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(PerSetCompressionsScoreReduction));
                 }
             }
         }
@@ -397,7 +397,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(VentilationScore)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(VentilationScore));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(VentilationScore)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(VentilationScore));
                 }
             }
         }
@@ -409,7 +409,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(CprScore)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(CprScore));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(CprScore)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(CprScore));
                 }
             }
         }
@@ -425,7 +425,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(NumberOfVentilationsWithAdequateVolume)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(NumberOfVentilationsWithAdequateVolume));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(NumberOfVentilationsWithAdequateVolume)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(NumberOfVentilationsWithAdequateVolume));
                 }
             }
         }
@@ -437,7 +437,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(PerSetVentScoreReduction)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(PerSetVentScoreReduction));
+                    _device.Info($"{nameof(AdvertisedLittleInfo)}.{nameof(PerSetVentScoreReduction)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(PerSetVentScoreReduction));
                 }
             }
         }

@@ -43,7 +43,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
                 // survives incomplete scan responses.
                 if (!string.IsNullOrEmpty(value) && SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedResusciInfo)}.{nameof(SerialNumber)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(SerialNumber));
+                    _device.Info($"{nameof(AdvertisedResusciInfo)}.{nameof(SerialNumber)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(SerialNumber));
                 }
             }
         }
@@ -59,7 +59,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (value != null && SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedResusciInfo)}.{nameof(FirmwareVersionFullFormat)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(FirmwareVersionFullFormat));
+                    _device.Info($"{nameof(AdvertisedResusciInfo)}.{nameof(FirmwareVersionFullFormat)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(FirmwareVersionFullFormat));
                 }
             }
         }
@@ -71,7 +71,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             { 
                 if (value != null && SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedResusciInfo)}.{nameof(FirmwareVersionShortFormat)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(FirmwareVersionShortFormat));
+                    _device.Info($"{nameof(AdvertisedResusciInfo)}.{nameof(FirmwareVersionShortFormat)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(FirmwareVersionShortFormat));
                 }
             }
         }
@@ -87,7 +87,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             {
                 if (value != Constants.Enums.ProfileCompatibilityMatrix.NotSet && SetValue(value))
                 {
-                    _device.Info($"{nameof(AdvertisedResusciInfo)}.{nameof(ProfileCompatibilityMatrix)} : {value}", eventName: AdvertisementLogEventName, tag: nameof(ProfileCompatibilityMatrix));
+                    _device.Info($"{nameof(AdvertisedResusciInfo)}.{nameof(ProfileCompatibilityMatrix)} : {value}", flag: AdvertisementLogEventName, callerFunction: nameof(ProfileCompatibilityMatrix));
                 }
             }
         }

@@ -13,7 +13,7 @@ namespace Zalrevel.Ble.CharacteristicAccess
     /// Typed access to one characteristic across devices: subclasses supply the byte conversion,
     /// this class handles subscription bookkeeping, reads with retry, and writes.
     /// </summary>
-    public abstract class CharacteristicAccessService<T> : CharacteristicAccessService, ILoggableObject
+    public abstract partial class CharacteristicAccessService<T> : CharacteristicAccessService, ILoggableObject
     {
         /// <summary>
         /// One entry per characteristic and listener pair; the characteristic instance ties each
@@ -315,7 +315,7 @@ namespace Zalrevel.Ble.CharacteristicAccess
         {
             // With automatic authentication configured, every write first makes sure the device is
             // authenticated.
-            if (Configuration.Instance.AuthenticationBehavior == Constants.Enums.AuthenticationBehavior.AuthenticateAutomaticallyOnConnect)
+            if (Configuration.Instance.AuthenticationBehavior == Constants.Enums.AuthenticationBehavior.DuringConnection)
                 await device.AuthenticateIfNeededAsync();
 
             var characteristic = await GetCharacteristicAsync(device);

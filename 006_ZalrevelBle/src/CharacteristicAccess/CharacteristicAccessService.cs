@@ -12,7 +12,7 @@ namespace Zalrevel.Ble.CharacteristicAccess
     /// Base class for typed read and write access to one GATT characteristic. The factory methods
     /// fix how values are turned into bytes and back for each type.
     /// </summary>
-    public abstract class CharacteristicAccessService
+    public abstract partial class CharacteristicAccessService
     {
         public abstract Type ValueType { get; }
 

@@ -7,10 +7,10 @@ namespace Zalrevel.Ble.CharacteristicAccess
     /// </summary>
     internal class CharacteristicAccessServiceForSimpleTypes<T> : CharacteristicAccessService<T>
     {
-        public CharacteristicAccessServiceForSimpleTypes(Guid characteristicId, string name, Func<T, byte[]> toBytesConversion, Func<byte[], T> fromBytesConversion) : base(characteristicId, name)
+        public CharacteristicAccessServiceForSimpleTypes(Guid characteristicId, string name, Func<T, byte[]> bufferWriter, Func<byte[], T> bufferReader) : base(characteristicId, name)
         {
-            ToBytesConversion = toBytesConversion;
-            FromBytesConversion = fromBytesConversion;
+            ToBytesConversion = bufferWriter;
+            FromBytesConversion = bufferReader;
         }
 
         private Func<T, byte[]> ToBytesConversion { get; }

@@ -196,7 +196,7 @@ namespace Zalrevel.Ble.CprMeter
 			var numberOfBlocks = (ushort)Math.Ceiling(fileSize / maxBlockLength);
 			if (numberOfBlocks == 0)
 				return Array.Empty<byte>();
-			var tcs = new TaskCompletionSource();
+			var tcs = new Zalrevel.Helpers.TaskCompletionSource();
 			void EventHandler(object _, CprMeterResponse e)
 			{
 				if (e is not CprMeterResponseFileTransferRequestBlock response)

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
+using Zalrevel.Helpers.Logging;
 
 namespace Zalrevel.Ble.Firmware
 {

@@ -434,7 +434,7 @@ namespace Zalrevel.Ble.Guidelines
         /// </summary>
         public PreVentilationsUsageCommand PreVentilationGuideline_PreVentilationUsage
         {
-            get => GetValue<PreVentilationsUsageCommand>(PreVentilationsUsageCommand.None);
+            get => GetValue<PreVentilationsUsageCommand>(PreVentilationsUsageCommand.No);
             set => SetValue(value);
         }
 

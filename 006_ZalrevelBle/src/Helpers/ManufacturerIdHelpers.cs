@@ -6,7 +6,7 @@ namespace Zalrevel.Ble.Helpers;
 
 internal static class ManufacturerIdHelpers
 {
-  internal static ManufacturerIdConstants GetManufacturerIdFromManufacturingDataPreamble(byte[] manufacturingData)
+  internal static ManufacturerIdConstants GetManufacturerIdFromManufacturingDataPreamble(this byte[] manufacturingData)
   {
     if (manufacturingData == null || manufacturingData.Length < 2)
       return ManufacturerIdConstants.None;

@@ -1,0 +1,18 @@
+namespace Zalrevel.Dfu.Enums
+{
+    /// <summary>
+    /// Steps of a firmware update, in the order they are passed; Completed and Aborted are end
+    /// states.
+    /// </summary>
+    public enum DfuState
+    {
+        Connecting,
+        Starting,
+        EnablingDfuMode,
+        Uploading,
+        Validating,
+        Disconnecting,
+        Completed,
+        Aborted
+    }
+}

@@ -1,0 +1,17 @@
+using Zalrevel.Dfu.Enums;
+
+namespace Zalrevel.Dfu.EventArgs
+{
+    public class DfuErrorEventArgs : System.EventArgs
+    {
+        public DfuErrorEventArgs(DfuError error, string message)
+        {
+            Error = error;
+            Message = message;
+        }
+
+        public DfuError Error { get; }
+
+        public string Message { get; }
+    }
+}

@@ -1,0 +1,50 @@
+namespace Zalrevel.Ble.Specific
+{
+    /// <summary>
+    /// Status codes of GATT operations as the Android Bluetooth stack reports them.
+    /// </summary>
+    public enum GattCallbackStatus
+    {
+        GATT_SUCCESS = 0x00,
+        GATT_INVALID_HANDLE = 0x01,
+        GATT_READ_NOT_PERMIT = 0x02,
+        GATT_WRITE_NOT_PERMIT = 0x03,
+        GATT_INVALID_PDU = 0x04,
+        GATT_INSUF_AUTHENTICATION = 0x05,
+        GATT_REQ_NOT_SUPPORTED = 0x06,
+        GATT_INVALID_OFFSET = 0x07,
+        GATT_INSUF_AUTHORIZATION = 0x08,
+        GATT_PREPARE_Q_FULL = 0x09,
+        GATT_NOT_FOUND = 0x0A,
+        GATT_NOT_LONG = 0x0B,
+        GATT_INSUF_KEY_SIZE = 0x0C,
+        GATT_INVALID_ATTR_LEN = 0x0D,
+        GATT_ERR_UNLIKELY = 0x0E,
+        GATT_INSUF_ENCRYPTION = 0x0F,
+        GATT_UNSUPPORT_GRP_TYPE = 0x10,
+        GATT_INSUF_RESOURCE = 0x11,
+        GATT_CONN_LMP_TIMEOUT = 0x22,
+        GATT_CONTROLLER_BUSY = 0x3A,
+        GATT_UNACCEPT_CONN_INTERVAL = 0x3B,
+        GATT_NO_RESOURCES = 0x80,
+        GATT_INTERNAL_ERROR = 0x81,
+        GATT_WRONG_STATE = 0x82,
+        GATT_DB_FULL = 0x83,
+        GATT_BUSY = 0x84,
+        GATT_ERROR = 0x85,
+        GATT_CMD_STARTED = 0x86,
+        GATT_ILLEGAL_PARAMETER = 0x87,
+        GATT_PENDING = 0x88,
+        GATT_AUTH_FAIL = 0x89,
+        GATT_MORE = 0x8A,
+        GATT_INVALID_CFG = 0x8B,
+        GATT_SERVICE_STARTED = 0x8C,
+        GATT_ENCRYPTED_NO_MITM = 0x8D,
+        GATT_NOT_ENCRYPTED = 0x8E,
+        GATT_CONGESTED = 0x8F,
+        GATT_CCCD_CFG_ERROR = 0xFD,
+        GATT_PROCEDURE_IN_PROGRESS = 0xFE,
+        GATT_VALUE_OUT_OF_RANGE = 0xFF,
+        TOO_MANY_OPEN_CONNECTIONS = 0x101,
+    }
+}

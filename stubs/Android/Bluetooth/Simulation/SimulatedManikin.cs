@@ -1,0 +1,320 @@
+// Stand-in of the manikin: the peripheral end of the stand-in's Bluetooth stack. It advertises, accepts
+// GATT connections, serves the services and characteristics its session file declares, keeps what is
+// written, answers reads and, once a session is started by a write, replays the file's timed
+// notifications.
+//
+// Setting: MANIKIN_SESSION_FILE = the path of a session file. Several paths, separated by the system's
+// path separator (':' on Linux), give several manikins. Without the setting no manikin is in range.
+//
+// Session file: one statement a line; '#' starts a comment; bytes are hex, spaces between them optional.
+//   name <text>                          advertised device name
+//   address <AA:BB:CC:DD:EE:FF>          Bluetooth address
+//   rssi <dBm>                           signal strength the phone measures
+//   advertise <AD type> <bytes>          an advertising record (a flags and a name record are added)
+//   service <uuid>                       a GATT service; the characteristics that follow belong to it.
+//                                        The same uuid again declares another instance of the service.
+//   characteristic <uuid> <properties> [<bytes> | "text"]
+//                                        properties: r read, w write, x write without response,
+//                                        n notify, i indicate; then the initial value
+//   echo <written uuid> <notified uuid>  after each write of the first, the second is notified
+//   start <uuid> <byte>                  a write of <uuid> whose first byte is <byte> starts the replay
+//   <ms> <uuid> <bytes>                  replay: <ms> after the start, the value is stored and notified
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Android.Bluetooth
+{
+    internal sealed class SimulatedManikin
+    {
+        public const string SessionFileSetting = "MANIKIN_SESSION_FILE";
+
+        /// <summary>
+        /// Time between two advertisements.
+        /// </summary>
+        public const int AdvertisingIntervalMs = 100;
+
+        internal sealed class Attribute
+        {
+            public Guid ServiceId { get; init; }
+            public int ServiceInstance { get; init; }
+            public Guid Id { get; init; }
+            public GattProperty Properties { get; init; }
+            public byte[] Value { get; set; } = Array.Empty<byte>();
+        }
+
+        private readonly List<Attribute> _attributes = new();
+        private readonly List<(Guid written, Guid notified)> _echoes = new();
+        private readonly List<(int timeMs, Guid id, byte[] value)> _replay = new();
+        private (Guid id, byte value)? _start;
+        private readonly List<BluetoothGatt> _connections = new();
+        private CancellationTokenSource _replayCancellation;
+
+        public string Name { get; private set; } = string.Empty;
+        public string Address { get; private set; }
+        public int Rssi { get; private set; } = -60;
+        public byte[] ScanRecordBytes { get; private set; }
+        public IReadOnlyList<Attribute> Attributes => _attributes;
+
+        public static List<SimulatedManikin> LoadFromSetting()
+        {
+            var setting = Environment.GetEnvironmentVariable(SessionFileSetting);
+            if (string.IsNullOrWhiteSpace(setting))
+            {
+                return new List<SimulatedManikin>();
+            }
+
+            return setting.Split(Path.PathSeparator, StringSplitOptions.RemoveEmptyEntries).Select(Load).ToList();
+        }
+
+        public static SimulatedManikin Load(string path)
+        {
+            var manikin = new SimulatedManikin();
+            var advertising = new List<byte> { 0x02, 0x01, 0x06 }; // flags: LE general discoverable, no BR/EDR
+            var records = new List<byte[]>();
+            Guid? serviceId = null;
+            var serviceInstances = new Dictionary<Guid, int>();
+            var lineNumber = 0;
+
+            foreach (var rawLine in File.ReadAllLines(path))
+            {
+                lineNumber++;
+                var line = StripComment(rawLine).Trim();
+                if (line.Length == 0) continue;
+
+                var parts = line.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+                var keyword = parts[0];
+                var rest = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+                try
+                {
+                    switch (keyword)
+                    {
+                        case "name":
+                            manikin.Name = rest;
+                            break;
+                        case "address":
+                            manikin.Address = rest.ToUpperInvariant();
+                            break;
+                        case "rssi":
+                            manikin.Rssi = int.Parse(rest, CultureInfo.InvariantCulture);
+                            break;
+                        case "advertise":
+                        {
+                            var bytes = ParseBytes(rest);
+                            records.Add(new[] { (byte)bytes.Length }.Concat(bytes).ToArray());
+                            break;
+                        }
+                        case "service":
+                        {
+                            var id = Guid.Parse(rest);
+                            serviceInstances[id] = serviceInstances.TryGetValue(id, out var n) ? n + 1 : 0;
+                            serviceId = id;
+                            break;
+                        }
+                        case "characteristic":
+                        {
+                            if (serviceId == null) throw new FormatException("characteristic before any service");
+                            var fields = rest.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+                            manikin._attributes.Add(new Attribute
+                            {
+                                ServiceId = serviceId.Value,
+                                ServiceInstance = serviceInstances[serviceId.Value],
+                                Id = Guid.Parse(fields[0]),
+                                Properties = ParseProperties(fields[1]),
+                                Value = fields.Length > 2 ? ParseValue(fields[2]) : Array.Empty<byte>()
+                            });
+                            break;
+                        }
+                        case "echo":
+                        {
+                            var fields = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                            manikin._echoes.Add((Guid.Parse(fields[0]), Guid.Parse(fields[1])));
+                            break;
+                        }
+                        case "start":
+                        {
+                            var fields = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                            manikin._start = (Guid.Parse(fields[0]), ParseBytes(fields[1]).Single());
+                            break;
+                        }
+                        default:
+                        {
+                            var fields = rest.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+                            var timeMs = int.Parse(keyword, CultureInfo.InvariantCulture);
+                            manikin._replay.Add((timeMs, Guid.Parse(fields[0]), fields.Length > 1 ? ParseBytes(fields[1]) : Array.Empty<byte>()));
+                            break;
+                        }
+                    }
+                }
+                catch (Exception exception) when (exception is FormatException or IndexOutOfRangeException or InvalidOperationException)
+                {
+                    throw new FormatException($"{path}({lineNumber}): cannot read '{rawLine}': {exception.Message}", exception);
+                }
+            }
+
+            if (string.IsNullOrEmpty(manikin.Address))
+            {
+                throw new FormatException($"{path}: no address");
+            }
+
+            if (manikin.Name.Length > 0)
+            {
+                var name = Encoding.UTF8.GetBytes(manikin.Name);
+                records.Add(new[] { (byte)(name.Length + 1), (byte)0x09 }.Concat(name).ToArray());
+            }
+
+            manikin.ScanRecordBytes = advertising.Concat(records.SelectMany(r => r)).ToArray();
+            manikin._replay.Sort((a, b) => a.timeMs.CompareTo(b.timeMs));
+            return manikin;
+        }
+
+        private static string StripComment(string line)
+        {
+            // A '#' inside a quoted text value belongs to the value.
+            var inQuotes = false;
+            for (var i = 0; i < line.Length; i++)
+            {
+                if (line[i] == '"') inQuotes = !inQuotes;
+                if (line[i] == '#' && !inQuotes) return line.Substring(0, i);
+            }
+
+            return line;
+        }
+
+        private static byte[] ParseValue(string text)
+        {
+            text = text.Trim();
+            return text.StartsWith("\"") && text.EndsWith("\"") && text.Length >= 2
+                ? Encoding.UTF8.GetBytes(text.Substring(1, text.Length - 2))
+                : ParseBytes(text);
+        }
+
+        private static byte[] ParseBytes(string text)
+        {
+            var hex = new string(text.Where(c => !char.IsWhiteSpace(c)).ToArray());
+            return Convert.FromHexString(hex);
+        }
+
+        private static GattProperty ParseProperties(string letters)
+        {
+            GattProperty properties = 0;
+            foreach (var letter in letters)
+            {
+                properties |= letter switch
+                {
+                    'r' => GattProperty.Read,
+                    'w' => GattProperty.Write,
+                    'x' => GattProperty.WriteNoResponse,
+                    'n' => GattProperty.Notify,
+                    'i' => GattProperty.Indicate,
+                    _ => throw new FormatException($"unknown property '{letter}'")
+                };
+            }
+
+            return properties;
+        }
+
+        public void Connect(BluetoothGatt gatt)
+        {
+            lock (_connections)
+            {
+                _connections.Add(gatt);
+            }
+        }
+
+        public void Disconnect(BluetoothGatt gatt)
+        {
+            lock (_connections)
+            {
+                _connections.Remove(gatt);
+            }
+        }
+
+        public byte[] Read(Attribute attribute)
+        {
+            lock (attribute)
+            {
+                return attribute.Value.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Keeps the value, then applies the file's rules: the echoes, and the start of the replay.
+        /// </summary>
+        public void Write(Attribute attribute, byte[] value)
+        {
+            lock (attribute)
+            {
+                attribute.Value = value.ToArray();
+            }
+
+            foreach (var echo in _echoes.Where(e => e.written == attribute.Id))
+            {
+                var notified = Find(echo.notified);
+                if (notified != null) Notify(notified, Read(notified));
+            }
+
+            if (_start is { } start && start.id == attribute.Id && value.Length > 0 && value[0] == start.value)
+            {
+                StartReplay();
+            }
+        }
+
+        private Attribute Find(Guid id) => _attributes.FirstOrDefault(a => a.Id == id);
+
+        private void Notify(Attribute attribute, byte[] value)
+        {
+            lock (attribute)
+            {
+                attribute.Value = value.ToArray();
+            }
+
+            List<BluetoothGatt> connections;
+            lock (_connections)
+            {
+                connections = _connections.ToList();
+            }
+
+            foreach (var gatt in connections)
+            {
+                gatt.OnNotification(attribute, value);
+            }
+        }
+
+        /// <summary>
+        /// A new start replaces a replay that is still running.
+        /// </summary>
+        private void StartReplay()
+        {
+            var cancellation = new CancellationTokenSource();
+            Interlocked.Exchange(ref _replayCancellation, cancellation)?.Cancel();
+            _ = ReplayAsync(cancellation.Token);
+        }
+
+        private async Task ReplayAsync(CancellationToken token)
+        {
+            var clock = Stopwatch.StartNew();
+            try
+            {
+                foreach (var (timeMs, id, value) in _replay)
+                {
+                    var wait = timeMs - (int)clock.ElapsedMilliseconds;
+                    if (wait > 0) await Task.Delay(wait, token);
+                    token.ThrowIfCancellationRequested();
+
+                    var attribute = Find(id);
+                    if (attribute != null) Notify(attribute, value);
+                }
+            }
+            catch (OperationCanceledException)
+            {
+            }
+        }
+    }
+}
