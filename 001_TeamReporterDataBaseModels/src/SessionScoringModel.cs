@@ -112,6 +112,14 @@ namespace TeamReporter.DataBase.Models
         [JsonProperty("VentsPerMinuteFastScoreReduction")]
         public int? VentsPerMinuteFastScoreReduction { get; set; } = 0;
 
+        // Subscores from 0 to 100, each 100 less the reductions of its part (filled when the session is parsed)
+        [JsonProperty("HandPositionSubscore")] public int? HandPositionSubscore { get; set; }
+        [JsonProperty("VentilationRateSubscore")] public int? VentilationRateSubscore { get; set; }
+        [JsonProperty("VentilationVolumeSubscore")] public int? VentilationVolumeSubscore { get; set; }
+        [JsonProperty("CompressionReleaseSubscore")] public int? CompressionReleaseSubscore { get; set; }
+        [JsonProperty("CompressionDepthSubscore")] public int? CompressionDepthSubscore { get; set; }
+        [JsonProperty("CompressionRateSubscore")] public int? CompressionRateSubsore { get; set; }
+
         /// <summary>
         /// Maps nullable scores to the video's non-nullable model; .Value throws
         /// InvalidOperationException if any score is null.

@@ -20,7 +20,7 @@ namespace TeamReporter.App.Shared.Helpers
     {
         public static Task SetSessionToConfigModeAsync(Device device)
         {
-            return SendSessionCommand(device, SessionControlCommand.DisableSessionMode); //CAUTION !!!!
+            return SendSessionCommand(device, SessionControlCommand.Config); //CAUTION !!!!
         }
 
         public static Task StartSessionAsync(Device device)
@@ -36,9 +36,9 @@ namespace TeamReporter.App.Shared.Helpers
         [AsyncErrorHandler]
         public static async Task AbortSessionAsync(Device device)
         {
-            // Order matters: the connection is dropped first, then the manikin is put into
+            // Order matters: the session is aborted first, then the manikin is put into
             // configuration mode; each step waits for the previous write to finish.
-            await SendSessionCommand(device, SessionControlCommand.DisableConnection);
+            await SendSessionCommand(device, SessionControlCommand.Abort);
 
             await SetSessionToConfigModeAsync(device); 
         }

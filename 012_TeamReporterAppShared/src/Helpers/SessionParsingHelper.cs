@@ -251,7 +251,7 @@ namespace TeamReporter.App.Shared.Helpers
         /// when the card has it and is left null otherwise. The statistics blocks are not
         /// null-checked, so a missing summary section throws NullReferenceException.
         /// </summary>
-        public static SsjFileWriter ConvertSessionToSSJWriter(SessionRecordingManager sessionManager, SessionModel sessionModel, string sessionId)
+        public static SsjFileWriter ConvertSessionToSSJWriter(this SessionRecordingManager sessionManager, SessionModel sessionModel, string sessionId)
         {
             var ssjFileWriter = new SsjFileWriter();
 
@@ -320,7 +320,7 @@ namespace TeamReporter.App.Shared.Helpers
                 {
                     MaximumNumber = decodedCprCard.PreVentilationGuideline.MaximumNumber,
                     MinimumNumber = decodedCprCard.PreVentilationGuideline.MinimumNumber,
-                    PreVentilationsUsage = decodedCprCard.PreVentilationGuideline.PreVentilationUsage
+                    PreVentilationsUsage = (int)decodedCprCard.PreVentilationGuideline.PreVentilationUsage
                 } : null,
                 VentilationCountGuideline = decodedCprCard.VentilationCountGuideline != null ? new VentilationCountGuideline
                 {

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Zalrevel.Ble;
 using Zalrevel.Ble.ServiceDefinitions;
 using TeamReporter.App.Shared.AOP.Attributes;
+using TeamReporter.App.Shared.Services.Interfaces;
 
 namespace TeamReporter.App.Shared.Services
 {
@@ -127,7 +128,7 @@ namespace TeamReporter.App.Shared.Services
 
             if (canWrite)
             {
-                await AedLinkServiceDefinition.AedRemoteControl.WriteAsync(device, AedRemoteControlCommands.SimulatePatientMovement, andWaitForResponse).ConfigureAwait(false);
+                await AedLinkServiceDefinition.AedRemoteControl.WriteAsync(device, AedRemoteControlCommands.SimulatedPatientMovement, andWaitForResponse).ConfigureAwait(false);
             }
         }
 
@@ -192,7 +193,7 @@ namespace TeamReporter.App.Shared.Services
 
             if (canWrite)
             {
-                await AedLinkServiceDefinition.AedRemoteControl.WriteAsync(device, AedRemoteControlCommands.SetCprFirst, andWaitForResponse).ConfigureAwait(false);
+                await AedLinkServiceDefinition.AedRemoteControl.WriteAsync(device, AedRemoteControlCommands.CprFirst, andWaitForResponse).ConfigureAwait(false);
             }
         }
     }

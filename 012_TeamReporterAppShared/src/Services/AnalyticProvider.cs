@@ -10,6 +10,7 @@ using TeamReporter.App.Shared.AOP.Attributes;
 using TeamReporter.App.Shared.Constants;
 using TeamReporter.App.Shared.Extensions;
 using TeamReporter.App.Shared.Models.REST;
+using TeamReporter.App.Shared.ViewModels.TrainingSettingsModule;
 using Azure.Messaging.EventHubs;
 using Azure.Messaging.EventHubs.Producer;
 using Zalrevel.Events.Models;
@@ -154,7 +155,7 @@ namespace TeamReporter.App.Shared.Services
                 CprProtocol = CprProtocol.ErcAdult,
                 ExpectedDurationS = Convert.ToInt32(SessionRecordingManager.Current.SessionTime.TotalSeconds),
                 DurationMs = Convert.ToInt32(SessionRecordingManager.Current.SavedSessionTime.TotalMilliseconds),
-                Type = SessionRecordingManager.Current.SessionType == SessionType.Training ? "Training" : "Assessment"
+                Type = SessionRecordingManager.Current.SessionType == SessionType.Train ? "Training" : "Assessment"
             };
 
             var evnt = CreateEvent(new TrainingSessionStart
@@ -203,7 +204,7 @@ namespace TeamReporter.App.Shared.Services
             };
         }
 
-        public static void TrackEvent(string pageName, InteractionType interactionType, string elementName = null, EventType eventType = EventType.UserInteraction, string value = null)
+        public static void TrackEvent(string pageName, Zalrevel.Events.Models.Enums.InteractionType interactionType, string elementName = null, EventType eventType = EventType.UserInteraction, string value = null)
         {
             SendEvent(Serialize<UserInteraction>.ToJson(CreateEvent(new UserInteraction
             {

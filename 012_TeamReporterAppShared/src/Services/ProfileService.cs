@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Autofac;
 using TeamReporter.App.Shared.AOP.Attributes;
-using TeamReporter.App.Shared.Ioc;
 using TeamReporter.App.Shared.Models.REST;
 using System.Web;
 using Xamarin.Essentials;

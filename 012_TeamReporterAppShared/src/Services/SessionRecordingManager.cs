@@ -520,7 +520,7 @@ namespace TeamReporter.App.Shared.Services
 			var sessionData = Selected.CurrentSessionData;
 			
 			var events = DataIngestion.Default.GetListOfEventsFromCprEvents(sessionData.CompressionData, sessionData.VentilationData, sessionData.InactivityData, sessionData.ShockData);
-			var eventCycles = DataIngestion.Default.GetCycles(events, Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.End);
+			var eventCycles = DataIngestion.Default.GetCycles(events, Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.None);
 			// This is the milliseconds from session start to the first event, added to
 			// event-relative times to place them on the session clock. Example: a first event 4.5
 			// s after start adds 4500.
@@ -553,7 +553,7 @@ namespace TeamReporter.App.Shared.Services
 			var compressionsTab = new SummaryReviewModel
 			{
 				Type = DebriefTab.Compressions,
-				Cycles = eventCycles?.Where(c => c.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.Compressions).Select(c => new CycleModel()
+				Cycles = eventCycles?.Where(c => c.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.Compression).Select(c => new CycleModel()
 				{
 					IsGood = c.PercentageOfGoodEvents > CprConstants.GoodPercentageCopressionsCycleThreshold,
 					StartTime = c.Events.First().EventStartTime + sessionStartTimeTransition,
@@ -565,7 +565,7 @@ namespace TeamReporter.App.Shared.Services
 			var ventilationsTab = new SummaryReviewModel
 			{
 				Type = DebriefTab.Ventilations,
-				Cycles = eventCycles?.Where(c => c.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.Ventilations).Select(c => new CycleModel()
+				Cycles = eventCycles?.Where(c => c.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.Ventilation).Select(c => new CycleModel()
 				{
 					IsGood = c.PercentageOfGoodEvents > 50,
 					StartTime = c.Events.First().EventStartTime + sessionStartTimeTransition,
@@ -770,7 +770,7 @@ namespace TeamReporter.App.Shared.Services
 			//check for performance level first
 			var performanceLevel = SummaryStatisticHelper.GetPerformanceLevel(sessionStats.SummaryStatisticTotalScore.CprScore, sessionStats.SummaryStatisticTotalScore.FlowFraction);
 
-			if (performanceLevel == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Performance.PerformanceLevel.BestPerformance)
+			if (performanceLevel == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Performance.PerformanceLevel.Perfect)
 			{
 				sessionStats.SummaryStatisticTotalScore.HintImage = EmbeddedResourceHelper.GetSvgSource($"SummaryModule.good_job_icon");
 				sessionStats.SummaryStatisticTotalScore.HintMessage = SummaryResource.FirstTipsForImprovementBestScoreGood;
@@ -841,14 +841,14 @@ namespace TeamReporter.App.Shared.Services
 
             // At least one event is required, because Last throws on an empty list.
             var lastEvent = events.Last();
-            if (lastEvent.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.Shock)
+            if (lastEvent.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.ShockDelivered)
             {
-                var lastCompression = events.LastOrDefault(x => x.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.Start);
+                var lastCompression = events.LastOrDefault(x => x.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.Inactivity);
                 // EventDuration is in seconds and EventStartTime in milliseconds, hence the factor
                 // of 1000.
                 if (lastCompression != null && lastEvent.EventStartTime > lastCompression.EventStartTime && lastEvent.EventStartTime < lastCompression.EventStartTime + lastCompression.EventDuration * 1000)
                 {
-                    var preShockPause = lastEvent.EventStartTime - events.LastOrDefault(x => x.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.Compressions).EventEndTime;
+                    var preShockPause = lastEvent.EventStartTime - events.LastOrDefault(x => x.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.Compression).EventEndTime;
                     var postShockPause = sessionTotalDuration.TotalMilliseconds - lastEvent.EventStartTime;
                     shocks.Add(new Zalrevel.TeamReporter.SummaryVideoLabelCreator.Shock.PeriShockEventInfo()
                     {
@@ -887,8 +887,8 @@ namespace TeamReporter.App.Shared.Services
             if (sessionData.CompressionData.Any() && sessionStats.SummaryStatisticTotalScore.FlowFraction < 100)
             {
                 // Ventilation
-                var cycles = Zalrevel.TeamReporter.SummaryVideoLabelCreator.DataProcessing.DataIngestion.Default.GetCycles(events, Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.End)
-                                                                                                               .Where(c => c.EventType != Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.Start && c.EventType != Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.End).ToList();
+                var cycles = Zalrevel.TeamReporter.SummaryVideoLabelCreator.DataProcessing.DataIngestion.Default.GetCycles(events, Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.None)
+                                                                                                               .Where(c => c.EventType != Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.Inactivity && c.EventType != Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.None).ToList();
                 var transitions = DataIngestion.Default.FindTransitionsFromCycles(cycles);
 
                 if (cycles == null || transitions == null)
@@ -899,7 +899,7 @@ namespace TeamReporter.App.Shared.Services
                 {
                     // Only switches between compressions and ventilations that last longer than
                     // one second count as ventilation pauses.
-                    var ventilationPause = transitions.Where(tr => (tr.TransitionType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Transition.TransitionType.CompressionToVentilation || tr.TransitionType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Transition.TransitionType.VentilationToCompression) && tr.TransitionDuration > 1000)
+                    var ventilationPause = transitions.Where(tr => (tr.TransitionType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Transition.TransitionType.CompressionVentilation || tr.TransitionType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Transition.TransitionType.VentilationCompression) && tr.TransitionDuration > 1000)
                                                       .OrderBy(tr => tr.TransitionDuration).ToList().Sum(x => x.TransitionDuration);
 
                     if (ventilationPause > 0)
@@ -923,7 +923,7 @@ namespace TeamReporter.App.Shared.Services
                 // This is seconds rounded to one decimal, and 0 when no pause transitions exist.
                 var longestPause = longestTransition == null ? 0 : Math.Round(TimeSpan.FromMilliseconds(longestTransition.TransitionDuration).TotalSeconds, 1);
 
-                if (longestTransition != null && longestTransition.TransitionType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Transition.TransitionType.Shock && shocks != null && shocks.Any())
+                if (longestTransition != null && longestTransition.TransitionType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Transition.TransitionType.CompressionShockCompression && shocks != null && shocks.Any())
                 {
                     // This takes the shock with the largest peri-shock pause, not the most recent
                     // one. Pre and post are rounded separately before adding: 6.04 s + 14.06 s
@@ -974,6 +974,15 @@ namespace TeamReporter.App.Shared.Services
                     sessionStats.SummaryQCPRStatistic.ManikinTotalSessionDuration = sessionStats.SummaryQCPRStatistic.ManikinTotalSessionDuration - totalPauseTime;
                 }
             }
+        }
+
+        /// <summary>
+        /// The recorded session video as a LibVLC media item on the app's shared LibVLC.
+        /// </summary>
+        public LibVLCSharp.Shared.Media GetSessionVideo()
+        {
+            var localPath = App.Container.Resolve<IDeviceStorageService>().GetLocalFilePath(CurrentSessionData.VideoFilePath);
+            return new LibVLCSharp.Shared.Media(App.Container.Resolve<LibVLCLifeCycleManager>().LibVLC, new Uri(localPath));
         }
 
         public async void ProcessHighlightVideo()

@@ -14,17 +14,10 @@ using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
-using TeamReporter.App.Shared.BLE;
 using TeamReporter.App.Shared.Constants;
-using TeamReporter.App.Shared.Converters.Feedback;
-using TeamReporter.App.Shared.Converters.Helpers;
 using TeamReporter.App.Shared.Extensions;
 using TeamReporter.App.Shared.Helpers;
 using TeamReporter.App.Shared.Localization.SessionFeedModule;
-using TeamReporter.App.Shared.Managers;
-using TeamReporter.App.Shared.Managers.SessionStatisticModule;
-using TeamReporter.App.Shared.Managers.Statistic;
-using TeamReporter.App.Shared.Managers.Statistic.SessionScore;
 using TeamReporter.App.Shared.Models.REST;
 using TeamReporter.App.Shared.Models.SessionFeedModule;
 using TeamReporter.DataBase.Models;
@@ -170,10 +163,10 @@ namespace TeamReporter.App.Shared.Services
                 IsUploading = true;
 
                 AnalyticProvider.TrackEvent(
-                    source: nameof(SessionUploadingManager),
-                    interactionType: Zalrevel.Events.Models.Enums.InteractionType.Upload,
-                    message: "Session Upload",
-                    eventType: Zalrevel.Events.Models.Enums.EventType.Info);
+                    pageName: nameof(SessionUploadingManager),
+                    interactionType: Zalrevel.Events.Models.Enums.InteractionType.Start,
+                    elementName: "Session Upload",
+                    eventType: Zalrevel.Events.Models.Enums.EventType.UserInteraction);
 
                 // The duration comes from SessionRecordingManager.Selected, not from the
                 // sessionData argument.
@@ -241,10 +234,10 @@ namespace TeamReporter.App.Shared.Services
                 await SessionStorageManager.Current.LoadLatestAddedSession();
 
                 AnalyticProvider.TrackEvent(
-                    source: nameof(SessionUploadingManager),
-                    interactionType: Zalrevel.Events.Models.Enums.InteractionType.Uploaded,
-                    message: "Session Upload",
-                    eventType: Zalrevel.Events.Models.Enums.EventType.Info,
+                    pageName: nameof(SessionUploadingManager),
+                    interactionType: Zalrevel.Events.Models.Enums.InteractionType.Stop,
+                    elementName: "Session Upload",
+                    eventType: Zalrevel.Events.Models.Enums.EventType.UserInteraction,
                     "SUCCESS");
 
                 return true;
@@ -252,10 +245,10 @@ namespace TeamReporter.App.Shared.Services
             catch (OperationCanceledException ex)
             {
                 AnalyticProvider.TrackEvent(
-                    source: nameof(SessionUploadingManager),
-                    interactionType: Zalrevel.Events.Models.Enums.InteractionType.Uploaded,
-                    message: "Session Upload",
-                    eventType: Zalrevel.Events.Models.Enums.EventType.Info,
+                    pageName: nameof(SessionUploadingManager),
+                    interactionType: Zalrevel.Events.Models.Enums.InteractionType.Stop,
+                    elementName: "Session Upload",
+                    eventType: Zalrevel.Events.Models.Enums.EventType.UserInteraction,
                     "CANCELED");
 
                 HandleDisacrdForUploadedSession();
@@ -265,10 +258,10 @@ namespace TeamReporter.App.Shared.Services
             catch (Exception ex)
             {
                 AnalyticProvider.TrackEvent(
-                    source: nameof(SessionUploadingManager),
-                    interactionType: Zalrevel.Events.Models.Enums.InteractionType.Uploaded,
-                    message: "Session Upload",
-                    eventType: Zalrevel.Events.Models.Enums.EventType.Info,
+                    pageName: nameof(SessionUploadingManager),
+                    interactionType: Zalrevel.Events.Models.Enums.InteractionType.Stop,
+                    elementName: "Session Upload",
+                    eventType: Zalrevel.Events.Models.Enums.EventType.UserInteraction,
                     "FAILED");
 
                 // When the user is no longer authenticated, the failure ends silently with no
@@ -285,10 +278,10 @@ namespace TeamReporter.App.Shared.Services
                 if (isRetry)
                 {
                     AnalyticProvider.TrackEvent(
-                        source: nameof(SessionUploadingManager),
-                        interactionType: Zalrevel.Events.Models.Enums.InteractionType.Retry,
-                        message: "Retry Upload",
-                        eventType: Zalrevel.Events.Models.Enums.EventType.Info);
+                        pageName: nameof(SessionUploadingManager),
+                        interactionType: Zalrevel.Events.Models.Enums.InteractionType.Start,
+                        elementName: "Retry Upload",
+                        eventType: Zalrevel.Events.Models.Enums.EventType.UserInteraction);
 
                     // The retry reruns the whole sequence from new credentials. Earlier uploaded
                     // files are not reused.
@@ -430,6 +423,15 @@ namespace TeamReporter.App.Shared.Services
                 RegionEndpoint = endpoint,
                 UseAccelerateEndpoint = true
             };
+
+            // A storage endpoint named by the setting replaces the regional one.
+            if (UriConstants.S3ServiceUrl != null)
+            {
+                config.UseAccelerateEndpoint = false;
+                config.ServiceURL = UriConstants.S3ServiceUrl;
+                config.ForcePathStyle = true;
+                config.AuthenticationRegion = credentials.Region;
+            }
 
             // The stored names are resolved to local file paths. The same names were sent to the
             // server in GetCredentials.

@@ -196,6 +196,21 @@ namespace Zalrevel.Ble.Constants.Enums
         SoundsTrainer = 58,
 
         [Description("AED Trainer NG")]
-        AedTrainerNg = 59
+        AedTrainerNg = 59,
+
+        [Description("SkillGuide")]
+        SkillGui = 60,
+
+        [Description("SkillGuide Adult")]
+        SkillGuiAdult = 61,
+
+        [Description("SkillGuide Child")]
+        SkillGuiChild = 62,
+
+        [Description("SkillGuide Baby")]
+        SkillGuiBaby = 63,
+
+        [Description("SkillGuide Pad")]
+        SkillGuiPad = 64
     }
 }

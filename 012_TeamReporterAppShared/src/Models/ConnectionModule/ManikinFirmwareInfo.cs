@@ -149,11 +149,11 @@ namespace TeamReporter.App.Shared.Models.ConnectionModule
             var firmwares           = await device.ReadFirmwareInformationAsync();
             // A null list or a missing module type both give Unknown. If a module type appears
             // twice, the first entry wins.
-            var mainBoardAppVersion = firmwares?.FirstOrDefault(m => m.FirmwareModuleType == FirmwareModuleType.STM32)?.Version.ToString() ?? UnknownVersionString;
-            var bLEAppversion       = firmwares?.FirstOrDefault(m => m.FirmwareModuleType == FirmwareModuleType.NRF51)?.Version.ToString() ?? UnknownVersionString;
-            var cPRAppVersion       = firmwares?.FirstOrDefault(m => m.FirmwareModuleType == FirmwareModuleType.STM32)?.Version.ToString() ?? UnknownVersionString;
+            var mainBoardAppVersion = firmwares?.FirstOrDefault(m => m.FirmwareModuleType == FirmwareModuleType.Main)?.Version.ToString() ?? UnknownVersionString;
+            var bLEAppversion       = firmwares?.FirstOrDefault(m => m.FirmwareModuleType == FirmwareModuleType.CprMeterBle)?.Version.ToString() ?? UnknownVersionString;
+            var cPRAppVersion       = firmwares?.FirstOrDefault(m => m.FirmwareModuleType == FirmwareModuleType.Main)?.Version.ToString() ?? UnknownVersionString;
             var cpr_bootloader      = UnknownVersionString;
-            var libVersion          = firmwares?.FirstOrDefault(m => m.FirmwareModuleType == FirmwareModuleType.NRF52)?.Version.ToString() ?? UnknownVersionString;
+            var libVersion          = firmwares?.FirstOrDefault(m => m.FirmwareModuleType == FirmwareModuleType.CanModule)?.Version.ToString() ?? UnknownVersionString;
 
             // Each assignment raises its own event, and only if that value changed.
             BLEAppVersion = bLEAppversion;

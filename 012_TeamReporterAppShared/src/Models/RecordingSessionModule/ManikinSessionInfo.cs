@@ -340,9 +340,9 @@ namespace TeamReporter.App.Shared.Models.RecordingSessionModule
         }
 
         /// <summary>
-        /// Stalled still counts as started. Only Active and Stalled return true.
+        /// Paused still counts as started. Only Start and Pause return true.
         /// </summary>
-        public bool IsSessionStarted => SessionState == SessionControlCommand.Active || SessionState == SessionControlCommand.Stalled;
+        public bool IsSessionStarted => SessionState == SessionControlCommand.Start || SessionState == SessionControlCommand.Pause;
 
         public bool HasUpdatedScore
         {
@@ -543,7 +543,7 @@ namespace TeamReporter.App.Shared.Models.RecordingSessionModule
             var lastShockEventTimeStamp = LastEventStartTimeStamp;
 
             CompressionRateValue = newValue.CompressionRate;
-            IsGoodHandPosition = newValue.HandPosition == HandPosition.Correct;
+            IsGoodHandPosition = newValue.HandPosition == HandPosition.Ok;
 
             CompressionCompleteEvent = newValue;
             LastEventEndTime = DateTime.UtcNow;
@@ -824,50 +824,34 @@ namespace TeamReporter.App.Shared.Models.RecordingSessionModule
             // leave it at its default.
             switch (newValue.FeedbackType)
             {
-                case FeedbackType.SlowerCompression:
+                case FeedbackType.CompressionRateTooFast:
                 {
                     compressionViewFeedback.CompressionStackFeedback = CompressionStackFeedback.SlowerCompression;
                     break;
                 }
 
-                case FeedbackType.FasterCompression:
+                case FeedbackType.CompressionRateTooSlow:
                 {
                     compressionViewFeedback.CompressionStackFeedback = CompressionStackFeedback.FasterCompression;
                     break;
                 }
 
-                case FeedbackType.HarderCompression:
+                case FeedbackType.CompressionDepthTooShallow:
                 {
                     compressionViewFeedback.CompressionStackFeedback = CompressionStackFeedback.HarderCompression;
                     break;
                 }
 
-                // Inactivity and Compression feedback only switch CompressionInactivity: on for
+                // CPR and compression inactivity feedback only switch CompressionInactivity: on for
                 // any nonzero level, off for level 0.
-                case FeedbackType.Inactivity:
-                case FeedbackType.Compression:
+                case FeedbackType.CprInactivity:
+                case FeedbackType.CompressionInactivity:
                 {
                     CompressionInactivity = newValue.FeedbackLevel != 0;
                     break;
                 }
 
-                case FeedbackType.Ventilation:
-                {
-                    break;
-                }
-                case FeedbackType.Correct:
-                {
-                    break;
-                }
-                case FeedbackType.Ready:
-                {
-                    break;
-                }
-                case FeedbackType.Off:
-                {
-                    break;
-                }
-                case FeedbackType.Battery:
+                case FeedbackType.VentilationInactivity:
                 {
                     break;
                 }

@@ -1,4 +1,3 @@
-using TeamReporter.App.Shared.ViewModels.MenuModule;
 
 namespace TeamReporter.App.Shared.Models.WelcomeModule
 {

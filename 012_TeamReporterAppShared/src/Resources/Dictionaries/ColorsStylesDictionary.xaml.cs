@@ -1,6 +1,5 @@
 namespace TeamReporter.App.Shared.Resources.Dictionaries
 {
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Resources/Dictionaries/ColorsStylesDictionary.xaml")]
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class ColorsStyleDictionary : global::Xamarin.Forms.ResourceDictionary
     {

@@ -2,7 +2,6 @@ using TeamReporter.App.Shared.Converters;
 
 namespace TeamReporter.App.Shared.Resources.Dictionaries
 {
-    [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Resources/Dictionaries/ConvertersDictionary.xaml")]
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class ConvertersDictionary : global::Xamarin.Forms.ResourceDictionary
     {

@@ -96,7 +96,7 @@ namespace TeamReporter.App.Shared.ViewModels.LoginModule
             {
                 IsBusy = true;
                 // Tracked before the call, so the click is logged even when the request fails.
-                AnalyticProvider.TrackEvent("ForgotPasswordPage", Zalrevel.Events.Models.Enums.InteractionType.Click, "SendPasswordReset Button", Zalrevel.Events.Models.Enums.EventType.ForgotPassword);
+                AnalyticProvider.TrackEvent("ForgotPasswordPage", Zalrevel.Events.Models.Enums.InteractionType.Click, "SendPasswordReset Button", Zalrevel.Events.Models.Enums.EventType.UserInteraction);
                 await authenticationService.SendPasswordReset(OrganizationId, SelectedRegion, Email);
                 // Kept on the current user so the wait-for-mail screen can show or reuse the
                 // values the reset was sent for.

@@ -1,4 +1,5 @@
 using System;
+using Autofac;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
@@ -111,9 +112,9 @@ namespace TeamReporter.App.Shared.ViewModels.LoginModule
         {
             AnalyticProvider.TrackEvent(
               "LoginPage",
-              Zalrevel.Events.Models.Enums.InteractionType.Tap,
+              Zalrevel.Events.Models.Enums.InteractionType.Click,
               "Forgot Password Button",
-              Zalrevel.Events.Models.Enums.EventType.Action);
+              Zalrevel.Events.Models.Enums.EventType.UserInteraction);
 
             await Application.Current.MainPage.Navigation.PushAsync(new ForgotPasswordPage());
         }
@@ -138,9 +139,9 @@ namespace TeamReporter.App.Shared.ViewModels.LoginModule
 
                 AnalyticProvider.TrackEvent(
                    "LoginPage",
-                   Zalrevel.Events.Models.Enums.InteractionType.Tap,
+                   Zalrevel.Events.Models.Enums.InteractionType.Click,
                    "Login Button",
-                   Zalrevel.Events.Models.Enums.EventType.Action);
+                   Zalrevel.Events.Models.Enums.EventType.UserInteraction);
 
                 //rest request
                 await authenticationService.Login(Email, Password, OrganizationId);
@@ -179,9 +180,9 @@ namespace TeamReporter.App.Shared.ViewModels.LoginModule
         {
             AnalyticProvider.TrackEvent(
                  "LoginPage",
-                 Zalrevel.Events.Models.Enums.InteractionType.Tap,
+                 Zalrevel.Events.Models.Enums.InteractionType.Click,
                  "SignUp Button",
-                 Zalrevel.Events.Models.Enums.EventType.Action);
+                 Zalrevel.Events.Models.Enums.EventType.UserInteraction);
 
             await NavigateToSignUpPage();
         }
@@ -197,7 +198,7 @@ namespace TeamReporter.App.Shared.ViewModels.LoginModule
             {
                 // The extra "Trial" argument marks this event as trial-mode entry. It is logged
                 // only when the user accepts the unsaved-session warning.
-                AnalyticProvider.TrackEvent("LoginPage", Zalrevel.Events.Models.Enums.InteractionType.Tap, "Skip Button", Zalrevel.Events.Models.Enums.EventType.Action, "Trial");
+                AnalyticProvider.TrackEvent("LoginPage", Zalrevel.Events.Models.Enums.InteractionType.Click, "Skip Button", Zalrevel.Events.Models.Enums.EventType.UserInteraction, "Trial");
 
                 await Application.Current.MainPage.Navigation.PushAsync(new SessionLandingPage());
             }

@@ -80,9 +80,9 @@ namespace TeamReporter.App.Shared.ViewModels.LoginModule
 
             AnalyticProvider.TrackEvent(
                  "SignUpPage",
-                 Zalrevel.Events.Models.Enums.InteractionType.Tap,
+                 Zalrevel.Events.Models.Enums.InteractionType.Click,
                  "CreateUser Button",
-                 Zalrevel.Events.Models.Enums.EventType.Action);
+                 Zalrevel.Events.Models.Enums.EventType.UserInteraction);
 
             //navigate to waiting page
             await Application.Current.MainPage.Navigation.PushAsync(new WaitingForMailActivationPage());

@@ -1,8 +1,10 @@
 using System;
+using Autofac;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Zalrevel.Events.Models.Enums;
+using InteractionType = Zalrevel.Events.Models.Enums.InteractionType;
 using TeamReporter.App.Shared.AOP.Attributes;
 using TeamReporter.App.Shared.Commands;
 using TeamReporter.App.Shared.Services;
@@ -79,7 +81,7 @@ namespace TeamReporter.App.Shared.ViewModels.LoginModule
         {
             try
             {
-                AnalyticProvider.TrackEvent("WaitingForMailActivationPage", InteractionType.NoneAvailable, "Resend Activation Button", EventType.SendLogCompleted);
+                AnalyticProvider.TrackEvent("WaitingForMailActivationPage", InteractionType.Click, "Resend Activation Button", EventType.UserInteraction);
                 // The null-conditionals pass nulls instead of throwing if the forgot-password info
                 // has already been reset by going back.
                 await authenticationService.SendPasswordReset(

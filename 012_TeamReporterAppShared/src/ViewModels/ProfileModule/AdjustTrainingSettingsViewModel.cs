@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Autofac;
 using Zalrevel.Events.Models.Enums;
+using InteractionType = Zalrevel.Events.Models.Enums.InteractionType;
 using MvvmHelpers.Commands;
 using TeamReporter.App.Shared.AOP.Attributes;
 using TeamReporter.App.Shared.Constants;
@@ -223,9 +224,9 @@ namespace TeamReporter.App.Shared.ViewModels.ProfileModule
 
             AnalyticProvider.TrackEvent(
                 nameof(AdjustTrainingSettingsViewModel),
-                InteractionType.TouchDown,
+                InteractionType.Press,
                 "Select Guideline Button",
-                EventType.Select,
+                EventType.UserInteraction,
                 CurrentGuideline.ToString());
         }
 
@@ -242,9 +243,9 @@ namespace TeamReporter.App.Shared.ViewModels.ProfileModule
 
                 AnalyticProvider.TrackEvent(
                     nameof(AdjustTrainingSettingsViewModel),
-                    InteractionType.TouchDown,
+                    InteractionType.Press,
                     "Reset Button",
-                    EventType.Select);
+                    EventType.UserInteraction);
 
                 alertDialogService.Toast(TrainingSettingsResource.SettingsHasRestoredToDefault);
             }
@@ -264,9 +265,9 @@ namespace TeamReporter.App.Shared.ViewModels.ProfileModule
 
                 AnalyticProvider.TrackEvent(
                     nameof(AdjustTrainingSettingsViewModel),
-                    InteractionType.TouchDown,
+                    InteractionType.Press,
                     "Save Button",
-                    EventType.Select);
+                    EventType.UserInteraction);
 
                 alertDialogService.Toast(TrainingSettingsResource.ChangesHasApplied);
             }

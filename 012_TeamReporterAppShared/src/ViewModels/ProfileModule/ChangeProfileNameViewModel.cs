@@ -1,8 +1,8 @@
 using System;
 using Zalrevel.Events.Models.Enums;
+using InteractionType = Zalrevel.Events.Models.Enums.InteractionType;
 using Autofac;
 using TeamReporter.App.Shared.Commands;
-using TeamReporter.App.Shared.Commands.Base;
 using TeamReporter.App.Shared.Services;
 using System.Windows.Input;
 using TeamReporter.App.Shared.Extensions;
@@ -92,9 +92,9 @@ namespace TeamReporter.App.Shared.ViewModels.ProfileModule
                     
                     AnalyticProvider.TrackEvent(
                         nameof(ChangeProfileNameViewModel),
-                        InteractionType.TouchDown,
+                        InteractionType.Press,
                         "Save Button",
-                        EventType.Select);
+                        EventType.UserInteraction);
                     
                     await alertDialogService.AlertAsync(string.Empty,
                         "Your name was successfully changed",

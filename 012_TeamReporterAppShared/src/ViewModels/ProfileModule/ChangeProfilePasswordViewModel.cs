@@ -101,7 +101,7 @@ namespace TeamReporter.App.Shared.ViewModels.ProfileModule
                 // written only once the server has accepted it.
                 await SecureStorage.SetAsync(ApplicationPreferences.PasswordSecureStorageKey, NewPassword);
 
-				AnalyticProvider.TrackEvent(nameof(ChangeProfilePasswordViewModel), Zalrevel.Events.Models.Enums.InteractionType.User, "Save Button");
+				AnalyticProvider.TrackEvent(nameof(ChangeProfilePasswordViewModel), Zalrevel.Events.Models.Enums.InteractionType.Click, "Save Button");
 
 				await alertDialogService.AlertAsync(string.Empty, "Your password was successfully changed", "Ok");
 

@@ -53,7 +53,7 @@ namespace TeamReporter.App.Shared.ViewModels.ProfileModule
 				IsBusy = true;
 
 				// The event is tracked before sending, so it is counted even when the send fails.
-				AnalyticProvider.TrackEvent(nameof(FeedbackViewModel), Zalrevel.Events.Models.Enums.InteractionType.User, "Send Button");
+				AnalyticProvider.TrackEvent(nameof(FeedbackViewModel), Zalrevel.Events.Models.Enums.InteractionType.Click, "Send Button");
 
 				// FeedbackText is passed as is, so null or empty text is not stopped here. Success
 				// shows no message and stays on the page.

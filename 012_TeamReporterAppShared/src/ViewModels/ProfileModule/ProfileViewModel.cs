@@ -2,6 +2,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
 using TeamReporter.App.Shared.AOP.Attributes;
+using TeamReporter.App.Shared.Extensions;
 using Xamarin.Forms;
 using TeamReporter.App.Shared.Commands;
 using System.Windows.Input;
@@ -140,7 +141,7 @@ namespace TeamReporter.App.Shared.ViewModels.ProfileModule
                     {
                         Application.Current.MainPage.Navigation.RemovePage(TabRoot[b]);
                     }
-                    AnalyticProvider.TrackEvent("FeedbackViewModel", Zalrevel.Events.Models.Enums.InteractionType.UserInteraction_Button, "ProfileViewModel Button", Zalrevel.Events.Models.Enums.EventType.Ready, null);
+                    AnalyticProvider.TrackEvent("FeedbackViewModel", Zalrevel.Events.Models.Enums.InteractionType.Click, "ProfileViewModel Button", Zalrevel.Events.Models.Enums.EventType.UserInteraction, null);
                 }
                 catch 
                 {

@@ -6,6 +6,7 @@ namespace TeamReporter.App.Shared.ViewModels.RecordingSessionModule
     using Xamarin.Forms;
     using System.Collections.Generic;
     using Zalrevel.Events.Models.Enums;
+    using InteractionType = Zalrevel.Events.Models.Enums.InteractionType;
     using Autofac;
     using Zalrevel.Ble.ServiceDefinitions;
     using Zalrevel.Ble.ServiceDefinitions.AedLink;
@@ -45,7 +46,7 @@ namespace TeamReporter.App.Shared.ViewModels.RecordingSessionModule
                 // then follows the value read back from the device, not the value that was
                 // requested.
                 aedLinkService
-                    .SetCurrentRhythm(ManikinManager.Current.Device, AedEcgRhythms.Vf)
+                    .SetCurrentRhythm(ManikinManager.Current.Device, AedEcgRhythms.VentricularFibrillation)
                     .ContinueWith(async r => UpdateEcgRhytm(await AedLinkServiceDefinition.EcgRhythm.ReadAsync(ManikinManager.Current.Device, false)));
 
                 var data = UserManager.Current.RestoreShockLinkButtonData();
@@ -54,36 +55,36 @@ namespace TeamReporter.App.Shared.ViewModels.RecordingSessionModule
                 {
                     new ShockLinkButtonModel
                     {
-                        Rhytm = (int)AedEcgRhythms.Sinus,
+                        Rhytm = (int)AedEcgRhythms.NormalSinusRhythm,
                         Text = "Sinus",
-                        Priority = GetPriority((int)AedEcgRhythms.Sinus, data),
+                        Priority = GetPriority((int)AedEcgRhythms.NormalSinusRhythm, data),
                         SelectedStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_sinus_enabled.png"),
                         DefaultStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_sinus.png"),
                         AwaitingStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_sinus_awaiting.png"),
                     },
                     new ShockLinkButtonModel
                     {
-                        Rhytm = (int)AedEcgRhythms.Vf,
+                        Rhytm = (int)AedEcgRhythms.VentricularFibrillation,
                         Text = "VF",
-                        Priority = GetPriority((int)AedEcgRhythms.Vf, data),
+                        Priority = GetPriority((int)AedEcgRhythms.VentricularFibrillation, data),
                         SelectedStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_vf_enabled.png"),
                         DefaultStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_vf.png"),
                         AwaitingStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_vf_awaiting.png"),
                     },
                     new ShockLinkButtonModel
                     {
-                        Rhytm = (int)AedEcgRhythms.VtFast,
+                        Rhytm = (int)AedEcgRhythms.FastVentricularTachycardia,
                         Text = "VT Fast",
-                        Priority = GetPriority((int)AedEcgRhythms.VtFast, data),
+                        Priority = GetPriority((int)AedEcgRhythms.FastVentricularTachycardia, data),
                         SelectedStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_vt_fast_enabled.png"),
                         DefaultStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_vt_fast.png"),
                         AwaitingStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_vt_fast_awaiting.png"),
                     },
                     new ShockLinkButtonModel
                     {
-                        Rhytm = (int)AedEcgRhythms.VtSlow,
+                        Rhytm = (int)AedEcgRhythms.SlowVentricularTachycardia,
                         Text = "VT Slow",
-                        Priority = GetPriority((int)AedEcgRhythms.VtSlow, data),
+                        Priority = GetPriority((int)AedEcgRhythms.SlowVentricularTachycardia, data),
                         SelectedStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_vt_slow_enabled.png"),
                         DefaultStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_vt_slow.png"),
                         AwaitingStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_vt_slow_awaiting.png")
@@ -100,27 +101,27 @@ namespace TeamReporter.App.Shared.ViewModels.RecordingSessionModule
                     },
                     new ShockLinkButtonModel
                     {
-                        Rhytm = (int)AedEcgRhythms.Pea,
+                        Rhytm = (int)AedEcgRhythms.PeaMode,
                         Text = "PEA",
-                        Priority = GetPriority((int)AedEcgRhythms.Pea, data),
+                        Priority = GetPriority((int)AedEcgRhythms.PeaMode, data),
                         SelectedStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_pea_enabled.png"),
                         DefaultStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_pea.png"),
                         AwaitingStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_pea_awaiting.png"),
                     },
                     new ShockLinkButtonModel
                     {
-                        Rhytm = (int)AedEcgRhythms.Brady,
+                        Rhytm = (int)AedEcgRhythms.Bradycardia,
                         Text = "Brady",
-                        Priority = GetPriority((int)AedEcgRhythms.Brady, data),
+                        Priority = GetPriority((int)AedEcgRhythms.Bradycardia, data),
                         SelectedStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_brady_enabled.png"),
                         DefaultStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_brady.png"),
                         AwaitingStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_brady_awaiting.png"),
                     },
                     new ShockLinkButtonModel
                     {
-                        Rhytm = (int)AedEcgRhythms.Svt,
+                        Rhytm = (int)AedEcgRhythms.SupraventricularTachycardia,
                         Text = "SVT",
-                        Priority = GetPriority((int)AedEcgRhythms.Svt, data),
+                        Priority = GetPriority((int)AedEcgRhythms.SupraventricularTachycardia, data),
                         SelectedStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_svt_enabled.png"),
                         DefaultStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_svt.png"),
                         AwaitingStateImageSource = EmbeddedResourceHelper.GetShocklinkImageSource("ic_svt_awaiting.png"),
@@ -271,12 +272,12 @@ namespace TeamReporter.App.Shared.ViewModels.RecordingSessionModule
         {
             // Rhythm changes reported by the session, including ones not started here, update the
             // selection.
-            if (e.PropertyName == nameof(ManikinSession.EcgRhythm))
+            if (e.PropertyName == nameof(ManikinSessionInfo.EcgRhythm))
             {
                 UpdateEcgRhytm(ManikinManager.Current.SessionInfo.EcgRhythm);
             }
 
-            if (e.PropertyName == nameof(ManikinSession.ShockDelivered))
+            if (e.PropertyName == nameof(ManikinSessionInfo.ShockDelivered))
             {
                 if (AwaitingRhytm != 0)
                 {

@@ -3,6 +3,7 @@ using Zalrevel.Ble.ServiceDefinitions;
 using Zalrevel.Ble.ServiceDefinitions.Guideline;
 using Zalrevel.Events.Models.Common;
 using Zalrevel.Events.Models.Enums;
+using InteractionType = Zalrevel.Events.Models.Enums.InteractionType;
 using Zalrevel.TeamReporter.SummaryVideoLabelCreator;
 using Zalrevel.TeamReporter.SummaryVideoLabelCreator.Abstractions;
 using Zalrevel.TeamReporter.SummaryVideoLabelCreator.Extensions;
@@ -19,7 +20,6 @@ using TeamReporter.App.Shared.AOP.Attributes;
 using TeamReporter.App.Shared.Commands;
 using TeamReporter.App.Shared.Extensions;
 using TeamReporter.App.Shared.Helpers;
-using TeamReporter.App.Shared.Interfaces;
 using TeamReporter.App.Shared.Models.SummaryModule;
 using TeamReporter.App.Shared.Models.RecordingSessionModule;
 using TeamReporter.App.Shared.Services;
@@ -30,10 +30,8 @@ using Xamarin.Essentials;
 using TeamReporter.App.Shared.Localization.ConnectionModule;
 using TeamReporter.App.Shared.Localization.RecordingSessionModule;
 using TeamReporter.App.Shared.Localization.SetupCameraModule;
-using TeamReporter.App.Shared.Services.Analytic;
 using TeamReporter.App.Shared.ViewModels.TrainingSettingsModule;
 using TeamReporter.App.Shared.Views.Pages.RecordingSessionModule;
-using TeamReporter.App.Shared.Views.Pages.TrainingSettingsModule;
 using TeamReporter.DataBase.Models;
 
 namespace TeamReporter.App.Shared.ViewModels.SetupCameraModule
@@ -329,7 +327,7 @@ namespace TeamReporter.App.Shared.ViewModels.SetupCameraModule
 
         private async Task GoBack(int selectedTab = 0)
         {
-            AnalyticProvider.TrackEvent("SetupCameraPage", InteractionType.Touch, "Back Button", EventType.UserAction);
+            AnalyticProvider.TrackEvent("SetupCameraPage", InteractionType.Press, "Back Button", EventType.UserInteraction);
             var sessionLandingPage = await NavigationHelper.PopPagesUntil<SessionLandingPage>();
             sessionLandingPage?.ChangeSelectedTab(selectedTab);
         }
@@ -342,8 +340,8 @@ namespace TeamReporter.App.Shared.ViewModels.SetupCameraModule
                 IsRecordButtonChecked = false;
                 CameraState = CameraStates.TimerView;
 
-                AnalyticProvider.TrackEvent("SetupCameraPage", InteractionType.Touch, "StartPreRecording Button", EventType.UserAction);
-                AnalyticProvider.TrackEvent("SetupCameraPage", InteractionType.Touch, "CountDown Button", EventType.UserAction, "Start");
+                AnalyticProvider.TrackEvent("SetupCameraPage", InteractionType.Press, "StartPreRecording Button", EventType.UserInteraction);
+                AnalyticProvider.TrackEvent("SetupCameraPage", InteractionType.Press, "CountDown Button", EventType.UserInteraction, "Start");
 
                 // StartTimerAsync returns true when the countdown runs out or is skipped through
                 // SkipTimer. It returns false when CloseTimer cancels it, and then the screen goes
@@ -529,7 +527,7 @@ namespace TeamReporter.App.Shared.ViewModels.SetupCameraModule
             // A skip finishes the countdown with the result true, so StartStopRecording goes on to
             // start the session.
             countdownTimer.StopTimerWithResult(true);
-            AnalyticProvider.TrackEvent("SetupCameraPage", InteractionType.Touch, "CountDownSkipped Button", EventType.UserAction, CountdownTimerCounter.TotalSeconds.ToString("F0"));
+            AnalyticProvider.TrackEvent("SetupCameraPage", InteractionType.Press, "CountDownSkipped Button", EventType.UserInteraction, CountdownTimerCounter.TotalSeconds.ToString("F0"));
         }
 
         private void CloseTimer()
@@ -540,7 +538,7 @@ namespace TeamReporter.App.Shared.ViewModels.SetupCameraModule
             // that the next attempt begins again from 10 seconds.
             countdownTimer.StopTimerWithResult(false);
 
-            AnalyticProvider.TrackEvent("SetupCameraPage", InteractionType.Touch, "CountDown Button", EventType.UserAction, "Close");
+            AnalyticProvider.TrackEvent("SetupCameraPage", InteractionType.Press, "CountDown Button", EventType.UserInteraction, "Close");
 
             InitializeTimerCounters();
         }
@@ -565,7 +563,7 @@ namespace TeamReporter.App.Shared.ViewModels.SetupCameraModule
             sessionData.CurrentSessionData.Bookmarks.Add(new BookmarkModel
             {
                 TimeStampInMs = (DateTime.UtcNow - sessionData.CurrentSessionData.SessionStartTime).TotalMilliseconds,
-                Type = isLike ? BookmarkType.Like : BookmarkType.Dislike
+                Type = isLike ? BookmarkType.Positive : BookmarkType.Negative
             });
 
             // The like or dislike feedback stays on screen for only 100 ms.
@@ -665,7 +663,7 @@ namespace TeamReporter.App.Shared.ViewModels.SetupCameraModule
                     CprProtocol = CprProtocol.Aha2020,
                     ExpectedDurationS = Convert.ToInt32(SessionRecordingManager.Current.SessionTime.TotalMilliseconds),
                     DurationMs = Convert.ToInt32(SessionRecordingManager.Current.SavedSessionTime.TotalMilliseconds),
-                    Type = SessionRecordingManager.Current.SessionType == SessionType.Training
+                    Type = SessionRecordingManager.Current.SessionType == SessionType.Train
                         ? "Training"
                         : "Assessment",
                 };

@@ -13,6 +13,7 @@ using TeamReporter.App.Shared.Services;
 using TeamReporter.App.Shared.Views.Pages.SessionFeedModule;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Command = Xamarin.Forms.Command;
 
 namespace TeamReporter.App.Shared.ViewModels.SummaryModule
 {
@@ -204,7 +205,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
         [AsyncErrorHandler]
         private async Task OnDiscardSession()
         {
-            AnalyticProvider.TrackEvent(nameof(DebriefViewModel), Zalrevel.Events.Models.Enums.InteractionType.Button, "Delete Button", Zalrevel.Events.Models.Enums.EventType.Tap);
+            AnalyticProvider.TrackEvent(nameof(DebriefViewModel), Zalrevel.Events.Models.Enums.InteractionType.Click, "Delete Button", Zalrevel.Events.Models.Enums.EventType.UserInteraction);
 
             // A new token source is created on every discard attempt and passed to the dialog. The
             // previous one is replaced without being cancelled.
@@ -219,11 +220,11 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
             // branch changes state or navigates.
             if (!resultAlert)
             {
-                AnalyticProvider.TrackEvent(nameof(DebriefViewModel), Zalrevel.Events.Models.Enums.InteractionType.Button, "Modal Warning - KeepIt Button", Zalrevel.Events.Models.Enums.EventType.Tap);
+                AnalyticProvider.TrackEvent(nameof(DebriefViewModel), Zalrevel.Events.Models.Enums.InteractionType.Click, "Modal Warning - KeepIt Button", Zalrevel.Events.Models.Enums.EventType.UserInteraction);
             }
             else
             {
-                AnalyticProvider.TrackEvent(nameof(DebriefViewModel), Zalrevel.Events.Models.Enums.InteractionType.Button, "Modal Warning - Delete Button", Zalrevel.Events.Models.Enums.EventType.Tap);
+                AnalyticProvider.TrackEvent(nameof(DebriefViewModel), Zalrevel.Events.Models.Enums.InteractionType.Click, "Modal Warning - Delete Button", Zalrevel.Events.Models.Enums.EventType.UserInteraction);
                 // Clear the pending flag before navigating, so a session the user deleted is not
                 // offered again.
                 Preferences.Set(ApplicationPreferences.HasPendingSession, false);

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Windows.Input;
 using Zalrevel.Life.Charts;
 using Zalrevel.Life.Charts.Abstractions;
+using Zalrevel.Life.Charts.Abstractions.Axis;
+using Zalrevel.Life.Charts.Abstractions.Chart;
 using Zalrevel.TeamReporter.SummaryVideoLabelCreator;
 using Zalrevel.TeamReporter.SummaryVideoLabelCreator.Abstractions;
 using Zalrevel.TeamReporter.SummaryVideoLabelCreator.DataProcessing;
@@ -909,9 +911,9 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
             // opens on the same tab.
             MenuManager.Current.CurrentDebriefTab = (int)SelectedItem;
             AnalyticProvider.TrackEvent(nameof(SummaryVideoReviewViewModel),
-                Zalrevel.Events.Models.Enums.InteractionType.Tab,
+                Zalrevel.Events.Models.Enums.InteractionType.Click,
                 selectedItem.ToString(),
-                Zalrevel.Events.Models.Enums.EventType.ViewApperared
+                Zalrevel.Events.Models.Enums.EventType.UserInteraction
             );
         }
 
@@ -1118,7 +1120,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
             // Leading non-compression events are skipped, so the list is either empty or starts
             // with a compression. Events with the same start time are kept once.
             var cprEvents = CprEvents
-                .SkipWhile(x => x.EventType != EventType.ManualCompression)
+                .SkipWhile(x => x.EventType != EventType.Compression)
                 .DistinctBy(x => x.EventStartTime)
                 .ToList();
 
@@ -1139,9 +1141,9 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
             foreach (var currentEvent in cprEvents)
             {
                 //put the start 
-                if (previousEvent.EventType != EventType.ManualCompression)
+                if (previousEvent.EventType != EventType.Compression)
                 {
-                    if (currentEvent.EventType == EventType.ManualCompression)
+                    if (currentEvent.EventType == EventType.Compression)
                     {
                         isPreviousGood = currentEvent.GoodHandPosition;
                         startTime = ConvertMsToDateTime(currentEvent.EventStartTime);
@@ -1151,7 +1153,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
                     continue;
                 }
 
-                if (currentEvent.EventType == EventType.ManualCompression)
+                if (currentEvent.EventType == EventType.Compression)
                 {
                     if (currentEvent.GoodHandPosition != isPreviousGood)
                     {
@@ -1178,7 +1180,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
             }
 
             // Fixes hand position area not extending to last compression
-            if (cprEvents.LastOrDefault().EventType == EventType.ManualCompression)
+            if (cprEvents.LastOrDefault().EventType == EventType.Compression)
             {
                 endTime = ConvertMsToDateTime(previousEvent.EventEndTime);
                 var axisArea = new HandPositionAreaModel(startTime, endTime, previousEvent.GoodHandPosition);
@@ -1193,7 +1195,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
             // This uses the same filtering as the hand position axis, so rate segments and hand
             // position areas start from the same events.
             var cprEvents = CprEvents
-                .SkipWhile(x => x.EventType != EventType.ManualCompression)
+                .SkipWhile(x => x.EventType != EventType.Compression)
                 .DistinctBy(x => x.EventStartTime)
                 .ToList();
 
@@ -1210,9 +1212,9 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
             foreach (var currentEvent in cprEvents)
             {
                 //put the start 
-                if (previousEvent.EventType != EventType.ManualCompression)
+                if (previousEvent.EventType != EventType.Compression)
                 {
-                    if (currentEvent.EventType == EventType.ManualCompression)
+                    if (currentEvent.EventType == EventType.Compression)
                     {
                         currentPath = new RatePathModel(false);
                     }
@@ -1223,7 +1225,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
                     }
                 }
 
-                if (currentEvent.EventType == EventType.ManualCompression)
+                if (currentEvent.EventType == EventType.Compression)
                 {
                     currentPath.Add(new ChartPoint(ConvertMsToDateTime(currentEvent.EventStartTime), GetRateChartScaledValue(currentEvent.Rate)));
                 }
@@ -1237,7 +1239,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
 
             // A run that continues to the last event has no closing gap, so it is added here
             // without an end point.
-            if (cprEvents.LastOrDefault().EventType == EventType.ManualCompression)
+            if (cprEvents.LastOrDefault().EventType == EventType.Compression)
             {
                 paths.Add(currentPath);
             }

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Autofac;
 using Zalrevel.Events.Models.Enums;
+using InteractionType = Zalrevel.Events.Models.Enums.InteractionType;
 using TeamReporter.App.Shared.AOP;
 using TeamReporter.App.Shared.AOP.Attributes;
 using TeamReporter.App.Shared.Commands;
@@ -161,7 +162,7 @@ namespace TeamReporter.App.Shared.ViewModels.TrainingSettingsModule
             var sessionType = type == SessionType.Train ? "Train Button" : "Assessment Button";
             // The reported time is TrainingSessionTime in milliseconds even for assessments, whose
             // recorded time differs.
-            AnalyticProvider.TrackEvent("SessionLandingPage", InteractionType.Button, sessionType, EventType.DateClickedEvent, TrainingSessionTime.TotalMilliseconds.ToString());
+            AnalyticProvider.TrackEvent("SessionLandingPage", InteractionType.Click, sessionType, EventType.UserInteraction, TrainingSessionTime.TotalMilliseconds.ToString());
             // When already connected, permission prompts and the connection page are skipped.
             if(ManikinManager.Current.IsConnected)
             {

@@ -166,7 +166,7 @@ namespace TeamReporter.App.Shared.Views.Controls {
           WidthRequest = iconSize,
           HeightRequest = 20,
           HorizontalOptions = LayoutOptions.Start,
-          Source = bookmark.Type == BookmarkType.FORWARD 
+          Source = bookmark.Type == BookmarkType.Positive 
           ? EmbeddedResourceHelper.GetSvgSource("SummaryModule.bookmark_green") 
           : EmbeddedResourceHelper.GetSvgSource("SummaryModule.bookmark_red"), 
           TranslationX=x-iconSize/2

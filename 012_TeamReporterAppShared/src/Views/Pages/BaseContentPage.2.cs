@@ -3,12 +3,15 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using Zalrevel.Events.Models;
 using Zalrevel.Events.Models.Enums;
+using InteractionType = Zalrevel.Events.Models.Enums.InteractionType;
 using Plugin.DeviceOrientation;
 using Plugin.DeviceOrientation.Abstractions;
 using TeamReporter.App.Shared.Helpers;
 using TeamReporter.App.Shared.Services;
 using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 using Page = Xamarin.Forms.Page;
 
 namespace TeamReporter.App.Shared.Views.Pages
@@ -106,7 +109,7 @@ namespace TeamReporter.App.Shared.Views.Pages
             // Set after base.OnAppearing; OnDisappearing subtracts it to get the visible duration.
             PageAppearingDateTime = DateTime.UtcNow;
 
-            AnalyticProvider.TrackEvent(GetType().Name, InteractionType.System_OnAppearing);
+            AnalyticProvider.TrackEvent(GetType().Name, InteractionType.Open);
         }
 
         protected override void OnDisappearing()
@@ -122,7 +125,7 @@ namespace TeamReporter.App.Shared.Views.Pages
 
             var timeDifference = DateTime.UtcNow - PageAppearingDateTime;
             // The hh format drops whole days, so a 25-hour stay reports as 01:00:00.
-            AnalyticProvider.TrackEvent(GetType().Name, InteractionType.System_OnDissAppearing, interactionValue: timeDifference.ToString(@"hh\:mm\:ss"));
+            AnalyticProvider.TrackEvent(GetType().Name, InteractionType.Close, value: timeDifference.ToString(@"hh\:mm\:ss"));
         }
     }
 }

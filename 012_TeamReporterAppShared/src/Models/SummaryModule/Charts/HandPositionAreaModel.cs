@@ -1,5 +1,6 @@
 using System;
 using Zalrevel.Life.Charts.Abstractions;
+using Zalrevel.Life.Charts.Abstractions.Axis;
 
 namespace TeamReporter.App.Shared.Models.SummaryModule.Charts
 {

@@ -113,7 +113,7 @@ namespace TeamReporter.App.Shared.Views.Components.RecordingSessionModule
             IsExpanded = !IsExpanded;
             // Logged after the toggle, so VISIBLE or INVISIBLE is the new state. ViewContent must
             // be set before the header is tapped, because its runtime type name is read here.
-            AnalyticProvider.TrackEvent("ExpandableView", Zalrevel.Events.Models.Enums.InteractionType.Touch, ViewContent.GetType().Name, Zalrevel.Events.Models.Enums.EventType.ValueChanged, IsExpanded ? "VISIBLE" : "INVISIBLE");
+            AnalyticProvider.TrackEvent("ExpandableView", Zalrevel.Events.Models.Enums.InteractionType.Press, ViewContent.GetType().Name, Zalrevel.Events.Models.Enums.EventType.UserInteraction, IsExpanded ? "VISIBLE" : "INVISIBLE");
         }
         private void OnSizeChanged(object sender, EventArgs e)
         {

@@ -8,6 +8,7 @@ using TeamReporter.App.Shared.ViewModels.SessionFeedModule;
 using TeamReporter.App.Shared.Models.SessionFeedModule;
 using TeamReporter.App.Shared.Views.Pages.SummaryModule;
 using Zalrevel.Events.Models.Enums;
+using InteractionType = Zalrevel.Events.Models.Enums.InteractionType;
 
 namespace TeamReporter.App.Shared.Views.Components.SessionFeedModule
 {
@@ -41,7 +42,7 @@ namespace TeamReporter.App.Shared.Views.Components.SessionFeedModule
             // value is not kept here.
             SessionRecordingManager.RestoreSessionDataFromJson(selectedSession.SessionDataJson);
 
-            AnalyticProvider.TrackEvent("SessionFeedView", InteractionType.Press, "Play Button", EventType.ButtonClick, null);
+            AnalyticProvider.TrackEvent("SessionFeedView", InteractionType.Press, "Play Button", EventType.UserInteraction, null);
 
             await NavigationHelper.OpenModal(new SummaryVideoNewPage(selectedSession, false));
         }

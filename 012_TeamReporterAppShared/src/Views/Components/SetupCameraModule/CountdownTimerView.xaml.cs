@@ -4,7 +4,6 @@ namespace TeamReporter.App.Shared.Views.Components.SetupCameraModule
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlFilePath("Views/Components/SetupCameraModule/CountdownTimerView.xaml")]
     public partial class CountdownTimerView : BaseContentView
     {
         /// <summary>

@@ -6,12 +6,10 @@ using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
 
 using TeamReporter.App.Shared.Constants;
-using TeamReporter.App.Shared.Events;
 using TeamReporter.App.Shared.Extensions;
 using TeamReporter.App.Shared.Helpers;
 using TeamReporter.App.Shared.Localization.SummaryModule;
 using TeamReporter.App.Shared.Services;
-using TeamReporter.App.Shared.Views.Components.AppShellModule;
 using TeamReporter.App.Shared.Views.Controls;
 using TeamReporter.App.Shared.Views.Pages.SessionFeedModule;
 
@@ -148,19 +146,19 @@ namespace TeamReporter.App.Shared.Views.Components.SummaryModule
 
             if (result)
             {
-                TrackEvent("DebriefPage", Zalrevel.Events.Models.Enums.InteractionType.Button, "Modal Warning - SignIn Button");
+                TrackEvent("DebriefPage", Zalrevel.Events.Models.Enums.InteractionType.Click, "Modal Warning - SignIn Button");
 
                 await NavigationHelper.RedirectToPage(new Pages.LoginModule.LoginPage());
             }
             else
             {
-                TrackEvent("DebriefPage", Zalrevel.Events.Models.Enums.InteractionType.Button, "Modal Warning - NotNow Button");
+                TrackEvent("DebriefPage", Zalrevel.Events.Models.Enums.InteractionType.Click, "Modal Warning - NotNow Button");
 
                 var result2 = await Xamarin.Forms.Application.Current.MainPage.DisplayAlert(SummaryResource.SummaryStatisticExitConfimrationDialogTitle, SummaryResource.SummaryStatisticExitConfimrationDialogDescription, SummaryResource.SummaryStatisticExitConfimrationDialogSignInButtonText, SummaryResource.SummaryStatisticExitConfimrationDialogDeleteButtonText);
 
                 if (result2)
                 {
-                    TrackEvent("DebriefPage", Zalrevel.Events.Models.Enums.InteractionType.Button, "Modal Warning - SignIn Button");
+                    TrackEvent("DebriefPage", Zalrevel.Events.Models.Enums.InteractionType.Click, "Modal Warning - SignIn Button");
 
                     await NavigationHelper.RedirectToPage(new Pages.LoginModule.LoginPage());
                 }
@@ -168,7 +166,7 @@ namespace TeamReporter.App.Shared.Views.Components.SummaryModule
                 {
                     Preferences.Set(ApplicationPreferences.HasPendingSession, false);
 
-                    TrackEvent("DebriefPage", Zalrevel.Events.Models.Enums.InteractionType.Button, "Modal Warning - Delete Button");
+                    TrackEvent("DebriefPage", Zalrevel.Events.Models.Enums.InteractionType.Click, "Modal Warning - Delete Button");
 
                     await NavigationHelper.RedirectToPage(new SessionLandingPage());
 

@@ -186,7 +186,7 @@ namespace TeamReporter.App.Shared.Views.Components.SummaryModule
                 };
 
                 // The fill colour is set only for these two session types.
-                if (session == SessionType.CPRFeedback) // Use green for all setting entries except assement
+                if (session == SessionType.Train) // Use green for all setting entries except assement
                 {
                     fill.Color = SKColor.Parse(((Color)Application.Current.Resources["ColorGood"]).ToHex());
                 }

@@ -8,14 +8,12 @@ using Xamarin.Essentials;
 using TeamReporter.App.Shared.Extensions;
 using TeamReporter.App.Shared.Helpers;
 using TeamReporter.App.Shared.Services;
-using TeamReporter.App.Shared.Views.Pages.TrainModule;
 using TeamReporter.App.Shared.Views.Pages.ProfileModule;
 using TeamReporter.App.Shared.Models.ConnectionModule;
 using TeamReporter.App.Shared.Views.Pages.SessionFeedModule;
 
 namespace TeamReporter.App.Shared.Views.Pages.ConnectionModule
 {
-    [XamlFilePath("Views/Pages/ConnectionModule/ConnectionPage.xaml")]
     [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class ConnectionPage : BaseContentPage
     {
@@ -148,13 +146,13 @@ namespace TeamReporter.App.Shared.Views.Pages.ConnectionModule
 
         private async void BackButton_Tapped(object sender, EventArgs e)
         {
-            AnalyticProvider.TrackEvent(nameof(ConnectionPage), Zalrevel.Events.Models.Enums.InteractionType.BackNavigation,"BackNavigation Button");
+            AnalyticProvider.TrackEvent(nameof(ConnectionPage), Zalrevel.Events.Models.Enums.InteractionType.Click,"BackNavigation Button");
             await NavigationHelper.CloseModal().ConfigureAwait(false);
         }
 
         private void ContinueButton_Clicked(object sender, EventArgs e)
         {
-            AnalyticProvider.TrackEvent(nameof(ConnectionPage), Zalrevel.Events.Models.Enums.InteractionType.BackNavigation, "Continue Button");
+            AnalyticProvider.TrackEvent(nameof(ConnectionPage), Zalrevel.Events.Models.Enums.InteractionType.Click, "Continue Button");
             CloseModalAndNavigate().Forget();
         }
 
@@ -191,34 +189,26 @@ namespace TeamReporter.App.Shared.Views.Pages.ConnectionModule
 
         private void TryFirmwareUdateAgainButton_Tapped(object sender, EventArgs e)
         {
-            AnalyticProvider.TrackEvent(nameof(ConnectionPage), Zalrevel.Events.Models.Enums.InteractionType.BackNavigation, "TryFirmwareAgain Button");
+            AnalyticProvider.TrackEvent(nameof(ConnectionPage), Zalrevel.Events.Models.Enums.InteractionType.Click, "TryFirmwareAgain Button");
             ManikinManager.Current.UpdateFirmware().ConfigureAwait(false);
         }
 
         private async void SkipUpdate_Clicked(object sender, EventArgs e)
         {
-            AnalyticProvider.TrackEvent(nameof(ConnectionPage), Zalrevel.Events.Models.Enums.InteractionType.BackNavigation, "SkipUpdate Button");
+            AnalyticProvider.TrackEvent(nameof(ConnectionPage), Zalrevel.Events.Models.Enums.InteractionType.Click, "SkipUpdate Button");
             await CloseModalAndNavigate();
         }
 
         private async Task CloseModalAndNavigate()
         {
-            // For both SessionPage and None the modal is only closed; StartRedirect replaces the
-            // main page with the training page instead.
+            // SetupCameraPage and TrainPage go on as OnManikinConnectedAsync says; None only
+            // closes the modal.
             switch (NavigationOnConnected)
             {
-                case AfterNavigationType.SessionPage:
+                case AfterNavigationType.SetupCameraPage:
+                case AfterNavigationType.TrainPage:
                     {
-                        await NavigationHelper.CloseModal();
-                        break;
-                    }
-                case AfterNavigationType.StartRedirect:
-                    {
-                        await NavigationHelper.SwitchMainPage(new TrainPage());
-                        if(Device.RuntimePlatform == Device.iOS)
-                        {
-                            await NavigationHelper.PushModal(new ImportantInformationModal());
-                        }
+                        await OnManikinConnectedAsync(this, EventArgs.Empty);
                         break;
                     }
                 case AfterNavigationType.None:
@@ -250,7 +240,7 @@ namespace TeamReporter.App.Shared.Views.Pages.ConnectionModule
 
         private async void NeedHelp_Tapped(object sender, EventArgs e)
         {
-            AnalyticProvider.TrackEvent(nameof(ConnectionPage), Zalrevel.Events.Models.Enums.InteractionType.BackNavigation, "Need Help Button");
+            AnalyticProvider.TrackEvent(nameof(ConnectionPage), Zalrevel.Events.Models.Enums.InteractionType.Click, "Need Help Button");
             await NavigationHelper.RedirectToPage(new HelpPage()).ConfigureAwait(false);
         }
     }

@@ -5,7 +5,6 @@ namespace TeamReporter.App.Shared.Views.Pages.Development
     using Xamarin.Essentials;
     using Xamarin.Forms.Xaml;
     using ViewModels.Development;
-    using Xamarin.CommunityToolkit.Effects;
     using Models.SessionFeedModule;
 
     #endregion

@@ -1,8 +1,6 @@
-using TeamReporter.App.Shared.ViewModels.Base;
 using TeamReporter.App.Shared.ViewModels.LoginModule;
 using TeamReporter.App.Shared.Helpers;
 using Xamarin.Forms;
-using TeamReporter.App.Shared.ViewModels.UserModule;
 
 namespace TeamReporter.App.Shared.Views.Pages.LoginModule
 {

@@ -4,6 +4,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Zalrevel.Events.Models.Enums;
+using InteractionType = Zalrevel.Events.Models.Enums.InteractionType;
 using Autofac;
 using Plugin.BluetoothLE;
 
@@ -125,9 +126,9 @@ namespace TeamReporter.App.Shared.Views.Pages.SessionFeedModule
             SetNoInternetConnectionVisibility();
             AnalyticProvider.TrackEvent(
                 nameof(SessionLandingPage),
-                InteractionType.Enter,
+                InteractionType.Open,
                 null,
-                Zalrevel.Events.Models.Enums.EventType.PageView,
+                Zalrevel.Events.Models.Enums.EventType.UserInteraction,
                 ViewModel.MenuItems[SelectedItemIndex].ElementName);
             RefreshSessionFeed();
         }
@@ -210,9 +211,9 @@ namespace TeamReporter.App.Shared.Views.Pages.SessionFeedModule
                     SelectedItemIndex = ViewModel.MenuItems.IndexOf(item);
                     AnalyticProvider.TrackEvent(
                         nameof(SessionLandingPage),
-                        InteractionType.Enter,
+                        InteractionType.Open,
                         null,
-                        Zalrevel.Events.Models.Enums.EventType.PageView,
+                        Zalrevel.Events.Models.Enums.EventType.UserInteraction,
                         item.ElementName);
                 }
                 else

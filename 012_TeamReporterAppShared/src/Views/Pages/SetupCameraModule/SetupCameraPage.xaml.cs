@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Threading;
 using Autofac;
-using TeamReporter.App.Shared.Enums;
 using TeamReporter.App.Shared.Extensions;
 using TeamReporter.App.Shared.Models.RecordingSessionModule;
 using TeamReporter.App.Shared.Services;
@@ -17,6 +16,7 @@ using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using System.Reactive.Linq;
 using Plugin.DeviceOrientation;
 using Zalrevel.Events.Models.Enums;
+using InteractionType = Zalrevel.Events.Models.Enums.InteractionType;
 
 namespace TeamReporter.App.Shared.Views.Pages.SetupCameraModule
 {
@@ -67,7 +67,7 @@ namespace TeamReporter.App.Shared.Views.Pages.SetupCameraModule
             // SwitchCamera on the thread that called OnAppearing, which is the UI thread. Nothing
             // runs until the chain is subscribed.
             var cameraSwitchObservable = Observable.Do(Observable.ObserveOn(Observable.Throttle(
-                    Observable.FromEventPattern(switchCameraImage, "Clicked"),
+                    Observable.FromEventPattern<EventArgs>(switchCameraImage, "Clicked"),
                     TimeSpan.FromMilliseconds(500)),
                 SynchronizationContext.Current), SwitchCamera);
             
@@ -215,7 +215,7 @@ namespace TeamReporter.App.Shared.Views.Pages.SetupCameraModule
         {
             isFrontCamera = !isFrontCamera;
             camera?.SwitchCameraRequested?.Invoke();
-            AnalyticProvider.TrackEvent(nameof(SetupCameraPage), InteractionType.Tap, "ChangeCamera Button", EventType.Visit, (isFrontCamera? "Back" : "Front"));
+            AnalyticProvider.TrackEvent(nameof(SetupCameraPage), InteractionType.Click, "ChangeCamera Button", EventType.UserInteraction, (isFrontCamera? "Back" : "Front"));
         }
 
         /// <summary>

@@ -7,27 +7,12 @@ using Xamarin.Forms;
 
 using TeamReporter.App.Shared.Services;
 using TeamReporter.App.Shared.Helpers;
-using TeamReporter.App.Shared.Enums;
-using TeamReporter.App.Shared.Events;
 using TeamReporter.App.Shared.Models;
-using TeamReporter.App.Shared.Managers;
 using TeamReporter.App.Shared.Extensions;
 using TeamReporter.App.Shared.Localization.SummaryModule;
-using TeamReporter.App.Shared.Services.DebriefingManager;
-using TeamReporter.App.Shared.Services.QualityManager;
-using TeamReporter.App.Shared.Services.SummaryManager;
 using TeamReporter.App.Shared.ViewModels;
-using TeamReporter.App.Shared.Views.Overlays;
 using TeamReporter.App.Shared.AOP.Attributes;
-using TeamReporter.App.Shared.Delegates;
-using TeamReporter.App.Shared.Dtos.PeriModels;
-using TeamReporter.App.Shared.Managers.State;
-using TeamReporter.App.Shared.Views.Dialogs;
-using TeamReporter.App.Shared.Views.Maps;
 using TeamReporter.App.Shared.Views.Pages.SessionFeedModule;
-using TeamReporter.App.Shared.Views.Pages.SummaryModule.ComponentParts;
-using TeamReporter.App.Shared.Views.Pages.SummaryModule.MetricsUpdating;
-using TeamReporter.App.Shared.Views.Pages.SummaryModule.Misc;
 
 namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
 {
@@ -52,7 +37,7 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
                     SessionRecordingManager.Selected,
                     save).Forget();
 
-                AnalyticProvider.TrackEvent(nameof(DebriefPage), Zalrevel.Events.Models.Enums.InteractionType.Press, "Save Session", Zalrevel.Events.Models.Enums.EventType.Submit);
+                AnalyticProvider.TrackEvent(nameof(DebriefPage), Zalrevel.Events.Models.Enums.InteractionType.Press, "Save Session", Zalrevel.Events.Models.Enums.EventType.UserInteraction);
 
                 // When the landing page is already on the stack, its tab is reset to the first one
                 // both before and after popping back to it.

@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Zalrevel.Events.Models.Enums;
+using InteractionType = Zalrevel.Events.Models.Enums.InteractionType;
 using Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Performance;
 using Microsoft.AppCenter.Crashes;
 using PanCardView;
@@ -306,7 +307,7 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
             if (VideoIsProccessing || SessionRecordingManager.Selected.HightlightVideoState != HightlightVideoState.Ready)
                 return;
 
-            AnalyticProvider.TrackEvent("DebriefPage", InteractionType.Pressed, "Play Button", EventType.Advanced, $"{videoSize} Mb");
+            AnalyticProvider.TrackEvent("DebriefPage", InteractionType.Press, "Play Button", EventType.UserInteraction, $"{videoSize} Mb");
             await NavigationHelper.OpenModal(new SummaryVideoNewPage(selectedSession, false));
         }
 
@@ -319,7 +320,7 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
         }
 
         private void TrackSwipeEvent(object sender, ItemSwipedEventArgs e)
-            => AnalyticProvider.TrackEvent(nameof(DebriefPage), InteractionType.Swiped, e.Item.GetType().Name, EventType.Advanced);
+            => AnalyticProvider.TrackEvent(nameof(DebriefPage), InteractionType.Swipe, e.Item.GetType().Name, EventType.UserInteraction);
 
         private void Exit_Tapped(object sender, EventArgs e)
         {

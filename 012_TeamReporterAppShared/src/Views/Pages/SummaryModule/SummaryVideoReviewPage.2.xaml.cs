@@ -6,7 +6,6 @@ using LibVLCSharp.Shared;
 using LibVLCSharp.Forms.Shared;
 using TeamReporter.App.Shared.AOP.Attributes;
 using TeamReporter.App.Shared.Constants;
-using TeamReporter.App.Shared.DataLayer;
 using TeamReporter.App.Shared.Models;
 using TeamReporter.App.Shared.Services;
 using TeamReporter.App.Shared.ViewModels.SummaryModule;
@@ -14,12 +13,9 @@ using TeamReporter.App.Shared.Views.Controls;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Zalrevel.Ble.Enums;
-using Zalrevel.Ble.Models;
 
 namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SummaryVideoReviewPage : BaseContentPage<SummaryVideoReviewViewModel>
     {
 [AsyncErrorHandler]
@@ -65,29 +61,6 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
                 // The loading flag is cleared even when setup throws.
                 IsLoading = false;
             }
-        }
-
-        private async void Video_TimeChanged(object sender, MediaPlayerTimeChangedEventArgs e)
-        {
-            await ChangeTimerPosition(TimeSpan.FromMilliseconds(e.Time).TotalSeconds);
-        }
-
-        private async Task ChangeTimerPosition(double time)
-        {
-            // TimeChanged is raised off the UI thread, so slider and label updates are marshalled
-            // to the main thread.
-            await MainThread.InvokeOnMainThreadAsync(() =>
-            {
-                this.SeekBarControl.Value = time;
-                // Forty units of the container's width are kept out of the travel range of the
-                // time label.
-                var translation = this.SeekBarContainer.Width - 40;
-                // Value divided by Maximum is the playback fraction; times the usable width it
-                // gives the label's offset, e.g. 30 s of a 120 s session on a 340-wide track moves
-                // it 75 units.
-                var position = (this.SeekBarControl.Value / this.SeekBarControl.Maximum) * translation;
-                this.Timer.TranslateTo(position, this.Timer.Y, 30);
-            });
         }
     }
 }

@@ -322,6 +322,10 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
                 sessionVideoItem = SessionRecordingManager.Selected.GetSessionVideo();
             }
 
+            // The seek bar's range comes from the saved session time, not the media's own
+            // length, so both should agree.
+            SeekBarControl.Maximum = SessionRecordingManager.Selected.SavedSessionTime.TotalSeconds;
+
             mediaPlayer.TimeChanged += Video_TimeChanged;
 
             PlayButton.Source = "ic_pause_session.svg";
@@ -516,17 +520,26 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
 
         private async Task ChangeTimerPosition(double time)
         {
-            // The value passed in is in seconds but is read as milliseconds, so the timer text
-            // comes from that same number taken as milliseconds.
-            TimeSpan miliSeconds = TimeSpan.FromMilliseconds(time);
+            // The value passed in is in seconds.
+            TimeSpan miliSeconds = TimeSpan.FromSeconds(time);
 
             // TotalHours is written separately because the "mm" format only holds the minutes
             // part, which wraps at 60.
             var mainTimer = $"{(int)miliSeconds.TotalHours}:{miliSeconds.ToString(@"mm\:ss\.ff")}";
 
-            Timer.Text = mainTimer;
-
-            await Task.CompletedTask;
+            // TimeChanged is raised off the UI thread, so the label is updated on the main thread.
+            await MainThread.InvokeOnMainThreadAsync(() =>
+            {
+                Timer.Text = mainTimer;
+                // Forty units of the container's width are kept out of the travel range of the
+                // time label.
+                var translation = this.SeekBarContainer.Width - 40;
+                // Value divided by Maximum is the playback fraction; times the usable width it
+                // gives the label's offset, e.g. 30 s of a 120 s session on a 340-wide track moves
+                // it 75 units.
+                var position = (this.SeekBarControl.Value / this.SeekBarControl.Maximum) * translation;
+                this.Timer.TranslateTo(position, this.Timer.Y, 30);
+            });
         }
 
         private void FullScreenIcon_Tapped(object sender, EventArgs e)

@@ -130,7 +130,7 @@ namespace TeamReporter.App.Shared.Views.Pages.WelcomeModule
             CarouselView.ItemsSource = carouselDataModels;
             // The swiped index is sent as a string in the event's last argument, so swipe events
             // can be told apart by slide position, starting at 0.
-            CarouselView.ItemSwiped += (s, e) => AnalyticProvider.TrackEvent(nameof(WelcomePage), Zalrevel.Events.Models.Enums.InteractionType.Tap, "Carousel - Tab Page", Zalrevel.Events.Models.Enums.EventType.Touch, e.Index.ToString());
+            CarouselView.ItemSwiped += (s, e) => AnalyticProvider.TrackEvent(nameof(WelcomePage), Zalrevel.Events.Models.Enums.InteractionType.Click, "Carousel - Tab Page", Zalrevel.Events.Models.Enums.EventType.UserInteraction, e.Index.ToString());
         }
 
         /// <summary>
@@ -345,7 +345,7 @@ namespace TeamReporter.App.Shared.Views.Pages.WelcomeModule
 
         private async void ContinueButton_Clicked(object sender, EventArgs e)
         {
-            AnalyticProvider.TrackEvent(nameof(WelcomePage), Zalrevel.Events.Models.Enums.InteractionType.Navigate, "Continue Button", Zalrevel.Events.Models.Enums.EventType.Touch);
+            AnalyticProvider.TrackEvent(nameof(WelcomePage), Zalrevel.Events.Models.Enums.InteractionType.Open, "Continue Button", Zalrevel.Events.Models.Enums.EventType.UserInteraction);
 
             // The first-launch flag is cleared before any navigation, so the welcome flow is
             // marked done even if the redirect that follows fails.
@@ -384,8 +384,8 @@ namespace TeamReporter.App.Shared.Views.Pages.WelcomeModule
         /// These handlers only log analytics; any link opening for the explorer and upgrade links
         /// is done elsewhere.
         /// </summary>
-        private void ExplorerLink_Tapped(object sender, EventArgs e) => AnalyticProvider.TrackEvent(nameof(WelcomePage), Zalrevel.Events.Models.Enums.InteractionType.Navigate, "Here URL", Zalrevel.Events.Models.Enums.EventType.Touch);
+        private void ExplorerLink_Tapped(object sender, EventArgs e) => AnalyticProvider.TrackEvent(nameof(WelcomePage), Zalrevel.Events.Models.Enums.InteractionType.Open, "Here URL", Zalrevel.Events.Models.Enums.EventType.UserInteraction);
 
-        private void UpgradeLink_Tapped(object sender, EventArgs e) => AnalyticProvider.TrackEvent(nameof(WelcomePage), Zalrevel.Events.Models.Enums.InteractionType.Navigate, "Upgrade Options URL", Zalrevel.Events.Models.Enums.EventType.Touch);
+        private void UpgradeLink_Tapped(object sender, EventArgs e) => AnalyticProvider.TrackEvent(nameof(WelcomePage), Zalrevel.Events.Models.Enums.InteractionType.Open, "Upgrade Options URL", Zalrevel.Events.Models.Enums.EventType.UserInteraction);
     }
 }

@@ -9,6 +9,7 @@ using TeamReporter.App.Shared.Services;
 using Xamarin.Forms;
 using Zalrevel.Life.Charts;
 using Zalrevel.Life.Charts.Abstractions;
+using Zalrevel.Life.Charts.Abstractions.Chart;
 
 namespace TeamReporter.App.Shared.Models.SummaryModule.Charts.Styles
 {

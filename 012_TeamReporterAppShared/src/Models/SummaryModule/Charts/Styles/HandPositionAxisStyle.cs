@@ -1,4 +1,5 @@
 using Zalrevel.Life.Charts.Abstractions;
+using Zalrevel.Life.Charts.Abstractions.Axis;
 using SkiaSharp;
 using TeamReporter.App.Shared.Helpers;
 

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using Zalrevel.Life.Charts;
 using Zalrevel.Life.Charts.Abstractions;
+using Zalrevel.Life.Charts.Abstractions.Axis;
 using SkiaSharp;
 using TeamReporter.App.Shared.Helpers;
 using TeamReporter.App.Shared.Localization.SummaryModule;

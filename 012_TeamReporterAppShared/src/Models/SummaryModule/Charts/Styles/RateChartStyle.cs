@@ -1,5 +1,6 @@
 using Zalrevel.Life.Charts;
 using Zalrevel.Life.Charts.Abstractions;
+using Zalrevel.Life.Charts.Abstractions.Chart;
 using SkiaSharp;
 using TeamReporter.App.Shared.Helpers;
 using Xamarin.Forms;

@@ -1,0 +1,13 @@
+using System;
+
+namespace TeamReporter.App.Shared.AOP.Attributes
+{
+    /// <summary>
+    /// Marks a method for the LogAsyncErrorHandler aspect. It is a marker only: no weaver runs in this build, so
+    /// exceptions of the marked method reach its caller unchanged.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
+    public class LogAsyncErrorHandlerAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace TeamReporter.App.Shared.Models.Common
+{
+    public enum DepthUnits
+    {
+        Millimeters,
+        Inches,
+    }
+}

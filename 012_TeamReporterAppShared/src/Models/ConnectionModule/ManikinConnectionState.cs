@@ -1,0 +1,13 @@
+namespace TeamReporter.App.Shared.Models.ConnectionModule
+{
+    public enum ManikinConnectionState
+    {
+        None,
+        Connecting,
+        Connected,
+        ConnectedButOutdated,
+        ConnectionError,
+        UnresolvedConnectionError,
+        ManikinNotFound,
+    }
+}

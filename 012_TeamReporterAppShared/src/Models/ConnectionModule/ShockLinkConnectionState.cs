@@ -1,0 +1,8 @@
+namespace TeamReporter.App.Shared.Models.ConnectionModule
+{
+    public enum ShockLinkConnectionState
+    {
+        NotFound,
+        Connecting,
+    }
+}

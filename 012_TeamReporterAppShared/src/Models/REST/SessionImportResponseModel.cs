@@ -1,0 +1,7 @@
+namespace TeamReporter.App.Shared.Models.REST
+{
+    public class SessionImportResponseModel
+    {
+        public string SessionId { get; set; }
+    }
+}

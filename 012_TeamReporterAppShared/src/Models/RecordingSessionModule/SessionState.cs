@@ -1,0 +1,10 @@
+namespace TeamReporter.App.Shared.Models.RecordingSessionModule
+{
+    public enum SessionState
+    {
+        None,
+        Started,
+        Paused,
+        Aborted,
+    }
+}

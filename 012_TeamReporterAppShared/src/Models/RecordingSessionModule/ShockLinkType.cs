@@ -1,0 +1,8 @@
+namespace TeamReporter.App.Shared.Models.RecordingSessionModule
+{
+    public enum ShockLinkType
+    {
+        AED,
+        ShockBtnTrigger,
+    }
+}

@@ -1,0 +1,9 @@
+namespace TeamReporter.App.Shared.Models
+{
+    public enum SavedSessionStatus
+    {
+        Unkown,
+        HasSession,
+        NoSession,
+    }
+}

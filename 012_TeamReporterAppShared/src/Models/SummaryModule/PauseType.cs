@@ -1,0 +1,10 @@
+namespace TeamReporter.App.Shared.Models.SummaryModule
+{
+    public enum PauseType
+    {
+        Preshock,
+        Postshock,
+        Ventilations,
+        Other,
+    }
+}

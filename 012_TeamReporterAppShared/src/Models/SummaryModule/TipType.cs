@@ -1,0 +1,10 @@
+namespace TeamReporter.App.Shared.Models.SummaryModule
+{
+    public enum TipType
+    {
+        Start,
+        Improvement,
+        Highlight,
+        End,
+    }
+}

@@ -1,0 +1,12 @@
+namespace TeamReporter.App.Shared.Services
+{
+    /// <summary>
+    /// Opens the phone's own settings screens.
+    /// </summary>
+    public interface IDeviceSettingNavigator
+    {
+        void NavigateToApplicationSettings();
+
+        void NavigateToBluetoothSettings();
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+using Autofac;
+using TeamReporter.App.Linux.Services;
+using TeamReporter.App.Shared.Models.Common;
+using TeamReporter.App.Shared.Services;
+using TeamReporter.App.Shared.Services.AlertDialogService;
+using TeamReporter.App.Shared.Services.Interfaces;
+using Xamarin.Forms.Platform.Headless;
+using SharedApp = TeamReporter.App.Shared.App;
+
+namespace TeamReporter.App.Linux
+{
+    /// <summary>
+    /// The platform project of the app on this machine (like the Android and iOS heads): starts the
+    /// headless platform, builds App.Container, then creates App and runs it until `quit` or the end
+    /// of the input. Xamarin.Essentials needs no start here: it reads its data folder from
+    /// TEAMREPORTER_DATA_DIR on each use.
+    /// </summary>
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            HeadlessPlatform.Init();
+
+            // App's constructor resolves from the container, so it is built first.
+            SharedApp.Container = BuildContainer();
+
+            var app = new SharedApp();
+            CameraViewRecorder.Register(app, SharedApp.Container.Resolve<IDeviceStorageService>());
+
+            HeadlessPlatform.Run(app, Console.In);
+
+            CameraViewRecorder.StopAll();
+            SharedApp.Container.Dispose();
+        }
+
+        public static IContainer BuildContainer()
+        {
+            var builder = new ContainerBuilder();
+
+            // One client for the whole app: login puts its token on it for every later call.
+            builder.RegisterType<JsonClient>().As<IRestClient>().SingleInstance();
+            builder.RegisterType<AuthenticationService>().As<IAuthenticationService>().SingleInstance();
+            builder.RegisterType<ProfileService>().As<IProfileService>().SingleInstance();
+            builder.RegisterType<BaseAlertDialogService>().As<IAlertDialogService>().SingleInstance();
+            builder.RegisterType<AedLinkService>().As<IAedLinkService>().SingleInstance();
+            // One LibVLC for every player; disposed with the container.
+            builder.RegisterType<LibVLCLifeCycleManager>().SingleInstance();
+            builder.RegisterType<BlePermission>();
+
+            builder.RegisterType<FFmpegKitService>().As<IFFmpegKitService>().SingleInstance();
+            builder.RegisterType<DeviceStorageService>().As<IDeviceStorageService>().SingleInstance();
+            builder.RegisterType<DeviceInformationService>().As<IDeviceInformationService>().SingleInstance();
+            builder.RegisterType<StatusBarService>().As<IStatusBarService>().SingleInstance();
+            builder.RegisterType<KeyboardService>().As<IKeyboardService>().SingleInstance();
+            builder.RegisterType<DeviceSettingNavigator>().As<IDeviceSettingNavigator>().SingleInstance();
+
+            SharedApp.RegisterPages(builder);
+
+            return builder.Build();
+        }
+    }
+}
