@@ -63,7 +63,7 @@ namespace Xamarin.Forms.Platform.Headless
             return await response.Content.ReadAsStreamAsync(cancellationToken);
         }
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("The headless platform has no isolated storage.");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new HeadlessIsolatedStorage();
 
         public void OpenUriAction(Uri uri) => HeadlessPlatform.Screen.Print($"[open] would open {uri}");
 
