@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 using Zalrevel.Helpers.Logging;
+using Zalrevel.Ble.Helpers;
 
 namespace Zalrevel.Ble.Firmware
 {
@@ -220,6 +221,26 @@ namespace Zalrevel.Ble.Firmware
                 EnableUnsafeExperimentalButtonlessServiceInSecureDfu = true,
             };
             return dfuInstallation;
+        }
+
+        /// <summary>
+        /// Every device type takes its firmware the same way: the package is staged and sent by DFU; the device
+        /// restarts into its bootloader through the buttonless DFU service.
+        /// </summary>
+        public override async Task RunAsync()
+        {
+            FirmwarePackageFileInfo = await AppFirmwarePackage.StageAsync();
+
+            DfuInstallation = GetDfuInstallation(FirmwarePackageFileInfo.FullName);
+            DfuInstallation.ErrorOccured += (_, e) => OnDfuError(e.Message, e.Error);
+            DfuInstallation.ProgressChanged += (_, e) => OnDfuProgress(e.Progress);
+            DfuInstallation.StateChanged += (_, e) => OnDfuInstallationStateChanged(e);
+
+            State = MaintenanceOperationState.Running;
+            this.Info(DfuInstallation.ToDebugString());
+            DfuInstallation.Start();
+            await DfuInstallation.Task;
+            State = MaintenanceOperationState.Done;
         }
 
         public override string ToString()

@@ -1,13 +1,7 @@
-using System.Threading.Tasks;
-using Zalrevel.Ble.Helpers;
-using Zalrevel.Ble.Maintenance;
-using Zalrevel.Helpers.Logging;
-
 namespace Zalrevel.Ble.Firmware
 {
     /// <summary>
-    /// Firmware update of the ShockLink: the package is staged and sent by DFU; the device restarts into
-    /// its bootloader through the buttonless DFU service.
+    /// Firmware update of the ShockLink; it runs as every firmware installation does (see FirmwareInstallation.RunAsync).
     /// </summary>
     public class FirmwareInstallationOnShocklink : FirmwareInstallation
     {
@@ -17,22 +11,6 @@ namespace Zalrevel.Ble.Firmware
 
         public FirmwareInstallationOnShocklink(FirmwareModule firmwareModule) : this(firmwareModule.DeviceId, firmwareModule.UpdatePackage)
         {
-        }
-
-        public override async Task RunAsync()
-        {
-            FirmwarePackageFileInfo = await AppFirmwarePackage.StageAsync();
-
-            DfuInstallation = GetDfuInstallation(FirmwarePackageFileInfo.FullName);
-            DfuInstallation.ErrorOccured += (_, e) => OnDfuError(e.Message, e.Error);
-            DfuInstallation.ProgressChanged += (_, e) => OnDfuProgress(e.Progress);
-            DfuInstallation.StateChanged += (_, e) => OnDfuInstallationStateChanged(e);
-
-            State = MaintenanceOperationState.Running;
-            this.Info(DfuInstallation.ToDebugString());
-            DfuInstallation.Start();
-            await DfuInstallation.Task;
-            State = MaintenanceOperationState.Done;
         }
     }
 }
