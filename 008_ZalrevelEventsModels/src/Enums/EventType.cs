@@ -48,27 +48,6 @@ namespace Zalrevel.Events.Models.Enums
         SystemDisk,
         
         [TypeClass(typeof(Simulation))]
-        Simulation,
-
-        /// <summary>
-        /// The kinds of user action the app names when it tracks one; they map to no class, as every
-        /// such action is sent as a UserInteraction.
-        /// </summary>
-        Action,
-        Advanced,
-        ButtonClick,
-        DateClickedEvent,
-        ForgotPassword,
-        Info,
-        PageView,
-        Ready,
-        Select,
-        SendLogCompleted,
-        Submit,
-        Tap,
-        Touch,
-        ValueChanged,
-        ViewApperared,
-        Visit
+        Simulation
     }
 }

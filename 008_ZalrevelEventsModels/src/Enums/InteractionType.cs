@@ -21,22 +21,6 @@ namespace Zalrevel.Events.Models.Enums
         Close,
         Start,
         Stop,
-        Scroll,
-        BackNavigation,
-        Button,
-        Enter,
-        Navigate,
-        NoneAvailable,
-        Retry,
-        System_OnAppearing,
-        System_OnDissAppearing,
-        Tab,
-        Tap,
-        Touch,
-        TouchDown,
-        Upload,
-        Uploaded,
-        User,
-        UserInteraction_Button
+        Scroll
     }
 }

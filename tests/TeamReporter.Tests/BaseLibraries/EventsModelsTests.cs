@@ -69,10 +69,10 @@ namespace TeamReporter.Tests.BaseLibraries
             {
                 PageContext = "LoginPage",
                 PageElementName = "Skip Button",
-                TransitionData = new UserInteractionTransitionData { InteractionType = InteractionType.Tap, Value = "Trial" }
+                TransitionData = new UserInteractionTransitionData { InteractionType = InteractionType.Click, Value = "Trial" }
             });
             Assert.Equal("user_interaction", (string)interaction["event_type"]);
-            Assert.Equal("tap", (string)interaction["data"]["transition_data"]["interaction_type"]);
+            Assert.Equal("click", (string)interaction["data"]["transition_data"]["interaction_type"]);
             Assert.Equal("Skip Button", (string)interaction["data"]["page_element_name"]);
         }
     }
