@@ -97,8 +97,11 @@ namespace TeamReporter.App.Linux
                 return;
             }
 
-            ffmpeg.StandardInput.Write('q');
-            ffmpeg.StandardInput.Close();
+            if (!ffmpeg.HasExited)
+            {
+                ffmpeg.StandardInput.Write('q');
+                ffmpeg.StandardInput.Close();
+            }
 
             if (!ffmpeg.WaitForExit(10000))
             {

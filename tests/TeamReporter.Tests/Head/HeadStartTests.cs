@@ -1,0 +1,71 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+namespace TeamReporter.Tests.Head
+{
+    // The head (TeamReporter.App.Linux) runs as its own process, as the README's command starts it, with the
+    // typed lines piped in: a process of its own is a fresh start (VersionTracking and the app are per process).
+    public class HeadStartTests
+    {
+        // The intro shows for 3 s; item 11 is the last slide's indicator, whose slide holds Continue.
+        static readonly string[] PassWelcome = { "wait 3.5", "tap 11", "tap Continue" };
+
+        [Fact]
+        public void FirstLaunchShowsTheWelcomePageThenTheLoginPage()
+        {
+            var output = RunHead(NewDataFolder(), PassWelcome);
+
+            Assert.StartsWith("== WelcomePage", output);
+            Assert.Contains("> tap Continue\n== LoginPage", output);
+        }
+
+        [Fact]
+        public void QuitEndsTheAppAndASecondStartKeepsThePreferencesOfTheFirst()
+        {
+            var dataFolder = NewDataFolder();
+            RunHead(dataFolder, PassWelcome);
+
+            var output = RunHead(dataFolder);
+
+            Assert.StartsWith("== LoginPage", output);
+        }
+
+        static string NewDataFolder() => Directory.CreateTempSubdirectory("teamreporter-head-").FullName;
+
+        // Runs the head with the lines and `quit`; it must end by itself with exit code 0. Returns the screen.
+        static string RunHead(string dataFolder, params string[] lines)
+        {
+            var folder = AppContext.BaseDirectory;
+            var tests = Assembly.GetExecutingAssembly().GetName().Name;
+            var startInfo = new ProcessStartInfo("dotnet")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            };
+            foreach (var argument in new[] { "exec", "--depsfile", Path.Combine(folder, tests + ".deps.json"),
+                "--runtimeconfig", Path.Combine(folder, tests + ".runtimeconfig.json"), Path.Combine(folder, "TeamReporter.App.Linux.dll") })
+                startInfo.ArgumentList.Add(argument);
+            startInfo.Environment["TEAMREPORTER_DATA_DIR"] = dataFolder;
+
+            using (var process = Process.Start(startInfo))
+            {
+                var error = process.StandardError.ReadToEndAsync();
+                process.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
+                process.StandardInput.Close();
+                var output = process.StandardOutput.ReadToEndAsync();
+                var ended = process.WaitForExit(60000);
+                if (!ended)
+                    process.Kill();
+                process.WaitForExit();
+                var screen = output.Result.Replace("\r", "");
+                Assert.True(ended && process.ExitCode == 0, screen + error.Result);
+                return screen;
+            }
+        }
+    }
+}
