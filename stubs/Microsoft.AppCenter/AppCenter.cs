@@ -30,7 +30,7 @@ namespace Microsoft.AppCenter
             // Shared for writing: the Event Hubs stand-in appends its events to the same file.
             var line = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(record) + "\n");
             lock (fileLock)
-                using (var log = new FileStream(Path.Combine(FileSystem.AppDataDirectory, "analytics.log"), FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
+                using (var log = new FileStream(Path.Combine(Path.GetDirectoryName(FileSystem.AppDataDirectory), "analytics.log"), FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
                     log.Write(line, 0, line.Length);
         }
     }

@@ -217,8 +217,8 @@ namespace TeamReporter.App.Shared.Helpers
         }
 
         /// <summary>
-        /// Returns right away when there are no events. Otherwise it shares a path in the cache
-        /// folder, but this method writes nothing to that path.
+        /// Returns right away when there are no events. Otherwise it writes the merged events as
+        /// XML to a cache file and shares it.
         /// </summary>
         public static Task EventsToXml(SessionRecordingManager session)
         {
@@ -237,6 +237,7 @@ namespace TeamReporter.App.Shared.Helpers
             }
 
             var filepath = Path.Combine(FileSystem.CacheDirectory, $"events_{DateTime.Now.Ticks}.xml");
+            App.Container.Resolve<IDeviceStorageService>().WriteTextToFile(filepath, JsonConvert.DeserializeXNode(JsonConvert.SerializeObject(new { Event = events }), "Events").ToString());
             var file = new ShareFileRequest
             {
                 Title = "CPR Events XML",

@@ -29,7 +29,7 @@ namespace Azure.Messaging.EventHubs.Producer
         {
             ThrowIfClosed();
             lock (fileLock)
-                using (var log = new FileStream(Path.Combine(FileSystem.AppDataDirectory, "analytics.log"), FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
+                using (var log = new FileStream(Path.Combine(Path.GetDirectoryName(FileSystem.AppDataDirectory), "analytics.log"), FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
                     foreach (var eventData in eventBatch.Events)
                     {
                         log.Write(eventData.Body.Span);

@@ -193,9 +193,11 @@ namespace TeamReporter.App.Shared.ViewModels.SessionFeedModule
         private async Task PullDownRefreshAsync()
         {
             // Any load in progress or either refresh already running skips this call, so a second
-            // gesture is dropped rather than queued.
+            // gesture is dropped rather than queued. The flag is raised again so the RefreshView
+            // that started the gesture stops its spinner.
             if (SessionStorageManager.Current.IsLoading || IsRefreshing || IsPullDownRefreshing)
             {
+                OnPropertyChanged(nameof(IsPullDownRefreshing));
                 return;
             }
 

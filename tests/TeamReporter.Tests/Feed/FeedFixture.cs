@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using Autofac;
+using SharedApp = TeamReporter.App.Shared.App;
+using TeamReporter.App.Shared.Constants;
+using TeamReporter.App.Shared.Services;
+using Xamarin.Forms.Platform.Headless;
+using Xunit;
+
+namespace TeamReporter.Tests.Feed
+{
+    // The backend stand-in (the built Backend.dll) runs as a process on a free loopback port; the app's services
+    // run in this process on the container the head builds, signed in as the seed account. One container for the
+    // collection: SessionUploadingManager.Current keeps the services of the container it was first used with.
+    public sealed class FeedFixture : IDisposable
+    {
+        public const string Organization = "demo-org", Email = "trainee@example.com", Password = "Compress-30x2";
+
+        readonly Process backend;
+        readonly string[] settings = { "TEAMREPORTER_DATA_DIR", UriConstants.BackendUrlSetting, UriConstants.S3ServiceUrlSetting };
+        readonly Dictionary<string, string> previous = new Dictionary<string, string>();
+
+        public string BackendData { get; } = Directory.CreateTempSubdirectory("teamreporter-feed-backend-").FullName;
+        public string AppData { get; } = Directory.CreateTempSubdirectory("teamreporter-feed-app-").FullName;
+        public string Url { get; }
+
+        public FeedFixture()
+        {
+            var port = FreePort();
+            Url = $"http://127.0.0.1:{port}";
+            backend = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { BackendDll(), $"--Port={port}", $"--DataFolder={BackendData}" }, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            WaitForPort(port);
+
+            foreach (var setting in settings)
+                previous[setting] = Environment.GetEnvironmentVariable(setting);
+            Environment.SetEnvironmentVariable("TEAMREPORTER_DATA_DIR", AppData);
+            Environment.SetEnvironmentVariable(UriConstants.BackendUrlSetting, Url);
+            Environment.SetEnvironmentVariable(UriConstants.S3ServiceUrlSetting, Url);
+            // As the head starts it; the awaits below continue on the thread pool, not on the platform's loop.
+            var context = SynchronizationContext.Current;
+            HeadlessPlatform.Init(TextWriter.Null);
+            SynchronizationContext.SetSynchronizationContext(context);
+            SharedApp.Container = TeamReporter.App.Linux.Program.BuildContainer();
+            new SharedApp();
+            // The upload manager takes its services from the container on its first use: a new one, as in a new app
+            // process, so an earlier test's container is not used.
+            typeof(SessionUploadingManager).GetProperty(nameof(SessionUploadingManager.Current)).SetValue(null, Activator.CreateInstance(typeof(SessionUploadingManager), true));
+            SharedApp.Container.Resolve<IAuthenticationService>().Login(Email, Password, Organization).GetAwaiter().GetResult();
+        }
+
+        // A recorded session (Data/last_session.json, as SaveSessionData wrote it) with its video files in the data folder.
+        public SessionRecordingManager RecordedSession()
+        {
+            var data = Path.Combine(AppContext.BaseDirectory, "Feed", "Data");
+            var session = SessionRecordingManager.RestoreSessionDataFromJson(File.ReadAllText(Path.Combine(data, "last_session.json")));
+            var storage = SharedApp.Container.Resolve<IDeviceStorageService>();
+            File.Copy(Path.Combine(data, "session.mp4"), storage.GetLocalFilePath(session.CurrentSessionData.VideoFilePath), true);
+            File.Copy(Path.Combine(data, "session.mp4"), storage.GetLocalFilePath(session.CurrentSessionData.HighlightVideoFilePath), true);
+            return session;
+        }
+
+        // A session of the seed account as the backend keeps an imported one, with its two videos and session data.
+        public string SeedSession(DateTime date, string notes)
+        {
+            var id = Guid.NewGuid().ToString("N");
+            var objects = Directory.CreateDirectory(Path.Combine(BackendData, "s3", "teamreporter-sessions", "u-1001")).FullName;
+            Directory.CreateDirectory(Path.Combine(BackendData, "s3etags", "teamreporter-sessions", "u-1001"));
+            var video = Path.Combine(AppContext.BaseDirectory, "Feed", "Data", "session.mp4");
+            File.Copy(video, Path.Combine(objects, id + "-v.mp4"));
+            File.Copy(video, Path.Combine(objects, id + "-h.mp4"));
+            Directory.CreateDirectory(Path.Combine(BackendData, "sessions", id, "files"));
+            File.WriteAllText(Path.Combine(BackendData, "sessions", id, "session.json"), $"{{\"SessionId\":\"{id}\",\"UserId\":\"u-1001\",\"Date\":\"{date:O}\",\"Notes\":\"{notes}\",\"FileNames\":[{{\"Name\":\"{id}-v.mp4\",\"Index\":0}},{{\"Name\":\"{id}-h.mp4\",\"Index\":1}}]}}");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "Feed", "Data", "last_session.json"), Path.Combine(BackendData, "sessions", id, "files", "sessionData"));
+            return id;
+        }
+
+        // Runs the head as the README starts it, with the typed lines and `quit`, on a new data folder against the
+        // backend; it must end by itself with exit code 0. Returns the screen.
+        public string RunHead(params string[] lines)
+        {
+            var folder = AppContext.BaseDirectory;
+            var tests = Assembly.GetExecutingAssembly().GetName().Name;
+            var startInfo = new ProcessStartInfo("dotnet") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+            foreach (var argument in new[] { "exec", "--depsfile", Path.Combine(folder, tests + ".deps.json"),
+                "--runtimeconfig", Path.Combine(folder, tests + ".runtimeconfig.json"), Path.Combine(folder, "TeamReporter.App.Linux.dll") })
+                startInfo.ArgumentList.Add(argument);
+            startInfo.Environment["TEAMREPORTER_DATA_DIR"] = Directory.CreateDirectory(Path.Combine(AppData, "head-" + Guid.NewGuid().ToString("N"))).FullName;
+            startInfo.Environment[UriConstants.BackendUrlSetting] = Url;
+            startInfo.Environment[UriConstants.S3ServiceUrlSetting] = Url;
+
+            using (var process = Process.Start(startInfo))
+            {
+                var error = process.StandardError.ReadToEndAsync();
+                var output = process.StandardOutput.ReadToEndAsync();
+                process.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
+                process.StandardInput.Close();
+                var ended = process.WaitForExit(60000);
+                if (!ended)
+                    process.Kill();
+                process.WaitForExit();
+                var screen = output.Result.Replace("\r", "");
+                Assert.True(ended && process.ExitCode == 0, screen + error.Result);
+                return screen;
+            }
+        }
+
+        // From the first start to the signed-in feed: the intro, the last slide's Continue, then the sign-in.
+        public static readonly string[] SignIn = { "wait 3.5", "tap 11", "tap Continue", $"type 2 {Organization}", $"type 3 {Email}", $"type 4 {Password}", "tap Sign in", "wait 3" };
+
+        public void Dispose()
+        {
+            if (!backend.HasExited)
+                backend.Kill();
+            backend.Dispose();
+            foreach (var setting in settings)
+                Environment.SetEnvironmentVariable(setting, previous[setting]);
+            Directory.Delete(BackendData, true);
+            Directory.Delete(AppData, true);
+        }
+
+        // The repository holding this source file holds the built backend stand-in.
+        static string BackendDll([CallerFilePath] string source = null)
+        {
+            var folder = new DirectoryInfo(Path.GetDirectoryName(source));
+            while (folder != null && !File.Exists(Path.Combine(folder.FullName, "TeamReporter.sln")))
+                folder = folder.Parent;
+            return Directory.GetFiles(Path.Combine(folder.FullName, "stubs", "Backend", "bin"), "Backend.dll", SearchOption.AllDirectories)
+                .OrderByDescending(File.GetLastWriteTimeUtc).First();
+        }
+
+        static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        static void WaitForPort(int port)
+        {
+            for (var i = 0; i < 200; i++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", port))
+                        return;
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            throw new TimeoutException("The backend stand-in did not start.");
+        }
+    }
+
+    [CollectionDefinition("Feed")]
+    public class FeedCollection : ICollectionFixture<FeedFixture>
+    {
+    }
+}
