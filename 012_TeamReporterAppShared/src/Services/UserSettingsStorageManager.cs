@@ -54,8 +54,7 @@ namespace TeamReporter.App.Shared.Services
             {
                 return Settings.FirstOrDefault(s => s.Key == UserManager.Current.UserName + "_" + key)?.Value ?? defaultValue;
             }
-            // When not authenticated, null is returned even if a default value was given.
-            return null;
+            return defaultValue;
         }
 
         public void RemoveSettings(string key)

@@ -12,6 +12,7 @@ using Autofac;
 using SharedApp = TeamReporter.App.Shared.App;
 using TeamReporter.App.Shared.Constants;
 using TeamReporter.App.Shared.Services;
+using Xamarin.Essentials;
 using Xamarin.Forms.Platform.Headless;
 using Xunit;
 
@@ -44,6 +45,9 @@ namespace TeamReporter.Tests.Feed
             Environment.SetEnvironmentVariable("TEAMREPORTER_DATA_DIR", AppData);
             Environment.SetEnvironmentVariable(UriConstants.BackendUrlSetting, Url);
             Environment.SetEnvironmentVariable(UriConstants.S3ServiceUrlSetting, Url);
+            // This version ran before (VersionTracking reads this on its first call in the process).
+            Preferences.Set("VersionTracking.Versions", AppInfo.VersionString, "xamarin.essentials.versiontracking");
+            Preferences.Set(ApplicationPreferences.IsFirstLaunch, false);
             // As the head starts it; the awaits below continue on the thread pool, not on the platform's loop.
             var context = SynchronizationContext.Current;
             HeadlessPlatform.Init(TextWriter.Null);

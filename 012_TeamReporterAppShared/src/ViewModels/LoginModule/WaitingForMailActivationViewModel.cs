@@ -16,10 +16,10 @@ namespace TeamReporter.App.Shared.ViewModels.LoginModule
     public class WaitingForMailActivationViewModel : BaseViewModel
     {
         /// <summary>
-        /// Read when the view model is constructed, so the forgot-password flow must already have
-        /// set ForgotPasswordInfo.
+        /// Read when the view model is constructed; sign-up sets no ForgotPasswordInfo, so the
+        /// e-mail then stays empty.
         /// </summary>
-        private string _email = UserManager.Current.ForgotPasswordInfo.ResetPasswordForEmail;
+        private string _email = UserManager.Current.ForgotPasswordInfo?.ResetPasswordForEmail;
 
         private readonly IAuthenticationService authenticationService;
         private readonly IAlertDialogService alertDialogService;

@@ -61,7 +61,7 @@ namespace TeamReporter.App.Shared.Views.Pages.SessionFeedModule
         }
         public void SetNoInternetConnectionVisibility()
         {
-            if (Connectivity.NetworkAccess == NetworkAccess.Internet || Connectivity.NetworkAccess == NetworkAccess.Unknown)
+            if (Connectivity.NetworkAccess == NetworkAccess.None || Connectivity.NetworkAccess == NetworkAccess.Unknown)
             {
                 ChangeBottomNavigationButtonsState(true);
                 IsNoInternetConnectionVisible = true;
@@ -153,7 +153,7 @@ namespace TeamReporter.App.Shared.Views.Pages.SessionFeedModule
 
         async void BottomNavigationBar_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            if(Connectivity.NetworkAccess == NetworkAccess.Internet || Connectivity.NetworkAccess == NetworkAccess.Unknown)
+            if(Connectivity.NetworkAccess == NetworkAccess.None || Connectivity.NetworkAccess == NetworkAccess.Unknown)
             {
                 return;
             }
