@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using TeamReporter.App.Shared.Services;
 using TeamReporter.App.Shared.Views.Components.SetupCameraModule;
 using Xamarin.Forms;
@@ -10,7 +12,8 @@ namespace TeamReporter.App.Linux
     /// Stand-in of the camera renderer of CameraView: it takes each CameraView of a page the app
     /// shows, as a renderer would, and fills its recording actions. While recording runs, Debian's
     /// ffmpeg records a test pattern (with a silent sound track, as a phone records sound) in real
-    /// time into the file that CameraSettings names in the local files folder.
+    /// time into the file that CameraSettings names in the local files folder. A pause ends the
+    /// part recorded so far, the resume records the next part, and the stop joins the parts.
     /// </summary>
     public class CameraViewRecorder
     {
@@ -18,6 +21,7 @@ namespace TeamReporter.App.Linux
 
         private readonly CameraView view;
         private readonly IDeviceStorageService storage;
+        private readonly List<string> parts = new List<string>();
         private Process ffmpeg;
 
         private CameraViewRecorder(CameraView view, IDeviceStorageService storage)
@@ -26,6 +30,8 @@ namespace TeamReporter.App.Linux
             this.storage = storage;
             view.StartRecordingRequested = StartRecording;
             view.StopRecordingRequested = StopRecording;
+            view.PauseRecordingRequested = EndPart;
+            view.ResumeRecordingRequested = ResumeRecording;
         }
 
         public static void Register(Application app, IDeviceStorageService storage)
@@ -64,6 +70,22 @@ namespace TeamReporter.App.Linux
                 return;
             }
 
+            parts.Clear();
+            Record(storage.GetLocalFilePath(view.CameraSettings.VideoFileName));
+        }
+
+        private void ResumeRecording()
+        {
+            if (ffmpeg != null || parts.Count == 0)
+            {
+                return;
+            }
+
+            Record($"{parts[0]}.{parts.Count}.mp4");
+        }
+
+        private void Record(string file)
+        {
             var startInfo = new ProcessStartInfo("ffmpeg")
             {
                 UseShellExecute = false,
@@ -76,21 +98,33 @@ namespace TeamReporter.App.Linux
                 "-re", "-f", "lavfi", "-i", "testsrc=size=1280x720:rate=30",
                 "-re", "-f", "lavfi", "-i", "anullsrc=channel_layout=mono:sample_rate=44100",
                 "-c:v", "libx264", "-preset", "ultrafast", "-pix_fmt", "yuv420p", "-c:a", "aac",
-                storage.GetLocalFilePath(view.CameraSettings.VideoFileName)
+                file
             })
             {
                 startInfo.ArgumentList.Add(argument);
             }
 
             ffmpeg = Process.Start(startInfo);
+            parts.Add(file);
             recording.Add(this);
+        }
+
+        private void StopRecording()
+        {
+            EndPart();
+            if (parts.Count > 1)
+            {
+                JoinParts();
+            }
+
+            parts.Clear();
         }
 
         /// <summary>
         /// Asks ffmpeg to finish (its `q` key) and waits until the file is complete, so the page
         /// goes on with a whole video.
         /// </summary>
-        private void StopRecording()
+        private void EndPart()
         {
             if (ffmpeg == null)
             {
@@ -111,6 +145,32 @@ namespace TeamReporter.App.Linux
             ffmpeg.Dispose();
             ffmpeg = null;
             recording.Remove(this);
+        }
+
+        /// <summary>
+        /// The parts, one after another without the paused time, become the video file.
+        /// </summary>
+        private void JoinParts()
+        {
+            var video = parts[0];
+            var list = video + ".parts.txt";
+            var joined = video + ".joined.mp4";
+            File.WriteAllLines(list, parts.Select(part => $"file '{part}'"));
+
+            var startInfo = new ProcessStartInfo("ffmpeg") { UseShellExecute = false };
+            foreach (var argument in new[] { "-y", "-hide_banner", "-loglevel", "error", "-f", "concat", "-safe", "0", "-i", list, "-c", "copy", joined })
+            {
+                startInfo.ArgumentList.Add(argument);
+            }
+
+            using (var join = Process.Start(startInfo))
+            {
+                join.WaitForExit();
+            }
+
+            File.Move(joined, video, true);
+            File.Delete(list);
+            parts.Skip(1).ToList().ForEach(File.Delete);
         }
     }
 }

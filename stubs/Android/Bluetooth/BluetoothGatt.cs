@@ -18,6 +18,11 @@ namespace Android.Bluetooth
         /// </summary>
         private const GattStatus ConnectionFailed = (GattStatus)133;
 
+        /// <summary>
+        /// The status Android reports when the device stopped answering (GATT_CONN_TIMEOUT).
+        /// </summary>
+        private const GattStatus ConnectionTimeout = (GattStatus)8;
+
         private readonly BluetoothAdapter _adapter;
         private readonly BluetoothGattCallback _callback;
         private readonly SimulatedManikin _manikin;
@@ -81,6 +86,17 @@ namespace Android.Bluetooth
                 State = ProfileState.Disconnected;
                 callback.OnConnectionStateChange(this, GattStatus.Success, ProfileState.Disconnected);
             });
+        }
+
+        /// <summary>
+        /// The manikin dropped the link (switched off or out of range).
+        /// </summary>
+        internal void OnLinkLost()
+        {
+            if (State != ProfileState.Connected) return;
+
+            State = ProfileState.Disconnected;
+            Post(callback => callback.OnConnectionStateChange(this, ConnectionTimeout, ProfileState.Disconnected));
         }
 
         public void Close()

@@ -416,6 +416,7 @@ namespace TeamReporter.App.Shared.ViewModels.SetupCameraModule
             if (!SessionRecordingManager.Current.CurrentSessionData.CompressionData.Any()
                 && !SessionRecordingManager.Current.CurrentSessionData.VentilationData.Any())
             {
+                StartStopRecordingVideoCommand.Execute(false);
                 MainThread.BeginInvokeOnMainThread(async () =>
                 {
                     await ShowNoPerformanceAlert();

@@ -16,9 +16,15 @@
 //   characteristic <uuid> <properties> [<bytes> | "text"]
 //                                        properties: r read, w write, x write without response,
 //                                        n notify, i indicate; then the initial value
-//   echo <written uuid> <notified uuid>  after each write of the first, the second is notified
-//   start <uuid> <byte>                  a write of <uuid> whose first byte is <byte> starts the replay
+//   echo <written uuid> <notified uuid> [<byte>]
+//                                        after each write of the first (whose first byte is <byte>,
+//                                        if given), the second is notified
+//   start <uuid> <byte>                  a write of <uuid> whose first byte is <byte> starts the replay,
+//                                        or continues a held one
+//   pause <uuid> <byte>                  a write of <uuid> whose first byte is <byte> holds the replay
+//   stop <uuid> <byte>                   a write of <uuid> whose first byte is <byte> ends the replay
 //   <ms> <uuid> <bytes>                  replay: <ms> after the start, the value is stored and notified
+//   <ms> disconnect                      replay: <ms> after the start, the manikin drops its connections
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -50,9 +56,12 @@ namespace Android.Bluetooth
         }
 
         private readonly List<Attribute> _attributes = new();
-        private readonly List<(Guid written, Guid notified)> _echoes = new();
+        private readonly List<(Guid written, Guid notified, byte? first)> _echoes = new();
         private readonly List<(int timeMs, Guid id, byte[] value)> _replay = new();
         private (Guid id, byte value)? _start;
+        private (Guid id, byte value)? _pause;
+        private (Guid id, byte value)? _stop;
+        private Stopwatch _replayClock;
         private readonly List<BluetoothGatt> _connections = new();
         private CancellationTokenSource _replayCancellation;
 
@@ -134,7 +143,7 @@ namespace Android.Bluetooth
                         case "echo":
                         {
                             var fields = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                            manikin._echoes.Add((Guid.Parse(fields[0]), Guid.Parse(fields[1])));
+                            manikin._echoes.Add((Guid.Parse(fields[0]), Guid.Parse(fields[1]), fields.Length > 2 ? ParseBytes(fields[2]).Single() : null));
                             break;
                         }
                         case "start":
@@ -143,11 +152,25 @@ namespace Android.Bluetooth
                             manikin._start = (Guid.Parse(fields[0]), ParseBytes(fields[1]).Single());
                             break;
                         }
+                        case "pause":
+                        {
+                            var fields = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                            manikin._pause = (Guid.Parse(fields[0]), ParseBytes(fields[1]).Single());
+                            break;
+                        }
+                        case "stop":
+                        {
+                            var fields = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                            manikin._stop = (Guid.Parse(fields[0]), ParseBytes(fields[1]).Single());
+                            break;
+                        }
                         default:
                         {
                             var fields = rest.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
                             var timeMs = int.Parse(keyword, CultureInfo.InvariantCulture);
-                            manikin._replay.Add((timeMs, Guid.Parse(fields[0]), fields.Length > 1 ? ParseBytes(fields[1]) : Array.Empty<byte>()));
+                            // Guid.Empty stands for the dropped connection.
+                            var id = fields[0] == "disconnect" ? Guid.Empty : Guid.Parse(fields[0]);
+                            manikin._replay.Add((timeMs, id, fields.Length > 1 ? ParseBytes(fields[1]) : Array.Empty<byte>()));
                             break;
                         }
                     }
@@ -254,15 +277,29 @@ namespace Android.Bluetooth
                 attribute.Value = value.ToArray();
             }
 
-            foreach (var echo in _echoes.Where(e => e.written == attribute.Id))
+            foreach (var echo in _echoes.Where(e => e.written == attribute.Id && (e.first == null || value.Length > 0 && value[0] == e.first)))
             {
                 var notified = Find(echo.notified);
                 if (notified != null) Notify(notified, Read(notified));
             }
 
+            if (_pause is { } pause && pause.id == attribute.Id && value.Length > 0 && value[0] == pause.value)
+            {
+                _replayClock?.Stop();
+            }
+
+            if (_stop is { } stop && stop.id == attribute.Id && value.Length > 0 && value[0] == stop.value)
+            {
+                Interlocked.Exchange(ref _replayCancellation, null)?.Cancel();
+                _replayClock = null;
+            }
+
             if (_start is { } start && start.id == attribute.Id && value.Length > 0 && value[0] == start.value)
             {
-                StartReplay();
+                if (_replayClock is { IsRunning: false } held)
+                    held.Start();
+                else
+                    StartReplay();
             }
         }
 
@@ -288,29 +325,59 @@ namespace Android.Bluetooth
         }
 
         /// <summary>
-        /// A new start replaces a replay that is still running.
+        /// The link is lost: every connected phone is told the connection dropped.
+        /// </summary>
+        private void DropConnections()
+        {
+            List<BluetoothGatt> connections;
+            lock (_connections)
+            {
+                connections = _connections.ToList();
+                _connections.Clear();
+            }
+
+            foreach (var gatt in connections)
+            {
+                gatt.OnLinkLost();
+            }
+        }
+
+        /// <summary>
+        /// A new start replaces a replay that is still running. The replay's clock stands still
+        /// while the replay is held.
         /// </summary>
         private void StartReplay()
         {
             var cancellation = new CancellationTokenSource();
             Interlocked.Exchange(ref _replayCancellation, cancellation)?.Cancel();
-            _ = ReplayAsync(cancellation.Token);
+            var clock = Stopwatch.StartNew();
+            _replayClock = clock;
+            _ = ReplayAsync(clock, cancellation.Token);
         }
 
-        private async Task ReplayAsync(CancellationToken token)
+        private async Task ReplayAsync(Stopwatch clock, CancellationToken token)
         {
-            var clock = Stopwatch.StartNew();
             try
             {
                 foreach (var (timeMs, id, value) in _replay)
                 {
-                    var wait = timeMs - (int)clock.ElapsedMilliseconds;
-                    if (wait > 0) await Task.Delay(wait, token);
+                    while (clock.ElapsedMilliseconds < timeMs)
+                    {
+                        await Task.Delay(Math.Max(1, timeMs - (int)clock.ElapsedMilliseconds), token);
+                    }
                     token.ThrowIfCancellationRequested();
+
+                    if (id == Guid.Empty)
+                    {
+                        DropConnections();
+                        continue;
+                    }
 
                     var attribute = Find(id);
                     if (attribute != null) Notify(attribute, value);
                 }
+
+                Interlocked.CompareExchange(ref _replayClock, null, clock);
             }
             catch (OperationCanceledException)
             {

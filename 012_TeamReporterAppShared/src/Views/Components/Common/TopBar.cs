@@ -133,7 +133,7 @@ namespace TeamReporter.App.Shared.Views.Components.Common
         {
             if (ManikinManager.Current.IsConnected)
             {
-                await NavigationHelper.RedirectToPage(new ManikinInfoPage());
+                await NavigationHelper.OpenModal(new ManikinInfoPage());
             }
             else
             {

@@ -1,0 +1,43 @@
+using System.IO;
+using Xunit;
+
+namespace TeamReporter.Tests.Recording
+{
+    public class ConnectionTests
+    {
+        [Fact]
+        public void TrainConnectsTheNearestManikinThenOpensTheTrainingTab()
+        {
+            using (var head = new ManikinHead(ManikinHead.SessionFile))
+            {
+                head.Type("wait 3.5", "tap 11", "tap Continue", "tap Try first", "Try first", "tap Train");
+                head.Until("[alert] No manikin connected");
+                head.Type("Connect");
+                Assert.Contains("label \"Searching for manikin...\"", head.Until("== ConnectionPage"));
+                head.Until("label \"Connected\"");
+                head.Type("tap Continue");
+
+                Assert.Contains("== SessionLandingPage", head.Until("label \"Training session\""));
+                head.Quit();
+            }
+        }
+
+        [Fact]
+        public void WithNoManikinInRangeThePageSaysSoAndTryAgainSearchesAgain()
+        {
+            using (var head = new ManikinHead(string.Empty))
+            {
+                head.Type("wait 3.5", "tap 11", "tap Continue", "tap Try first", "Try first", "tap Train");
+                head.Until("[alert] No manikin connected");
+                head.Type("Connect");
+                head.Until("label \"No manikin was found.");
+                head.Type("tap Try again");
+                head.Until("label \"Searching for manikin...\"");
+                head.Type("tap BackButton");
+
+                head.Until("== SessionLandingPage");
+                head.Quit();
+            }
+        }
+    }
+}

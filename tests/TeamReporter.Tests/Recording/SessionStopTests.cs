@@ -1,0 +1,69 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace TeamReporter.Tests.Recording
+{
+    public class SessionStopTests
+    {
+        [Fact]
+        public void StoppingWithNoPerformanceShowsItsAlertReturnsToTheLandingPageAndStopsTheVideo()
+        {
+            // The same manikin without its replay: nothing is performed.
+            var idle = Path.Combine(Directory.CreateTempSubdirectory("teamreporter-recording-").FullName, "idle.txt");
+            File.WriteAllLines(idle, File.ReadAllLines(ManikinHead.SessionFile).Where(line => !char.IsDigit(line.FirstOrDefault())));
+            using (var head = new ManikinHead(idle))
+            {
+                head.ConnectFromTheStart();
+                head.StartRecording();
+                head.Type("tap ToggleButton");
+                head.Until("[alert] No performance recorded");
+                head.Type("Ok");
+                head.Until("== SessionLandingPage");
+                head.Type("wait 4");
+                head.Quit();
+
+                // The recording ended with the stop, not with the app.
+                var video = Directory.GetFiles(head.FilesFolder, "video_*.mp4").Single();
+                Assert.True(Duration(video) < 4, $"{Duration(video)} s");
+            }
+        }
+
+        [Fact]
+        public void LosingTheManikinShowsItsViewAndEndSessionThrowsTheSessionAway()
+        {
+            var lost = Path.Combine(Directory.CreateTempSubdirectory("teamreporter-recording-").FullName, "lost.txt");
+            File.WriteAllLines(lost, File.ReadAllLines(ManikinHead.SessionFile).Append("3000 disconnect"));
+            using (var head = new ManikinHead(lost))
+            {
+                head.ConnectFromTheStart();
+                head.StartRecording();
+                head.Until("label \"Connection lost\"");
+                head.Type("tap End session");
+                head.Until("== SessionLandingPage");
+                head.Quit();
+
+                Assert.Empty(Directory.GetFiles(head.FilesFolder, "video_*.mp4"));
+                Assert.False(File.Exists(Path.Combine(head.FilesFolder, "last_session.json")));
+            }
+        }
+
+        static double Duration(string video)
+        {
+            var startInfo = new ProcessStartInfo("ffprobe", new[] { "-v", "error", "-show_entries", "format=duration", "-of", "csv=p=0", video })
+            {
+                RedirectStandardOutput = true,
+                UseShellExecute = false
+            };
+            using (var ffprobe = Process.Start(startInfo))
+            {
+                var output = ffprobe.StandardOutput.ReadToEnd();
+                ffprobe.WaitForExit();
+                return double.Parse(output.Trim(), CultureInfo.InvariantCulture);
+            }
+        }
+    }
+}
