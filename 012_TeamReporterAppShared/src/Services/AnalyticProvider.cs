@@ -245,7 +245,7 @@ namespace TeamReporter.App.Shared.Services
 
             return context;
         }
-        private static Manikin GetManikinInfo()
+        internal static Manikin GetManikinInfo()
         {
             // With no connected device, events carry a null Manikin rather than failing.
             if (ManikinManager.Current.Device == null)

@@ -191,6 +191,7 @@ namespace TeamReporter.App.Shared.Services
                 GeneratedDeviceId = GetGeneratedDeviceId(device);
 
                 await UpdateManikinInfo();
+                AnalyticProvider.TrackManikinConnectedEvent(device.Id, AnalyticProvider.GetManikinInfo());
                 SessionRecordingManager.Current.SessionLimitsSettings = await DefineLimits();
 
                 UnsuccessfulReconnectionCount = 0;
