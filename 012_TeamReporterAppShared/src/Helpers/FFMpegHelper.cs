@@ -58,7 +58,7 @@ namespace TeamReporter.App.Shared.Helpers
             ffmpeg.IgnoreSignal();
             
             var command =
-                "-i \"concat:" +
+                "-y -i \"concat:" +
                 $"{string.Join("|", files)}" +
                 "\" " +
                 $"-c copy -bsf:a aac_adtstoasc " +
@@ -86,7 +86,7 @@ namespace TeamReporter.App.Shared.Helpers
             );
 
             var command =
-                $"{inputs} -filter_complex " +
+                $"-y {inputs} -filter_complex " +
                 $"\"{filtercomplex}" +
                 $"concat=n={ files.Count() }:v=1:a=1" +
                 $"[outv][outa]\" " +
@@ -367,7 +367,7 @@ namespace TeamReporter.App.Shared.Helpers
             }
 
             var command =
-                $"-f lavfi -i testsrc=duration={duration}:size=1280x720:rate={FrameRate} " +
+                $"-y -f lavfi -i testsrc=duration={duration}:size=1280x720:rate={FrameRate} " +
                 $"-f lavfi -i anullsrc=channel_layout=stereo:sample_rate={AudioBitrate} " +
                 $"-ss 0 -t {duration} -filter_complex \"drawbox=color={color}:t=fill," +
                 $"{textfilter}\" -c:v {Codec()} -preset {Speed} -b:v {Bitrate} " +
@@ -472,7 +472,7 @@ namespace TeamReporter.App.Shared.Helpers
                 }
 
                 var command =
-                    $"-f lavfi -i testsrc=duration={duration}:size=1280x720:rate={FrameRate} " +
+                    $"-y -f lavfi -i testsrc=duration={duration}:size=1280x720:rate={FrameRate} " +
                     $"-f lavfi -i anullsrc=channel_layout=stereo:sample_rate={AudioBitrate} " +
                     $"-ss 0 -t {duration} -filter_complex \"drawbox=color=black:t=fill," +
                     $"{filter}\" -c:v {Codec()} -preset {Speed} -b:v {Bitrate} " +

@@ -839,9 +839,8 @@ namespace TeamReporter.App.Shared.Services
                 return s;
             }).ToList();
 
-            // At least one event is required, because Last throws on an empty list.
-            var lastEvent = events.Last();
-            if (lastEvent.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.ShockDelivered)
+            var lastEvent = events.LastOrDefault();
+            if (lastEvent?.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.ShockDelivered)
             {
                 var lastCompression = events.LastOrDefault(x => x.EventType == Zalrevel.TeamReporter.SummaryVideoLabelCreator.Enums.Event.EventType.Inactivity);
                 // EventDuration is in seconds and EventStartTime in milliseconds, hence the factor

@@ -14,6 +14,15 @@ namespace TeamReporter.Tests.SummaryVideo
 {
     public class SummaryCalculationsTests
     {
+        // The app sets the shared limits from the manikin's guidelines; these tests judge events by the defaults.
+        public SummaryCalculationsTests()
+        {
+            var configuration = Zalrevel.TeamReporter.SummaryVideoLabelCreator.Extensions.Singleton<SummaryVideoConfiguration>.Default;
+            (configuration.CompressionDepthLowerLimit, configuration.CompressionDepthUpperLimit) = (50, 60);
+            (configuration.CompressionRateLowerLimit, configuration.CompressionRateUpperLimit) = (100, 120);
+            (configuration.VentilationVolumeLowerLimit, configuration.VentilationVolumeUpperLimit) = (500, 600);
+        }
+
         private class Compression : ICompressionEvent
         {
             public long StartTime { get; set; }

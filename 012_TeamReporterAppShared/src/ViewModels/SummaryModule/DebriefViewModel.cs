@@ -115,6 +115,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
             // The subscription lasts as long as the manager. It is never removed here, so the
             // manager keeps this view model alive.
             sessionData.PropertyChanged += Current_PropertyChanged;
+            Current_PropertyChanged(sessionData, new PropertyChangedEventArgs(nameof(SessionRecordingManager.HightlightVideoState)));
         }
 
         private SummaryStatisticTotalScoreModel totalScoreStatistic;
@@ -247,8 +248,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
                     switch (sessionsData.HightlightVideoState)
                     {
                         // Processing and Failed both disable the video, and only Ready enables it.
-                        // Any other state leaves the flag as it was, and so does the initial
-                        // state, since nothing reads it at construction.
+                        // Any other state leaves the flag as it was.
                         case HightlightVideoState.Proccessing:
                             IsHightlightVideoEnabled = false;
                             break;

@@ -280,8 +280,8 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
 
             PlayOverlay.BackgroundColor = Color.FromRgba(0, 0, 0, 0.7);
 
-            SeekBarControl.OnValueChangingEventHandler += SeekBarControl_DragStarted;
-            SeekBarControl.OnValueChangedEventHandler += SeekBarControl_DragCompleted;
+            SeekBarControl.DragStarted += SeekBarControl_DragStarted;
+            SeekBarControl.DragCompleted += SeekBarControl_DragCompleted;
 
             var assessmentData = SessionRecordingManager.Selected.GetReviewData();
 
@@ -319,7 +319,7 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
 
             if (sessionVideoItem == null)
             {
-                sessionVideoItem = SessionRecordingManager.Selected.GetSessionVideo();
+                sessionVideoItem = string.IsNullOrEmpty(videoPath) ? SessionRecordingManager.Selected.GetSessionVideo() : new Media(libVLC, new Uri(videoPath));
             }
 
             // The seek bar's range comes from the saved session time, not the media's own
