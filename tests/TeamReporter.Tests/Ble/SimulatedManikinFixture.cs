@@ -17,7 +17,10 @@ namespace TeamReporter.Tests.Ble
         public const string Address = "C0:FF:EE:00:00:01";
         public const string FarAddress = "C0:FF:EE:00:00:02";
 
-        public SimulatedManikinFixture()
+        // The stand-in reads the setting once, when any test first starts its Bluetooth stack (an app's start
+        // does too), so it is set as the test assembly loads.
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void NameTheManikins()
         {
             var data = Path.Combine(AppContext.BaseDirectory, "Ble", "Data");
             Environment.SetEnvironmentVariable("MANIKIN_SESSION_FILE",

@@ -29,10 +29,11 @@ namespace TeamReporter.Tests.Debrief
             var ccf = app.Type("tap CCF", "show");
 
             // The shock is 42.7 s after the first event, which came 4 s after the start; it splits a 9 s pause 5 s / 4 s.
-            Assert.Contains("label \"Time to first shock\"\n 13. label \"47\"", assessment);
-            Assert.Contains("label \"Ventilation pauses\"\n 18. label \"4%\"\n 19. label \"1.4 s\"", ccf);
-            Assert.Contains("label \"Longest pause\"\n 24. label \"9 s\"", ccf);
-            Assert.Contains("label \"1 @ 0:47\"\n 32. label \"5 s\"\n 33. label \"4 s\"\n 34. label \"9 s\"", ccf);
+            Assert.Contains($"label \"{((DebriefPage)page).PerformanceLevel}\"", assessment);
+            Assert.Contains("label \"Time to first shock\"\n 14. label \"47\"", assessment);
+            Assert.Contains("label \"Ventilation pauses\"\n 19. label \"4%\"\n 20. label \"1.4 s\"", ccf);
+            Assert.Contains("label \"Longest pause\"\n 25. label \"9 s\"", ccf);
+            Assert.Contains("label \"1 @ 0:47\"\n 33. label \"5 s\"\n 34. label \"4 s\"\n 35. label \"9 s\"", ccf);
         }
 
         [Fact]
@@ -71,7 +72,7 @@ namespace TeamReporter.Tests.Debrief
 
             var ccf = app.Type("tap CCF", "show");
 
-            Assert.Contains("label \"Longest pause\"\n 24. label \"0 s\"\n 25. label \"Shocks delivered\"\n 26. label \"0\"", ccf);
+            Assert.Contains("label \"Longest pause\"\n 25. label \"0 s\"\n 26. label \"Shocks delivered\"\n 27. label \"0\"", ccf);
         }
 
         [Fact]
