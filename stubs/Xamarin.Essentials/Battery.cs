@@ -1,5 +1,7 @@
 // Stand-in for Xamarin.Essentials.Battery: the charge of this machine's battery from
-// /sys/class/power_supply, or full (1.0) on a machine without one.
+// /sys/class/power_supply, or full (1.0) on a machine without one. The setting TEAMREPORTER_BATTERY
+// (a percentage) stands for the phone's charge instead, to run the low-battery paths.
+using System;
 using System.IO;
 using System.Linq;
 
@@ -7,10 +9,15 @@ namespace Xamarin.Essentials
 {
     public static class Battery
     {
+        public const string LevelSetting = "TEAMREPORTER_BATTERY";
+
         public static double ChargeLevel
         {
             get
             {
+                if (int.TryParse(Environment.GetEnvironmentVariable(LevelSetting), out var setPercent))
+                    return setPercent / 100.0;
+
                 const string supplies = "/sys/class/power_supply";
                 var capacity = Directory.Exists(supplies)
                     ? Directory.GetDirectories(supplies, "BAT*").Select(d => Path.Combine(d, "capacity")).FirstOrDefault(File.Exists)

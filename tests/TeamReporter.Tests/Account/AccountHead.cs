@@ -101,7 +101,7 @@ namespace TeamReporter.Tests.Account
         public string DataFolder { get; }
 
         // welcomeSeen: this version ran before and its welcome was passed, so the app starts on its next page.
-        public AccountHead(AccountBackend backend, bool welcomeSeen = true, bool offline = false, string manikinSession = null, string dataFolder = null)
+        public AccountHead(AccountBackend backend, bool welcomeSeen = true, bool offline = false, string manikinSession = null, string dataFolder = null, string battery = null)
         {
             DataFolder = dataFolder ?? Directory.CreateTempSubdirectory("teamreporter-account-").FullName;
             var folder = AppContext.BaseDirectory;
@@ -123,6 +123,7 @@ namespace TeamReporter.Tests.Account
             startInfo.Environment[UriConstants.BackendUrlSetting] = backend?.Url ?? "http://127.0.0.1:9";
             startInfo.Environment[UriConstants.S3ServiceUrlSetting] = backend?.Url ?? "http://127.0.0.1:9";
             startInfo.Environment[Connectivity.OfflineSetting] = offline ? "1" : null;
+            startInfo.Environment[Battery.LevelSetting] = battery;
             startInfo.Environment["MANIKIN_SESSION_FILE"] = manikinSession == null ? null : Path.Combine(folder, "Ble", "Data", manikinSession);
 
             process = Process.Start(startInfo);

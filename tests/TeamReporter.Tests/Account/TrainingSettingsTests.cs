@@ -75,6 +75,22 @@ namespace TeamReporter.Tests.Account
         }
 
         [Fact]
+        public void WithALowPhoneBatteryTrainAsksFirstAndWaitStaysOnTheSettings()
+        {
+            using (var backend = new AccountBackend())
+            using (var app = new AccountHead(backend, manikinSession: Manikin, battery: "15"))
+            {
+                ConnectFromTheLandingPage(app);
+
+                app.Type("tap 6").WaitFor("[alert] The phone battery is low");
+                var waited = app.Type("Wait", "show").WaitFor("button \"Start\"", show: true);
+                app.Type("tap 6", "Train").WaitFor("== SetupCameraPage");
+
+                Assert.Contains("label \"Training session\"", waited);
+            }
+        }
+
+        [Fact]
         public void TheHPCPRAssessmentOpensThePrebriefWhoseBackAsksExitOrStayAndWhoseLastCardContinuesToTheCamera()
         {
             using (var backend = new AccountBackend())
