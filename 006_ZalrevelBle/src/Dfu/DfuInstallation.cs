@@ -1,3 +1,6 @@
+// Stand-in of the firmware-update (DFU) library the BLE library hands a package to: the types it names, with no
+// transport, since no device here can take firmware; Start checks the package file and then stops with
+// DeviceNotSupported.
 using System;
 using System.IO;
 using System.Threading.Tasks;
