@@ -1,7 +1,7 @@
 // Stand-in for the phone platform of Xamarin.Forms (like Forms.Init and the app's activity on Android):
 // Init sets Device.PlatformServices, Device.Info and the ISystemResourcesProvider, and makes the calling
 // thread the main thread; Run shows an Application on the text screen and reads commands until quit or
-// the end of the input. Tests drive the same screen with Execute and RunUntilIdle.
+// the end of the input, then sends it to sleep. Tests drive the same screen with Execute and RunUntilIdle.
 using System;
 using System.IO;
 using System.Threading;
@@ -27,6 +27,7 @@ namespace Xamarin.Forms.Platform.Headless
                 Device.Info = new HeadlessDeviceInfo();
                 Device.SetIdiom(TargetIdiom.Phone);
                 DependencyService.RegisterSingleton<ISystemResourcesProvider>(new HeadlessSystemResourcesProvider());
+                DependencyService.RegisterSingleton<IDeserializer>(new HeadlessPropertiesStore());
                 Screen.SubscribeDialogs();
             }
             loop.Thread = Thread.CurrentThread;
@@ -64,6 +65,9 @@ namespace Xamarin.Forms.Platform.Headless
                 loop.Wait(DateTime.MaxValue, true);
                 Screen.RunUntilIdle();
             }
+            // The app goes away as on a phone: it is sent to sleep, which saves its properties.
+            app.SendSleep();
+            Screen.RunUntilIdle();
         }
 
         // Runs one command line (or an open alert's answer), then the loop until idle; false once quitting.

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using TeamReporter.App.Shared.Constants;
 using Xunit;
 
 namespace TeamReporter.Tests.Head
@@ -31,6 +33,28 @@ namespace TeamReporter.Tests.Head
             var output = RunHead(dataFolder);
 
             Assert.StartsWith("== LoginPage", output);
+        }
+
+        [Fact]
+        public void AReturningUserFindsTheOrganizationIdOfTheLastSignInOnTheLoginPage()
+        {
+            var dataFolder = NewDataFolder();
+            using (var backend = new Account.AccountBackend())
+            {
+                Environment.SetEnvironmentVariable(UriConstants.BackendUrlSetting, backend.Url);
+                try
+                {
+                    RunHead(dataFolder, PassWelcome.Concat(Account.AccountHead.SignIn).Append("wait 3").ToArray());
+
+                    var output = RunHead(dataFolder);
+
+                    Assert.Contains("entry [Organization id] \"demo-org\"", output);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable(UriConstants.BackendUrlSetting, null);
+                }
+            }
         }
 
         static string NewDataFolder() => Directory.CreateTempSubdirectory("teamreporter-head-").FullName;
