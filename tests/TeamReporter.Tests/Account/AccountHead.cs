@@ -2,10 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using TeamReporter.App.Shared.Constants;
@@ -24,7 +22,7 @@ namespace TeamReporter.Tests.Account
         Process process;
 
         public string DataFolder { get; } = Directory.CreateTempSubdirectory("teamreporter-account-backend-").FullName;
-        public int Port { get; } = FreePort();
+        public int Port { get; } = TestProcesses.FreePort();
         public string Url => $"http://127.0.0.1:{Port}";
 
         // The requests it answered, one a line: "POST /api/logout -> 200".
@@ -37,7 +35,7 @@ namespace TeamReporter.Tests.Account
 
         public void Start()
         {
-            process = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { BackendDll(), $"--Port={Port}", $"--DataFolder={DataFolder}" }, UseShellExecute = false, RedirectStandardOutput = true });
+            process = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { TestProcesses.BackendDll(), $"--Port={Port}", $"--DataFolder={DataFolder}" }, UseShellExecute = false, RedirectStandardOutput = true });
             process.OutputDataReceived += (sender, e) => { lock (log) log.AppendLine(e.Data); };
             process.BeginOutputReadLine();
             for (var i = 0; ; i++)
@@ -68,24 +66,6 @@ namespace TeamReporter.Tests.Account
             Directory.Delete(DataFolder, true);
         }
 
-        // The repository holding this source file holds the built backend stand-in.
-        static string BackendDll([CallerFilePath] string source = null)
-        {
-            var folder = new DirectoryInfo(Path.GetDirectoryName(source));
-            while (!File.Exists(Path.Combine(folder.FullName, "TeamReporter.sln")))
-                folder = folder.Parent;
-            return Directory.GetFiles(Path.Combine(folder.FullName, "stubs", "Backend", "bin"), "Backend.dll", SearchOption.AllDirectories)
-                .OrderByDescending(File.GetLastWriteTimeUtc).First();
-        }
-
-        static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
     }
 
     // The head (TeamReporter.App.Linux) as its own process, as the README's command starts it, pointed at the
@@ -114,12 +94,7 @@ namespace TeamReporter.Tests.Account
                     return 0;
                 });
 
-            var tests = Assembly.GetExecutingAssembly().GetName().Name;
-            var startInfo = new ProcessStartInfo("dotnet") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
-            foreach (var argument in new[] { "exec", "--depsfile", Path.Combine(folder, tests + ".deps.json"),
-                "--runtimeconfig", Path.Combine(folder, tests + ".runtimeconfig.json"), Path.Combine(folder, "TeamReporter.App.Linux.dll") })
-                startInfo.ArgumentList.Add(argument);
-            startInfo.Environment["TEAMREPORTER_DATA_DIR"] = DataFolder;
+            var startInfo = TestProcesses.Head(DataFolder);
             startInfo.Environment[UriConstants.BackendUrlSetting] = backend?.Url ?? "http://127.0.0.1:9";
             startInfo.Environment[UriConstants.S3ServiceUrlSetting] = backend?.Url ?? "http://127.0.0.1:9";
             startInfo.Environment[Connectivity.OfflineSetting] = offline ? "1" : null;

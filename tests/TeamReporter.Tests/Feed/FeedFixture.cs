@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using Autofac;
 using SharedApp = TeamReporter.App.Shared.App;
@@ -35,9 +32,9 @@ namespace TeamReporter.Tests.Feed
 
         public FeedFixture()
         {
-            var port = FreePort();
+            var port = TestProcesses.FreePort();
             Url = $"http://127.0.0.1:{port}";
-            backend = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { BackendDll(), $"--Port={port}", $"--DataFolder={BackendData}" }, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            backend = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { TestProcesses.BackendDll(), $"--Port={port}", $"--DataFolder={BackendData}" }, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
             WaitForPort(port);
 
             foreach (var setting in settings)
@@ -90,13 +87,7 @@ namespace TeamReporter.Tests.Feed
         // backend; it must end by itself with exit code 0. Returns the screen.
         public string RunHead(params string[] lines)
         {
-            var folder = AppContext.BaseDirectory;
-            var tests = Assembly.GetExecutingAssembly().GetName().Name;
-            var startInfo = new ProcessStartInfo("dotnet") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
-            foreach (var argument in new[] { "exec", "--depsfile", Path.Combine(folder, tests + ".deps.json"),
-                "--runtimeconfig", Path.Combine(folder, tests + ".runtimeconfig.json"), Path.Combine(folder, "TeamReporter.App.Linux.dll") })
-                startInfo.ArgumentList.Add(argument);
-            startInfo.Environment["TEAMREPORTER_DATA_DIR"] = Directory.CreateDirectory(Path.Combine(AppData, "head-" + Guid.NewGuid().ToString("N"))).FullName;
+            var startInfo = TestProcesses.Head(Directory.CreateDirectory(Path.Combine(AppData, "head-" + Guid.NewGuid().ToString("N"))).FullName);
             startInfo.Environment[UriConstants.BackendUrlSetting] = Url;
             startInfo.Environment[UriConstants.S3ServiceUrlSetting] = Url;
 
@@ -130,24 +121,6 @@ namespace TeamReporter.Tests.Feed
             Directory.Delete(AppData, true);
         }
 
-        // The repository holding this source file holds the built backend stand-in.
-        static string BackendDll([CallerFilePath] string source = null)
-        {
-            var folder = new DirectoryInfo(Path.GetDirectoryName(source));
-            while (folder != null && !File.Exists(Path.Combine(folder.FullName, "TeamReporter.sln")))
-                folder = folder.Parent;
-            return Directory.GetFiles(Path.Combine(folder.FullName, "stubs", "Backend", "bin"), "Backend.dll", SearchOption.AllDirectories)
-                .OrderByDescending(File.GetLastWriteTimeUtc).First();
-        }
-
-        static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
 
         static void WaitForPort(int port)
         {

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using TeamReporter.App.Shared.Constants;
 using Xunit;
 
@@ -62,21 +61,7 @@ namespace TeamReporter.Tests.Head
         // Runs the head with the lines and `quit`; it must end by itself with exit code 0. Returns the screen.
         static string RunHead(string dataFolder, params string[] lines)
         {
-            var folder = AppContext.BaseDirectory;
-            var tests = Assembly.GetExecutingAssembly().GetName().Name;
-            var startInfo = new ProcessStartInfo("dotnet")
-            {
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
-            foreach (var argument in new[] { "exec", "--depsfile", Path.Combine(folder, tests + ".deps.json"),
-                "--runtimeconfig", Path.Combine(folder, tests + ".runtimeconfig.json"), Path.Combine(folder, "TeamReporter.App.Linux.dll") })
-                startInfo.ArgumentList.Add(argument);
-            startInfo.Environment["TEAMREPORTER_DATA_DIR"] = dataFolder;
-
-            using (var process = Process.Start(startInfo))
+            using (var process = Process.Start(TestProcesses.Head(dataFolder)))
             {
                 var error = process.StandardError.ReadToEndAsync();
                 process.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -24,19 +23,7 @@ namespace TeamReporter.Tests.Recording
         public ManikinHead(string sessionFile)
         {
             DataFolder = Directory.CreateTempSubdirectory("teamreporter-recording-").FullName;
-            var folder = AppContext.BaseDirectory;
-            var tests = Assembly.GetExecutingAssembly().GetName().Name;
-            var startInfo = new ProcessStartInfo("dotnet")
-            {
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
-            };
-            foreach (var argument in new[] { "exec", "--depsfile", Path.Combine(folder, tests + ".deps.json"),
-                "--runtimeconfig", Path.Combine(folder, tests + ".runtimeconfig.json"), Path.Combine(folder, "TeamReporter.App.Linux.dll") })
-                startInfo.ArgumentList.Add(argument);
-            startInfo.Environment["TEAMREPORTER_DATA_DIR"] = DataFolder;
+            var startInfo = TestProcesses.Head(DataFolder);
             startInfo.Environment["MANIKIN_SESSION_FILE"] = sessionFile;
 
             process = Process.Start(startInfo);

@@ -1,0 +1,49 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace TeamReporter.Tests
+{
+    // The processes the tests start: the head (TeamReporter.App.Linux), as the README's command starts it, and the
+    // built backend stand-in.
+    static class TestProcesses
+    {
+        // The head on the app's data folder, with its input and output redirected; it runs on this test assembly's
+        // dependencies.
+        public static ProcessStartInfo Head(string dataFolder)
+        {
+            var folder = AppContext.BaseDirectory;
+            var tests = Assembly.GetExecutingAssembly().GetName().Name;
+            var startInfo = new ProcessStartInfo("dotnet") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+            foreach (var argument in new[] { "exec", "--depsfile", Path.Combine(folder, tests + ".deps.json"),
+                "--runtimeconfig", Path.Combine(folder, tests + ".runtimeconfig.json"), Path.Combine(folder, "TeamReporter.App.Linux.dll") })
+                startInfo.ArgumentList.Add(argument);
+            startInfo.Environment["TEAMREPORTER_DATA_DIR"] = dataFolder;
+            return startInfo;
+        }
+
+        // The repository holding this source file holds the built backend stand-in.
+        public static string BackendDll([CallerFilePath] string source = null)
+        {
+            var folder = new DirectoryInfo(Path.GetDirectoryName(source));
+            while (!File.Exists(Path.Combine(folder.FullName, "TeamReporter.sln")))
+                folder = folder.Parent;
+            return Directory.GetFiles(Path.Combine(folder.FullName, "stubs", "Backend", "bin"), "Backend.dll", SearchOption.AllDirectories)
+                .OrderByDescending(File.GetLastWriteTimeUtc).First();
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+    }
+}
