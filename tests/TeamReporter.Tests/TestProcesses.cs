@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading;
 
 namespace TeamReporter.Tests
 {
@@ -35,6 +36,24 @@ namespace TeamReporter.Tests
                 folder = folder.Parent;
             return Directory.GetFiles(Path.Combine(folder.FullName, "stubs", "Backend", "bin"), "Backend.dll", SearchOption.AllDirectories)
                 .OrderByDescending(File.GetLastWriteTimeUtc).First();
+        }
+
+        // Waits until the backend stand-in listens on the port.
+        public static void WaitForPort(int port)
+        {
+            for (var i = 0; i < 200; i++)
+            {
+                try
+                {
+                    using (new TcpClient("127.0.0.1", port))
+                        return;
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            throw new TimeoutException("The backend stand-in did not start.");
         }
 
         public static int FreePort()

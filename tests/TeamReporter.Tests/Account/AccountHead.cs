@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -38,18 +37,7 @@ namespace TeamReporter.Tests.Account
             process = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { TestProcesses.BackendDll(), $"--Port={Port}", $"--DataFolder={DataFolder}" }, UseShellExecute = false, RedirectStandardOutput = true });
             process.OutputDataReceived += (sender, e) => { lock (log) log.AppendLine(e.Data); };
             process.BeginOutputReadLine();
-            for (var i = 0; ; i++)
-            {
-                try
-                {
-                    using (new TcpClient("127.0.0.1", Port))
-                        return;
-                }
-                catch (SocketException) when (i < 200)
-                {
-                    Thread.Sleep(100);
-                }
-            }
+            TestProcesses.WaitForPort(Port);
         }
 
         public void Stop()

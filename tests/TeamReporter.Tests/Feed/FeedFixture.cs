@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Threading;
 using Autofac;
 using SharedApp = TeamReporter.App.Shared.App;
@@ -35,7 +34,7 @@ namespace TeamReporter.Tests.Feed
             var port = TestProcesses.FreePort();
             Url = $"http://127.0.0.1:{port}";
             backend = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { TestProcesses.BackendDll(), $"--Port={port}", $"--DataFolder={BackendData}" }, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
-            WaitForPort(port);
+            TestProcesses.WaitForPort(port);
 
             foreach (var setting in settings)
                 previous[setting] = Environment.GetEnvironmentVariable(setting);
@@ -119,24 +118,6 @@ namespace TeamReporter.Tests.Feed
                 Environment.SetEnvironmentVariable(setting, previous[setting]);
             Directory.Delete(BackendData, true);
             Directory.Delete(AppData, true);
-        }
-
-
-        static void WaitForPort(int port)
-        {
-            for (var i = 0; i < 200; i++)
-            {
-                try
-                {
-                    using (new TcpClient("127.0.0.1", port))
-                        return;
-                }
-                catch (SocketException)
-                {
-                    Thread.Sleep(100);
-                }
-            }
-            throw new TimeoutException("The backend stand-in did not start.");
         }
     }
 
