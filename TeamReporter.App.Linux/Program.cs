@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Autofac;
 using TeamReporter.App.Linux.Services;
 using TeamReporter.App.Shared.Models.Common;
@@ -12,8 +13,8 @@ namespace TeamReporter.App.Linux
 {
     /// <summary>
     /// The platform project of the app on this machine (like the Android and iOS heads): starts the
-    /// headless platform, builds App.Container, then creates App and runs it until `quit` or the end
-    /// of the input. Xamarin.Essentials needs no start here: it reads its data folder from
+    /// headless platform, builds App.Container, signs a returning user in again, then creates App and
+    /// runs it until `quit` or the end of the input. Xamarin.Essentials needs no start here: it reads its data folder from
     /// TEAMREPORTER_DATA_DIR on each use.
     /// </summary>
     public static class Program
@@ -24,6 +25,18 @@ namespace TeamReporter.App.Linux
 
             // App's constructor resolves from the container, so it is built first.
             SharedApp.Container = BuildContainer();
+
+            // App picks its starting page in its constructor from UserManager, so a returning user is
+            // signed in first from the credentials the last login stored. A failure (offline, wrong
+            // password) leaves the user signed out and App decides from the preferences. It runs off the
+            // main loop, which is not turning yet.
+            try
+            {
+                Task.Run(() => SharedApp.Container.Resolve<IAuthenticationService>().TryToAutoLogin()).GetAwaiter().GetResult();
+            }
+            catch (Exception)
+            {
+            }
 
             var app = new SharedApp();
             CameraViewRecorder.Register(app, SharedApp.Container.Resolve<IDeviceStorageService>());

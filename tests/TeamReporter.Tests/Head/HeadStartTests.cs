@@ -35,7 +35,7 @@ namespace TeamReporter.Tests.Head
         }
 
         [Fact]
-        public void AReturningUserFindsTheOrganizationIdOfTheLastSignInOnTheLoginPage()
+        public void AReturningUserIsSignedInAgainAtTheStartAndWithoutTheBackendFindsTheOrganizationIdOnTheLoginPage()
         {
             var dataFolder = NewDataFolder();
             using (var backend = new Account.AccountBackend())
@@ -45,9 +45,15 @@ namespace TeamReporter.Tests.Head
                 {
                     RunHead(dataFolder, PassWelcome.Concat(Account.AccountHead.SignIn).Append("wait 3").ToArray());
 
-                    var output = RunHead(dataFolder);
+                    var signedIn = RunHead(dataFolder);
+                    // No backend answers there.
+                    Environment.SetEnvironmentVariable(UriConstants.BackendUrlSetting, $"http://127.0.0.1:{TestProcesses.FreePort()}");
+                    var signedOut = RunHead(dataFolder);
 
-                    Assert.Contains("entry [Organization id] \"demo-org\"", output);
+                    Assert.StartsWith("== SessionLandingPage", signedIn);
+                    Assert.Equal(2, backend.Log.Split("GET /api/authentication -> 200").Length - 1);
+                    Assert.StartsWith("== LoginPage", signedOut);
+                    Assert.Contains("entry [Organization id] \"demo-org\"", signedOut);
                 }
                 finally
                 {
