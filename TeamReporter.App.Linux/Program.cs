@@ -3,9 +3,12 @@ using System.Threading.Tasks;
 using Autofac;
 using TeamReporter.App.Linux.Services;
 using TeamReporter.App.Shared.Models.Common;
+using TeamReporter.App.Shared.Models.RecordingSessionModule;
 using TeamReporter.App.Shared.Services;
 using TeamReporter.App.Shared.Services.AlertDialogService;
 using TeamReporter.App.Shared.Services.Interfaces;
+using TeamReporter.App.Shared.Views.Pages.SetupCameraModule;
+using Xamarin.Forms;
 using Xamarin.Forms.Platform.Headless;
 using SharedApp = TeamReporter.App.Shared.App;
 
@@ -40,11 +43,26 @@ namespace TeamReporter.App.Linux
 
             var app = new SharedApp();
             CameraViewRecorder.Register(app, SharedApp.Container.Resolve<IDeviceStorageService>());
+            HeadlessPlatform.Paused += (sender, e) => PauseOrResumeRecording(SessionState.Started);
+            HeadlessPlatform.Resumed += (sender, e) => PauseOrResumeRecording(SessionState.Paused);
 
             HeadlessPlatform.Run(app, Console.In);
 
             CameraViewRecorder.StopAll();
             SharedApp.Container.Dispose();
+        }
+
+        // The platform's part when the app leaves the screen and comes back (App does it itself only on
+        // iOS): a started recording on the camera page is paused, a paused one resumed.
+        static void PauseOrResumeRecording(SessionState state)
+        {
+            if ((SharedApp.Current.MainPage as NavigationPage)?.CurrentPage is SetupCameraPage page && SessionRecordingManager.Current.SessionState == state)
+            {
+                if (state == SessionState.Started)
+                    page.PauseSession();
+                else
+                    page.ResumeSession();
+            }
         }
 
         public static IContainer BuildContainer()

@@ -1,7 +1,10 @@
 // Stand-in for the phone platform of Xamarin.Forms (like Forms.Init and the app's activity on Android):
 // Init sets Device.PlatformServices, Device.Info and the ISystemResourcesProvider, and makes the calling
 // thread the main thread; Run shows an Application on the text screen and reads commands until quit or
-// the end of the input, then sends it to sleep. Tests drive the same screen with Execute and RunUntilIdle.
+// the end of the input, then sends it to sleep. The commands background and foreground leave the app and
+// come back to it, as the home button and the app switcher do: the head's Paused and Resumed handlers run
+// (an activity's OnPause and OnResume), and the app is sent to sleep or resumed. Tests drive the same
+// screen with Execute and RunUntilIdle.
 using System;
 using System.IO;
 using System.Threading;
@@ -14,6 +17,10 @@ namespace Xamarin.Forms.Platform.Headless
         static MainLoop loop;
 
         internal static TextScreen Screen { get; private set; }
+
+        public static event EventHandler Paused;
+
+        public static event EventHandler Resumed;
 
         // Sets up the platform (once) and makes the calling thread its main thread, with the loop's
         // SynchronizationContext; the screen starts afresh and prints to output (standard output if null).
@@ -68,6 +75,18 @@ namespace Xamarin.Forms.Platform.Headless
             // The app goes away as on a phone: it is sent to sleep, which saves its properties.
             app.SendSleep();
             Screen.RunUntilIdle();
+        }
+
+        internal static void SendBackground()
+        {
+            Paused?.Invoke(null, EventArgs.Empty);
+            Application.Current?.SendSleep();
+        }
+
+        internal static void SendForeground()
+        {
+            Application.Current?.SendResume();
+            Resumed?.Invoke(null, EventArgs.Empty);
         }
 
         // Runs one command line (or an open alert's answer), then the loop until idle; false once quitting.

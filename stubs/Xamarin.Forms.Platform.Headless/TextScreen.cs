@@ -2,7 +2,7 @@
 // as text (type and Title, then its visible labels, buttons, entries, editors, switches, sliders, pickers
 // and tappable views, numbered in tree order) after each navigation and on `show`, shows each alert,
 // action sheet and prompt with its buttons, and carries out the commands tap, type, toggle, back, show,
-// wait and quit, and the answer to an open alert. Like a renderer it marks the shown elements
+// wait, background, foreground and quit, and the answer to an open alert. Like a renderer it marks the shown elements
 // platform-enabled, lays the page out on the screen, sends Appearing/Disappearing and creates the items
 // of CollectionViews and CarouselViews from their templates.
 using System;
@@ -18,7 +18,7 @@ namespace Xamarin.Forms.Platform.Headless
 {
     sealed class TextScreen
     {
-        const string Help = "commands: tap <n or text>, type <n or placeholder> <text>, toggle <n>, back, show, wait <seconds>, quit";
+        const string Help = "commands: tap <n or text>, type <n or placeholder> <text>, toggle <n>, back, show, wait <seconds>, background, foreground, quit";
 
         readonly MainLoop loop;
         readonly List<Page> shown = new List<Page>();
@@ -99,6 +99,10 @@ namespace Xamarin.Forms.Platform.Headless
                 Toggle(rest);
             else if (command == "back")
                 Back();
+            else if (command == "background")
+                HeadlessPlatform.SendBackground();
+            else if (command == "foreground")
+                HeadlessPlatform.SendForeground();
             else if (command == "wait" && double.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds))
                 Wait(TimeSpan.FromSeconds(seconds));
             else if (line.Length > 0)

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -37,6 +38,32 @@ namespace TeamReporter.Tests.Recording
                     Assert.Equal(62, session.GetProperty("Score").GetProperty("TotalScore").GetInt32());
                     Assert.Equal(10600, session.GetProperty("EpisodeDuration").GetProperty("LengthOfEpisode").GetInt64());
                     Assert.True(File.Exists(Path.Combine(head.FilesFolder, session.GetProperty("VideoFilePath").GetString())));
+                }
+            }
+        }
+
+        // Leaving the app while recording (the home button) and coming back pauses and resumes the manikin's
+        // session and the camera: the pause is kept with the session and left out of the video.
+        [Fact]
+        public void LeavingTheAppPausesTheSessionAndTheRecordingAndComingBackResumesThem()
+        {
+            using (var head = new ManikinHead(ManikinHead.SessionFile))
+            {
+                head.ConnectFromTheStart();
+                head.StartRecording();
+                var clock = Stopwatch.StartNew();
+                head.Type("background", "wait 4", "foreground", "wait 1", "tap ToggleButton");
+                head.Until("== DebriefPage", 30);
+                var recorded = clock.Elapsed.TotalSeconds;
+                head.Quit();
+
+                using (var saved = JsonDocument.Parse(File.ReadAllText(Path.Combine(head.FilesFolder, "last_session.json"))))
+                {
+                    var session = saved.RootElement.GetProperty("CurrentSessionData");
+                    var pause = session.GetProperty("SessionPauses").EnumerateArray().Single();
+                    Assert.InRange(pause.GetProperty("Duration").GetInt64(), 4000, 5000);
+                    var video = Path.Combine(head.FilesFolder, session.GetProperty("VideoFilePath").GetString());
+                    Assert.True(SessionStopTests.Duration(video) < recorded - 3.5, $"{SessionStopTests.Duration(video)} s of {recorded} s");
                 }
             }
         }

@@ -51,7 +51,7 @@ namespace TeamReporter.Tests.Recording
             }
         }
 
-        static double Duration(string video)
+        internal static double Duration(string video)
         {
             var startInfo = new ProcessStartInfo("ffprobe", new[] { "-v", "error", "-show_entries", "format=duration", "-of", "csv=p=0", video })
             {
