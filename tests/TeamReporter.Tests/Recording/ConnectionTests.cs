@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace TeamReporter.Tests.Recording
@@ -36,6 +37,23 @@ namespace TeamReporter.Tests.Recording
                 head.Type("tap BackButton");
 
                 head.Until("== SessionLandingPage");
+                head.Quit();
+            }
+        }
+
+        [Fact]
+        public void AManikinThatServesNothingAfterConnectingShowsTheConnectionError()
+        {
+            // The same manikin's name, address and advertisement, with none of its services.
+            var bare = Path.Combine(Directory.CreateTempSubdirectory("teamreporter-recording-").FullName, "bare.txt");
+            File.WriteAllLines(bare, File.ReadAllLines(ManikinHead.SessionFile).Where(line => line.StartsWith("name") || line.StartsWith("address") || line.StartsWith("advertise")));
+            using (var head = new ManikinHead(bare))
+            {
+                head.Type("wait 3.5", "tap 11", "tap Continue", "tap Try first", "Try first", "tap Train");
+                head.Until("[alert] No manikin connected");
+                head.Type("Connect");
+
+                Assert.Contains("button \"Try again\"", head.Until("label \"The manikin could not be connected."));
                 head.Quit();
             }
         }
