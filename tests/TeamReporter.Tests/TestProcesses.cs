@@ -28,6 +28,25 @@ namespace TeamReporter.Tests
             return startInfo;
         }
 
+        // Runs the head with the typed lines and `quit`; it must end by itself with exit code 0. Returns the screen.
+        public static string RunHead(ProcessStartInfo startInfo, params string[] lines)
+        {
+            using (var process = Process.Start(startInfo))
+            {
+                var error = process.StandardError.ReadToEndAsync();
+                var output = process.StandardOutput.ReadToEndAsync();
+                process.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
+                process.StandardInput.Close();
+                var ended = process.WaitForExit(60000);
+                if (!ended)
+                    process.Kill();
+                process.WaitForExit();
+                var screen = output.Result.Replace("\r", "");
+                Xunit.Assert.True(ended && process.ExitCode == 0, screen + error.Result);
+                return screen;
+            }
+        }
+
         // The repository holding this source file holds the built backend stand-in.
         public static string BackendDll([CallerFilePath] string source = null)
         {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -19,23 +18,18 @@ namespace TeamReporter.Tests.Feed
     // collection: SessionUploadingManager.Current keeps the services of the container it was first used with.
     public sealed class FeedFixture : IDisposable
     {
-        public const string Organization = "demo-org", Email = "trainee@example.com", Password = "Compress-30x2";
+        const string Organization = Account.AccountBackend.Organization, Email = Account.AccountBackend.Email, Password = Account.AccountBackend.Password;
 
-        readonly Process backend;
+        readonly Account.AccountBackend backend = new Account.AccountBackend();
         readonly string[] settings = { "TEAMREPORTER_DATA_DIR", UriConstants.BackendUrlSetting, UriConstants.S3ServiceUrlSetting };
         readonly Dictionary<string, string> previous = new Dictionary<string, string>();
 
-        public string BackendData { get; } = Directory.CreateTempSubdirectory("teamreporter-feed-backend-").FullName;
+        public string BackendData => backend.DataFolder;
         public string AppData { get; } = Directory.CreateTempSubdirectory("teamreporter-feed-app-").FullName;
-        public string Url { get; }
+        public string Url => backend.Url;
 
         public FeedFixture()
         {
-            var port = TestProcesses.FreePort();
-            Url = $"http://127.0.0.1:{port}";
-            backend = Process.Start(new ProcessStartInfo("dotnet") { ArgumentList = { TestProcesses.BackendDll(), $"--Port={port}", $"--DataFolder={BackendData}" }, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
-            TestProcesses.WaitForPort(port);
-
             foreach (var setting in settings)
                 previous[setting] = Environment.GetEnvironmentVariable(setting);
             Environment.SetEnvironmentVariable("TEAMREPORTER_DATA_DIR", AppData);
@@ -90,20 +84,7 @@ namespace TeamReporter.Tests.Feed
             startInfo.Environment[UriConstants.BackendUrlSetting] = Url;
             startInfo.Environment[UriConstants.S3ServiceUrlSetting] = Url;
 
-            using (var process = Process.Start(startInfo))
-            {
-                var error = process.StandardError.ReadToEndAsync();
-                var output = process.StandardOutput.ReadToEndAsync();
-                process.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
-                process.StandardInput.Close();
-                var ended = process.WaitForExit(60000);
-                if (!ended)
-                    process.Kill();
-                process.WaitForExit();
-                var screen = output.Result.Replace("\r", "");
-                Assert.True(ended && process.ExitCode == 0, screen + error.Result);
-                return screen;
-            }
+            return TestProcesses.RunHead(startInfo, lines);
         }
 
         // From the first start to the signed-in feed: the intro, the last slide's Continue, then the sign-in.
@@ -111,12 +92,9 @@ namespace TeamReporter.Tests.Feed
 
         public void Dispose()
         {
-            if (!backend.HasExited)
-                backend.Kill();
             backend.Dispose();
             foreach (var setting in settings)
                 Environment.SetEnvironmentVariable(setting, previous[setting]);
-            Directory.Delete(BackendData, true);
             Directory.Delete(AppData, true);
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using TeamReporter.App.Shared.Constants;
@@ -64,23 +63,6 @@ namespace TeamReporter.Tests.Head
 
         static string NewDataFolder() => Directory.CreateTempSubdirectory("teamreporter-head-").FullName;
 
-        // Runs the head with the lines and `quit`; it must end by itself with exit code 0. Returns the screen.
-        static string RunHead(string dataFolder, params string[] lines)
-        {
-            using (var process = Process.Start(TestProcesses.Head(dataFolder)))
-            {
-                var error = process.StandardError.ReadToEndAsync();
-                process.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
-                process.StandardInput.Close();
-                var output = process.StandardOutput.ReadToEndAsync();
-                var ended = process.WaitForExit(60000);
-                if (!ended)
-                    process.Kill();
-                process.WaitForExit();
-                var screen = output.Result.Replace("\r", "");
-                Assert.True(ended && process.ExitCode == 0, screen + error.Result);
-                return screen;
-            }
-        }
+        static string RunHead(string dataFolder, params string[] lines) => TestProcesses.RunHead(TestProcesses.Head(dataFolder), lines);
     }
 }
