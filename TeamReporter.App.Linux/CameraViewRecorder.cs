@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using TeamReporter.App.Linux.Services;
 using TeamReporter.App.Shared.Services;
 using TeamReporter.App.Shared.Views.Components.SetupCameraModule;
 using Xamarin.Forms;
@@ -157,16 +158,7 @@ namespace TeamReporter.App.Linux
             var joined = video + ".joined.mp4";
             File.WriteAllLines(list, parts.Select(part => $"file '{part}'"));
 
-            var startInfo = new ProcessStartInfo("ffmpeg") { UseShellExecute = false };
-            foreach (var argument in new[] { "-y", "-hide_banner", "-loglevel", "error", "-f", "concat", "-safe", "0", "-i", list, "-c", "copy", joined })
-            {
-                startInfo.ArgumentList.Add(argument);
-            }
-
-            using (var join = Process.Start(startInfo))
-            {
-                join.WaitForExit();
-            }
+            new FFmpegKitService().Execute($"-y -hide_banner -loglevel error -f concat -safe 0 -i \"{list}\" -c copy \"{joined}\"");
 
             File.Move(joined, video, true);
             File.Delete(list);
