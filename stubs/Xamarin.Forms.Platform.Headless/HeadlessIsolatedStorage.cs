@@ -1,6 +1,5 @@
 // Stand-in for a platform's isolated storage (Device.PlatformServices.GetUserStoreForApplication) on the
-// headless platform: a folder "isolated" in the app's data folder (TEAMREPORTER_DATA_DIR, else the temp
-// folder), where Xamarin.Forms keeps its image cache.
+// headless platform: a folder "isolated" in the app's data folder (the Essentials stand-in's DataFolder), where Xamarin.Forms keeps its image cache.
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -10,7 +9,7 @@ namespace Xamarin.Forms.Platform.Headless
 {
     sealed class HeadlessIsolatedStorage : IIsolatedStorageFile
     {
-        readonly string root = Path.Combine(Environment.GetEnvironmentVariable("TEAMREPORTER_DATA_DIR") ?? Path.GetTempPath(), "isolated");
+        readonly string root = Path.Combine(Xamarin.Essentials.DataFolder.Path, "isolated");
 
         string Full(string path) => Path.Combine(root, path.TrimStart('/', '\\'));
 

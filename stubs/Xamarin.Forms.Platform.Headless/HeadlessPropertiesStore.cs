@@ -1,5 +1,5 @@
 // Stand-in for a platform's store of Application.Properties (Xamarin.Forms' IDeserializer) on the headless
-// platform: properties.json in the app's data folder (TEAMREPORTER_DATA_DIR, else the temp folder), each value
+// platform: properties.json in the app's data folder (the Essentials stand-in's DataFolder), each value
 // kept with its type, so they survive a restart as on a phone.
 using System;
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ namespace Xamarin.Forms.Platform.Headless
 {
     sealed class HeadlessPropertiesStore : IDeserializer
     {
-        static string FilePath => Path.Combine(Environment.GetEnvironmentVariable("TEAMREPORTER_DATA_DIR") ?? Path.GetTempPath(), "properties.json");
+        static string FilePath => Path.Combine(Xamarin.Essentials.DataFolder.Path, "properties.json");
 
         public Task<IDictionary<string, object>> DeserializePropertiesAsync()
         {
