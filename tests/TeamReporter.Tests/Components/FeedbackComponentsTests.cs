@@ -55,11 +55,11 @@ namespace TeamReporter.Tests.Components
         }
 
         [Fact]
-        public void The_apps_harder_compression_feedback_shows_the_too_shallow_arrow()
+        public void The_too_shallow_feedback_shows_the_bottom_arrow_only()
         {
             var view = new CompressionViewStack { Limits = new Limits() };
 
-            view.Feedback = new Feedback { CompressionStackFeedback = CompressionStackFeedback.HarderCompression, FeedbackLevel = 1 };
+            view.Feedback = new Feedback { CompressionStackFeedback = CompressionStackFeedback.FeedbackCompressionTooShallow, FeedbackLevel = 1 };
 
             Assert.True(Shown(view, "CompressionBottomArrow"));
             Assert.False(Shown(view, "CompressionTopArrow"));

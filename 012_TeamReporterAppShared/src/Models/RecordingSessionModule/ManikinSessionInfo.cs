@@ -838,7 +838,7 @@ namespace TeamReporter.App.Shared.Models.RecordingSessionModule
 
                 case FeedbackType.CompressionDepthTooShallow:
                 {
-                    compressionViewFeedback.CompressionStackFeedback = CompressionStackFeedback.HarderCompression;
+                    compressionViewFeedback.CompressionStackFeedback = CompressionStackFeedback.FeedbackCompressionTooShallow;
                     break;
                 }
 

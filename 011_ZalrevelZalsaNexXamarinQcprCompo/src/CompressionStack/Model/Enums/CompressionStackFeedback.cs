@@ -10,8 +10,6 @@ namespace Zalrevel.ZalsaNex.XamarinQcpr.Components.CompressionStack.Model.Enums
         FeedbackCompressionTooDeep,
         // Rate feedback; the compression stack shows no arrow for it.
         SlowerCompression,
-        FasterCompression,
-        // "Push harder" is the too-shallow feedback under the app's name.
-        HarderCompression = FeedbackCompressionTooShallow
+        FasterCompression
     }
 }
