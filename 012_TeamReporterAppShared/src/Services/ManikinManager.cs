@@ -44,10 +44,8 @@ namespace TeamReporter.App.Shared.Services
         private Device _device;
         private ManikinConnectionState _connectionState;
         private ManikinBatteryState _batteryState = ManikinBatteryState.Full;
-        private bool _hasAEDSkin;
         private bool _manikinHasLostConnectionDuringSession;
         private Device _subscribedDevice;
-        private DateTime _pauseStartTime;
         private bool _isDisconnectingByUser;
 
         private ManikinManager()
@@ -94,16 +92,7 @@ namespace TeamReporter.App.Shared.Services
         /// </summary>
         public bool IsConnected => ConnectionState == ManikinConnectionState.Connected && Device?.IsConnected == true;
 
-        public bool HasAEDSkin
-        {
-            get => _hasAEDSkin;
-            private set
-            {
-                if (_hasAEDSkin == value) return;
-                _hasAEDSkin = value;
-                OnPropertyChanged();
-            }
-        }
+        public bool HasAEDSkin => !string.IsNullOrEmpty(FirmwareInfo.AEDSkinAppVersion);
 
         public ManikinBatteryState BatteryState
         {
@@ -277,7 +266,6 @@ namespace TeamReporter.App.Shared.Services
             DeviceInfo.SerialNumber = await Device.ReadSerialNumberAsync();
 
             await FirmwareInfo.UpdateInfo(Device);
-            HasAEDSkin = !string.IsNullOrEmpty(FirmwareInfo.AEDSkinAppVersion);
 
             await ManikinHelper.UpdateBatteryState();
         }
@@ -438,8 +426,7 @@ namespace TeamReporter.App.Shared.Services
                 return;
             }
 
-            _pauseStartTime = DateTime.UtcNow;
-            SessionInfo.SessionPauseTime = _pauseStartTime;
+            SessionInfo.SessionPauseTime = DateTime.UtcNow;
             SessionRecordingManager.Current.SessionState = SessionState.Paused;
 
             if (IsConnected)
@@ -459,7 +446,7 @@ namespace TeamReporter.App.Shared.Services
             sessionData.SessionPauses.Add(new SessionPauseEventModel
             {
                 StartTime = SessionInfo.GetCurrentTimeFromSessionStartTime(),
-                Duration = (long)(DateTime.UtcNow - _pauseStartTime).TotalMilliseconds
+                Duration = (long)(DateTime.UtcNow - SessionInfo.SessionPauseTime).TotalMilliseconds
             });
 
             if (IsConnected)
