@@ -65,22 +65,8 @@ namespace TeamReporter.App.Shared.Helpers
 
         public static TipModel GetStartOfTraining(PerformanceLevel performanceLevel)
         {
-            string message;
-            switch (performanceLevel)
-            {
-                case PerformanceLevel.Perfect:
-                    message = SummaryResource.PerformanceLevelPerfectMessage;
-                    break;
-                case PerformanceLevel.Expert:
-                    message = SummaryResource.PerformanceLevelExpertMessage;
-                    break;
-                case PerformanceLevel.Intermediate:
-                    message = SummaryResource.PerformanceLevelIntermediateMessage;
-                    break;
-                default:
-                    message = SummaryResource.PerformanceLevelNoviceMessage;
-                    break;
-            }
+            var message = ByLevel(performanceLevel, SummaryResource.PerformanceLevelPerfectMessage, SummaryResource.PerformanceLevelExpertMessage,
+                SummaryResource.PerformanceLevelIntermediateMessage, SummaryResource.PerformanceLevelNoviceMessage);
 
             return CreateTextTip(TipType.Start, TipMessageType.Info, message, 0);
         }
