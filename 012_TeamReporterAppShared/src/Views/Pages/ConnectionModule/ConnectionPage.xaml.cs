@@ -201,22 +201,7 @@ namespace TeamReporter.App.Shared.Views.Pages.ConnectionModule
 
         private async Task CloseModalAndNavigate()
         {
-            // SetupCameraPage and TrainPage go on as OnManikinConnectedAsync says; None only
-            // closes the modal.
-            switch (NavigationOnConnected)
-            {
-                case AfterNavigationType.SetupCameraPage:
-                case AfterNavigationType.TrainPage:
-                    {
-                        await OnManikinConnectedAsync(this, EventArgs.Empty);
-                        break;
-                    }
-                case AfterNavigationType.None:
-                    {
-                        await NavigationHelper.CloseModal();
-                        break;
-                    }
-            }
+            await OnManikinConnectedAsync(this, EventArgs.Empty);
         }
 
         private void ConnectionStatePropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
