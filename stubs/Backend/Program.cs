@@ -202,7 +202,7 @@ api.MapPost("/sessions/import", (HttpContext ctx, SessionRecord body) =>
     var me = Me(ctx);
     if (body?.FileNames == null || body.FileNames.Count == 0)
         return Results.Text("FileNames are required.", statusCode: 400);
-    var missing = body.FileNames.FirstOrDefault(f => ObjectPath($"{me.UserId}/{f.Name}") is not string p || !File.Exists(p));
+    var missing = body.FileNames.FirstOrDefault(f => !Uploaded(me.UserId, f.Name));
     if (missing != null)
         return Results.Text($"File {missing.Name} was not uploaded.", statusCode: 400);
 
@@ -299,7 +299,7 @@ app.MapMethods($"/{bucket}/{{**key}}", new[] { "GET", "HEAD", "PUT", "POST", "DE
         if (error != null)
             return error;
 
-        var etag = Convert.ToHexString(MD5.HashData(body)).ToLowerInvariant();
+        var etag = Convert.ToHexStringLower(MD5.HashData(body));
         if (uploadFolder != null)
         {
             if (!int.TryParse(req.Query["partNumber"], out var part) || part < 1 || part > 10000)
@@ -335,10 +335,10 @@ app.MapMethods($"/{bucket}/{{**key}}", new[] { "GET", "HEAD", "PUT", "POST", "DE
         }
 
         var md5s = parts.Select(p => File.Exists(p.File) ? MD5.HashData(File.ReadAllBytes(p.File)) : null).ToList();
-        if (parts.Count == 0 || md5s.Where((m, i) => m == null || (parts[i].ETag != null && Convert.ToHexString(m).ToLowerInvariant() != parts[i].ETag)).Any())
+        if (parts.Count == 0 || md5s.Where((m, i) => m == null || (parts[i].ETag != null && Convert.ToHexStringLower(m) != parts[i].ETag)).Any())
             return S3Error(400, "InvalidPart", "A listed part was not uploaded or its ETag differs.");
 
-        var etag = $"{Convert.ToHexString(MD5.HashData(md5s.SelectMany(m => m).ToArray())).ToLowerInvariant()}-{parts.Count}";
+        var etag = $"{Convert.ToHexStringLower(MD5.HashData(md5s.SelectMany(m => m).ToArray()))}-{parts.Count}";
         WriteObject(key, path, etag, file =>
         {
             foreach (var part in parts)
@@ -375,7 +375,9 @@ bool IsRefererOrganization(HttpRequest req, Account account)
     return string.Equals(Uri.UnescapeDataString(referer.Substring(referer.LastIndexOf('/') + 1)), account.OrganizationId, StringComparison.OrdinalIgnoreCase);
 }
 
-string NewSecret() => Convert.ToHexString(RandomNumberGenerator.GetBytes(20)).ToLowerInvariant();
+string NewSecret() => Convert.ToHexStringLower(RandomNumberGenerator.GetBytes(20));
+
+bool Uploaded(string userId, string name) => ObjectPath($"{userId}/{name}") is string path && File.Exists(path);
 
 string ObjectPath(string key)
 {
@@ -396,7 +398,7 @@ void WriteObject(string key, string path, string etag, Action<FileStream> write)
 IResult ServeObject(string path, string key)
 {
     var etagPath = Path.Combine(etagsRoot, key);
-    var etag = File.Exists(etagPath) ? File.ReadAllText(etagPath) : Convert.ToHexString(MD5.HashData(File.ReadAllBytes(path))).ToLowerInvariant();
+    var etag = File.Exists(etagPath) ? File.ReadAllText(etagPath) : Convert.ToHexStringLower(MD5.HashData(File.ReadAllBytes(path)));
     return Results.File(path, contentTypes.TryGetContentType(path, out var type) ? type : "application/octet-stream",
         lastModified: File.GetLastWriteTimeUtc(path), entityTag: new EntityTagHeaderValue($"\"{etag}\""), enableRangeProcessing: true);
 }
@@ -500,7 +502,7 @@ object FeedItem(SessionRecord s, HttpRequest req)
         CprScore = Number(statistic?["SummaryStatisticTotalScore"]?["CprScore"]),
         FlowFraction = Number(statistic?["SummaryStatisticTotalScore"]?["FlowFraction"]),
         SessionType = Number(root?["SessionType"]),
-        Failed = s.FileNames.Any(f => ObjectPath($"{s.UserId}/{f.Name}") is not string p || !File.Exists(p)),
+        Failed = s.FileNames.Any(f => !Uploaded(s.UserId, f.Name)),
         IsProccessing = sessionData == null
     };
 }
