@@ -147,23 +147,14 @@ namespace Android.Bluetooth
                             break;
                         }
                         case "start":
-                        {
-                            var fields = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                            manikin._start = (Guid.Parse(fields[0]), ParseBytes(fields[1]).Single());
+                            manikin._start = ParseTrigger(rest);
                             break;
-                        }
                         case "pause":
-                        {
-                            var fields = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                            manikin._pause = (Guid.Parse(fields[0]), ParseBytes(fields[1]).Single());
+                            manikin._pause = ParseTrigger(rest);
                             break;
-                        }
                         case "stop":
-                        {
-                            var fields = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                            manikin._stop = (Guid.Parse(fields[0]), ParseBytes(fields[1]).Single());
+                            manikin._stop = ParseTrigger(rest);
                             break;
-                        }
                         default:
                         {
                             var fields = rest.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -283,18 +274,18 @@ namespace Android.Bluetooth
                 if (notified != null) Notify(notified, Read(notified));
             }
 
-            if (_pause is { } pause && pause.id == attribute.Id && value.Length > 0 && value[0] == pause.value)
+            if (Fires(_pause, attribute.Id, value))
             {
                 _replayClock?.Stop();
             }
 
-            if (_stop is { } stop && stop.id == attribute.Id && value.Length > 0 && value[0] == stop.value)
+            if (Fires(_stop, attribute.Id, value))
             {
                 Interlocked.Exchange(ref _replayCancellation, null)?.Cancel();
                 _replayClock = null;
             }
 
-            if (_start is { } start && start.id == attribute.Id && value.Length > 0 && value[0] == start.value)
+            if (Fires(_start, attribute.Id, value))
             {
                 if (_replayClock is { IsRunning: false } held)
                     held.Start();
@@ -302,6 +293,18 @@ namespace Android.Bluetooth
                     StartReplay();
             }
         }
+
+        /// <summary>
+        /// A start, pause or stop statement: the written uuid and the first byte that fires it.
+        /// </summary>
+        private static (Guid id, byte value) ParseTrigger(string rest)
+        {
+            var fields = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            return (Guid.Parse(fields[0]), ParseBytes(fields[1]).Single());
+        }
+
+        private static bool Fires((Guid id, byte value)? trigger, Guid id, byte[] value) =>
+            trigger is { } t && t.id == id && value.Length > 0 && value[0] == t.value;
 
         private Attribute Find(Guid id) => _attributes.FirstOrDefault(a => a.Id == id);
 
