@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -14,6 +15,10 @@ namespace TeamReporter.Tests
     // built backend stand-in.
     static class TestProcesses
     {
+        // From the first start past the Welcome page: the intro shows for 3 s; item 11 is the last slide's
+        // indicator, whose slide holds Continue.
+        public static readonly string[] PassWelcome = { "wait 3.5", "tap 11", "tap Continue" };
+
         // The head on the app's data folder, with its input and output redirected; it runs on this test assembly's
         // dependencies.
         public static ProcessStartInfo Head(string dataFolder)
@@ -44,6 +49,20 @@ namespace TeamReporter.Tests
                 var screen = output.Result.Replace("\r", "");
                 Xunit.Assert.True(ended && process.ExitCode == 0, screen + error.Result);
                 return screen;
+            }
+        }
+
+        // A video's length in seconds, as ffprobe reads it.
+        public static double Duration(string video)
+        {
+            var startInfo = new ProcessStartInfo("ffprobe") { UseShellExecute = false, RedirectStandardOutput = true };
+            foreach (var argument in new[] { "-v", "error", "-show_entries", "format=duration", "-of", "csv=p=0", video })
+                startInfo.ArgumentList.Add(argument);
+            using (var ffprobe = Process.Start(startInfo))
+            {
+                var output = ffprobe.StandardOutput.ReadToEnd();
+                ffprobe.WaitForExit();
+                return double.Parse(output.Trim(), CultureInfo.InvariantCulture);
             }
         }
 

@@ -33,7 +33,7 @@ namespace TeamReporter.Tests.Debrief
             Assert.Contains(HightlightVideoState.Proccessing, states);
             Assert.Contains(tips, t => t.IsVideoTip);
             // The page lays the first tip at 5 s (after the opening card) and each next one where the last ends.
-            Assert.Equal(5 + tips.Sum(t => t.Duration), Duration(highlights), 0);
+            Assert.Equal(5 + tips.Sum(t => t.Duration), TestProcesses.Duration(highlights), 0);
         }
 
         [Fact]
@@ -74,20 +74,7 @@ namespace TeamReporter.Tests.Debrief
 
             Assert.Equal(first, second);
             Assert.NotEqual(firstCard, File.ReadAllBytes(second[1]));
-            Assert.Equal(5 + 2, Duration(TipsVideoHelper.ToHighlightsPath(video)), 0);
-        }
-
-        static double Duration(string file)
-        {
-            var startInfo = new ProcessStartInfo("ffprobe") { UseShellExecute = false, RedirectStandardOutput = true };
-            foreach (var argument in new[] { "-v", "error", "-show_entries", "format=duration", "-of", "csv=p=0", file })
-                startInfo.ArgumentList.Add(argument);
-            using (var ffprobe = Process.Start(startInfo))
-            {
-                var output = ffprobe.StandardOutput.ReadToEnd();
-                ffprobe.WaitForExit();
-                return double.Parse(output.Trim(), CultureInfo.InvariantCulture);
-            }
+            Assert.Equal(5 + 2, TestProcesses.Duration(TipsVideoHelper.ToHighlightsPath(video)), 0);
         }
     }
 }

@@ -18,8 +18,6 @@ namespace TeamReporter.Tests.Feed
     // collection: SessionUploadingManager.Current keeps the services of the container it was first used with.
     public sealed class FeedFixture : IDisposable
     {
-        const string Organization = Account.AccountBackend.Organization, Email = Account.AccountBackend.Email, Password = Account.AccountBackend.Password;
-
         readonly Account.AccountBackend backend = new Account.AccountBackend();
         readonly string[] settings = { "TEAMREPORTER_DATA_DIR", UriConstants.BackendUrlSetting, UriConstants.S3ServiceUrlSetting };
         readonly Dictionary<string, string> previous = new Dictionary<string, string>();
@@ -47,7 +45,7 @@ namespace TeamReporter.Tests.Feed
             // The upload manager takes its services from the container on its first use: a new one, as in a new app
             // process, so an earlier test's container is not used.
             typeof(SessionUploadingManager).GetProperty(nameof(SessionUploadingManager.Current)).SetValue(null, Activator.CreateInstance(typeof(SessionUploadingManager), true));
-            SharedApp.Container.Resolve<IAuthenticationService>().Login(Email, Password, Organization).GetAwaiter().GetResult();
+            SharedApp.Container.Resolve<IAuthenticationService>().Login(Account.AccountBackend.Email, Account.AccountBackend.Password, Account.AccountBackend.Organization).GetAwaiter().GetResult();
         }
 
         // A recorded session (Data/last_session.json, as SaveSessionData wrote it) with its video files in the data folder.
@@ -88,7 +86,7 @@ namespace TeamReporter.Tests.Feed
         }
 
         // From the first start to the signed-in feed: the intro, the last slide's Continue, then the sign-in.
-        public static readonly string[] SignIn = { "wait 3.5", "tap 11", "tap Continue", $"type 2 {Organization}", $"type 3 {Email}", $"type 4 {Password}", "tap Sign in", "wait 3" };
+        public static readonly string[] SignIn = TestProcesses.PassWelcome.Concat(Account.AccountHead.SignIn).Append("wait 3").ToArray();
 
         public void Dispose()
         {

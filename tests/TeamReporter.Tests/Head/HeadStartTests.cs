@@ -10,27 +10,17 @@ namespace TeamReporter.Tests.Head
     // typed lines piped in: a process of its own is a fresh start (VersionTracking and the app are per process).
     public class HeadStartTests
     {
-        // The intro shows for 3 s; item 11 is the last slide's indicator, whose slide holds Continue.
-        static readonly string[] PassWelcome = { "wait 3.5", "tap 11", "tap Continue" };
-
         [Fact]
-        public void FirstLaunchShowsTheWelcomePageThenTheLoginPage()
-        {
-            var output = RunHead(NewDataFolder(), PassWelcome);
-
-            Assert.StartsWith("== WelcomePage", output);
-            Assert.Contains("> tap Continue\n== LoginPage", output);
-        }
-
-        [Fact]
-        public void QuitEndsTheAppAndASecondStartKeepsThePreferencesOfTheFirst()
+        public void FirstLaunchShowsTheWelcomePageThenTheLoginPageAndASecondStartKeepsThePreferencesOfTheFirst()
         {
             var dataFolder = NewDataFolder();
-            RunHead(dataFolder, PassWelcome);
+            var first = RunHead(dataFolder, TestProcesses.PassWelcome);
 
-            var output = RunHead(dataFolder);
+            var second = RunHead(dataFolder);
 
-            Assert.StartsWith("== LoginPage", output);
+            Assert.StartsWith("== WelcomePage", first);
+            Assert.Contains("> tap Continue\n== LoginPage", first);
+            Assert.StartsWith("== LoginPage", second);
         }
 
         [Fact]
@@ -42,7 +32,7 @@ namespace TeamReporter.Tests.Head
                 Environment.SetEnvironmentVariable(UriConstants.BackendUrlSetting, backend.Url);
                 try
                 {
-                    RunHead(dataFolder, PassWelcome.Concat(Account.AccountHead.SignIn).Append("wait 3").ToArray());
+                    RunHead(dataFolder, Feed.FeedFixture.SignIn);
 
                     var signedIn = RunHead(dataFolder);
                     // No backend answers there.

@@ -11,7 +11,7 @@ namespace TeamReporter.Tests.Recording
         {
             using (var head = new ManikinHead(ManikinHead.SessionFile))
             {
-                head.Type("wait 3.5", "tap 11", "tap Continue", "tap Try first", "Try first", "tap Train");
+                head.Type(ManikinHead.ToTraining);
                 head.Until("[alert] No manikin connected");
                 head.Type("Connect");
                 Assert.Contains("label \"Searching for manikin...\"", head.Until("== ConnectionPage"));
@@ -28,7 +28,7 @@ namespace TeamReporter.Tests.Recording
         {
             using (var head = new ManikinHead(string.Empty))
             {
-                head.Type("wait 3.5", "tap 11", "tap Continue", "tap Try first", "Try first", "tap Train");
+                head.Type(ManikinHead.ToTraining);
                 head.Until("[alert] No manikin connected");
                 head.Type("Connect");
                 head.Until("label \"No manikin was found.");
@@ -49,7 +49,7 @@ namespace TeamReporter.Tests.Recording
             File.WriteAllLines(bare, File.ReadAllLines(ManikinHead.SessionFile).Where(line => line.StartsWith("name") || line.StartsWith("address") || line.StartsWith("advertise")));
             using (var head = new ManikinHead(bare))
             {
-                head.Type("wait 3.5", "tap 11", "tap Continue", "tap Try first", "Try first", "tap Train");
+                head.Type(ManikinHead.ToTraining);
                 head.Until("[alert] No manikin connected");
                 head.Type("Connect");
 

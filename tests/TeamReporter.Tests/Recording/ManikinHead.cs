@@ -80,10 +80,13 @@ namespace TeamReporter.Tests.Recording
             return int.Parse(match.Groups[1].Value);
         }
 
+        // From the first start to the Train tab, trying the app without an account.
+        public static readonly string[] ToTraining = TestProcesses.PassWelcome.Concat(new[] { "tap Try first", "Try first", "tap Train" }).ToArray();
+
         // From the start to the training settings tab, connected to the manikin ("Try first", no account).
         public void ConnectFromTheStart()
         {
-            Type("wait 3.5", "tap 11", "tap Continue", "tap Try first", "Try first", "tap Train");
+            Type(ToTraining);
             Until("[alert] No manikin connected");
             Type("Connect");
             Until("== ConnectionPage");

@@ -62,8 +62,8 @@ namespace TeamReporter.Tests.Recording
                     var session = saved.RootElement.GetProperty("CurrentSessionData");
                     var pause = session.GetProperty("SessionPauses").EnumerateArray().Single();
                     Assert.InRange(pause.GetProperty("Duration").GetInt64(), 4000, 5000);
-                    var video = Path.Combine(head.FilesFolder, session.GetProperty("VideoFilePath").GetString());
-                    Assert.True(SessionStopTests.Duration(video) < recorded - 3.5, $"{SessionStopTests.Duration(video)} s of {recorded} s");
+                    var duration = TestProcesses.Duration(Path.Combine(head.FilesFolder, session.GetProperty("VideoFilePath").GetString()));
+                    Assert.True(duration < recorded - 3.5, $"{duration} s of {recorded} s");
                 }
             }
         }

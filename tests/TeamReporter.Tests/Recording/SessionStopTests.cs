@@ -27,8 +27,8 @@ namespace TeamReporter.Tests.Recording
                 head.Quit();
 
                 // The recording ended with the stop, not with the app.
-                var video = Directory.GetFiles(head.FilesFolder, "video_*.mp4").Single();
-                Assert.True(Duration(video) < 4, $"{Duration(video)} s");
+                var duration = TestProcesses.Duration(Directory.GetFiles(head.FilesFolder, "video_*.mp4").Single());
+                Assert.True(duration < 4, $"{duration} s");
             }
         }
 
@@ -48,21 +48,6 @@ namespace TeamReporter.Tests.Recording
 
                 Assert.Empty(Directory.GetFiles(head.FilesFolder, "video_*.mp4"));
                 Assert.False(File.Exists(Path.Combine(head.FilesFolder, "last_session.json")));
-            }
-        }
-
-        internal static double Duration(string video)
-        {
-            var startInfo = new ProcessStartInfo("ffprobe", new[] { "-v", "error", "-show_entries", "format=duration", "-of", "csv=p=0", video })
-            {
-                RedirectStandardOutput = true,
-                UseShellExecute = false
-            };
-            using (var ffprobe = Process.Start(startInfo))
-            {
-                var output = ffprobe.StandardOutput.ReadToEnd();
-                ffprobe.WaitForExit();
-                return double.Parse(output.Trim(), CultureInfo.InvariantCulture);
             }
         }
     }
