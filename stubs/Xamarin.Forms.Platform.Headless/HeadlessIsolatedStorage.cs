@@ -1,5 +1,6 @@
 // Stand-in for a platform's isolated storage (Device.PlatformServices.GetUserStoreForApplication) on the
-// headless platform: a folder "isolated" in the app's data folder (the Essentials stand-in's DataFolder), where Xamarin.Forms keeps its image cache.
+// headless platform: a folder "isolated" in the app's data folder (the Essentials stand-in's DataFolder),
+// where Xamarin.Forms keeps its image cache.
 using System;
 using System.IO;
 using System.Threading.Tasks;
