@@ -380,8 +380,11 @@ namespace Xamarin.Forms.Platform.Headless
                     else
                         picker.SelectedIndex = index;
                     break;
+                // A finger drags the thumb: the drag starts, the value follows, the drag completes.
                 case Slider slider when double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var value):
+                    ((ISliderController)slider).SendDragStarted();
                     slider.Value = Math.Max(slider.Minimum, Math.Min(slider.Maximum, value));
+                    ((ISliderController)slider).SendDragCompleted();
                     break;
                 default: Print("you cannot type into that item"); break;
             }

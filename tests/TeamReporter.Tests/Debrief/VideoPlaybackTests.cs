@@ -79,10 +79,8 @@ namespace TeamReporter.Tests.Debrief
             Assert.All(bars, bar => Assert.NotEmpty(bar.FindByName<Grid>("CyclesContainer").Children));
             Assert.All(bars, bar => Assert.Single(bar.FindByName<Grid>("BookmarksContainer").Children));
 
-            // A drag of the seek bar to 40 s, as a finger makes it.
-            ((ISliderController)seekBar).SendDragStarted();
+            // The seek bar set to 40 s on the text screen, which drags it as a finger does.
             app.Type("type " + app.Number("slider") + " 40");
-            ((ISliderController)seekBar).SendDragCompleted();
             Assert.True(app.WaitFor(() => player.Time >= 40000 && seekBar.Value >= 40, 5));
 
             var centre = (page.SynchronisationContext.CenterTime - page.VideoStartDate).TotalSeconds;
