@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Autofac;
 using TeamReporter.App.Linux.Services;
@@ -10,6 +11,9 @@ using TeamReporter.App.Shared.Services.Interfaces;
 using TeamReporter.App.Shared.Views.Pages.SetupCameraModule;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Headless;
+using Zalrevel.Ble;
+using Zalrevel.Ble.Constants.Enums;
+using Zalrevel.Ble.Firmware;
 using SharedApp = TeamReporter.App.Shared.App;
 
 namespace TeamReporter.App.Linux
@@ -25,6 +29,12 @@ namespace TeamReporter.App.Linux
         public static void Main(string[] args)
         {
             HeadlessPlatform.Init();
+
+            // The firmware packages the app carries, offered to an outdated manikin when it connects. The
+            // maker's images can't be had here: a blank placeholder stands for the main board firmware
+            // 2.5.0 of the Resusci Anne manikins.
+            FirmwarePackages.Add(new ZalrevelFirmwarePackage(typeof(Program).Assembly, "placeholder-resusci-anne-main-2.5.0.zip",
+                new HashSet<ZalrevelDeviceType> { ZalrevelDeviceType.ResusciAnneMk2 }, FirmwarePackageType.Main, new Version(2, 5, 0)));
 
             // App's constructor resolves from the container, so it is built first.
             SharedApp.Container = BuildContainer();

@@ -62,7 +62,7 @@ namespace Android.Bluetooth
             State = ProfileState.Connecting;
             Post(callback =>
             {
-                if (_manikin == null)
+                if (_manikin == null || _manikin.IsRestarting)
                 {
                     State = ProfileState.Disconnected;
                     callback.OnConnectionStateChange(this, ConnectionFailed, ProfileState.Disconnected);

@@ -6,6 +6,8 @@ namespace TeamReporter.Tests.Recording
 {
     public class ConnectionTests
     {
+        static readonly string OutdatedManikin = Path.Combine(System.AppContext.BaseDirectory, "Recording", "Data", "outdated-manikin.txt");
+
         [Fact]
         public void TrainConnectsTheNearestManikinThenOpensTheTrainingTab()
         {
@@ -54,6 +56,43 @@ namespace TeamReporter.Tests.Recording
                 head.Type("Connect");
 
                 Assert.Contains("button \"Try again\"", head.Until("label \"The manikin could not be connected."));
+                head.Quit();
+            }
+        }
+
+        [Fact]
+        public void AnOutdatedManikinIsUpdatedWithThePackageTheAppCarriesAndComesBackWithItsVersion()
+        {
+            using (var head = new ManikinHead(OutdatedManikin))
+            {
+                head.Type(ManikinHead.ToTraining);
+                head.Until("[alert] No manikin connected");
+                head.Type("Connect");
+                head.Until("label \"Updating firmware...\"");
+                head.Until("label \"Connected\"", 30);
+                head.Type("tap Continue", "tap TopBarManikinButton");
+
+                Assert.Contains("label \"2.5.0\"", head.Until("button \"Disconnect manikin\""));
+                head.Quit();
+            }
+        }
+
+        [Fact]
+        public void AFailedUpdateOffersTryAgainWhichRunsTheUpdateAgain()
+        {
+            // The outdated manikin without the values of a new firmware: it takes no package.
+            var refusing = Path.Combine(Directory.CreateTempSubdirectory("teamreporter-recording-").FullName, "refusing.txt");
+            File.WriteAllLines(refusing, File.ReadAllLines(OutdatedManikin).Where(line => !line.StartsWith("firmware")));
+            using (var head = new ManikinHead(refusing))
+            {
+                head.Type(ManikinHead.ToTraining);
+                head.Until("[alert] No manikin connected");
+                head.Type("Connect");
+                head.Until("label \"The firmware update failed.\"", 30);
+                head.Type("tap Try again");
+                head.Until("label \"Updating firmware...\"");
+
+                Assert.Contains("button \"Try again\"", head.Until("label \"The firmware update failed.\""));
                 head.Quit();
             }
         }

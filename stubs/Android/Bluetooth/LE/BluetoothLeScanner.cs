@@ -3,6 +3,7 @@
 // scanning hears every advertisement; balanced and low-power scanning hear fewer.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Android.Runtime;
@@ -59,7 +60,7 @@ namespace Android.Bluetooth.LE
             {
                 while (!token.IsCancellationRequested)
                 {
-                    foreach (var manikin in _adapter.Manikins)
+                    foreach (var manikin in _adapter.Manikins.Where(m => !m.IsRestarting))
                     {
                         var result = new ScanResult(_adapter.GetRemoteDevice(manikin.Address), manikin.Rssi, new ScanRecord(manikin.ScanRecordBytes), isConnectable: true);
                         try

@@ -1,7 +1,8 @@
 // Stand-in of the manikin: the peripheral end of the stand-in's Bluetooth stack. It advertises, accepts
 // GATT connections, serves the services and characteristics its session file declares, keeps what is
 // written, answers reads and, once a session is started by a write, replays the file's timed
-// notifications.
+// notifications. It takes a firmware update from the DFU stand-in (stubs/Zalrevel.Dfu): it restarts into
+// its bootloader, takes the package, and comes back with the values its file names for the new firmware.
 //
 // Setting: MANIKIN_SESSION_FILE = the path of a session file. Several paths, separated by the system's
 // path separator (':' on Linux), give several manikins. Without the setting no manikin is in range.
@@ -25,6 +26,8 @@
 //   stop <uuid> <byte>                   a write of <uuid> whose first byte is <byte> ends the replay
 //   <ms> <uuid> <bytes>                  replay: <ms> after the start, the value is stored and notified
 //   <ms> disconnect                      replay: <ms> after the start, the manikin drops its connections
+//   firmware <uuid> [<bytes> | "text"]   after a firmware update, the first characteristic <uuid> takes
+//                                        this value; a manikin whose file has none takes no firmware
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -46,6 +49,16 @@ namespace Android.Bluetooth
         /// </summary>
         public const int AdvertisingIntervalMs = 100;
 
+        /// <summary>
+        /// Bytes of a firmware package the bootloader takes at a time, and the time each takes.
+        /// </summary>
+        public const int FirmwarePacketSize = 20, FirmwarePacketMs = 20;
+
+        /// <summary>
+        /// Time from the end of a firmware update until the manikin advertises again.
+        /// </summary>
+        public const int RestartMs = 1000;
+
         internal sealed class Attribute
         {
             public Guid ServiceId { get; init; }
@@ -58,6 +71,7 @@ namespace Android.Bluetooth
         private readonly List<Attribute> _attributes = new();
         private readonly List<(Guid written, Guid notified, byte? first)> _echoes = new();
         private readonly List<(int timeMs, Guid id, byte[] value)> _replay = new();
+        private readonly List<(Guid id, byte[] value)> _firmware = new();
         private (Guid id, byte value)? _start;
         private (Guid id, byte value)? _pause;
         private (Guid id, byte value)? _stop;
@@ -69,6 +83,11 @@ namespace Android.Bluetooth
         public string Address { get; private set; }
         public int Rssi { get; private set; } = -60;
         public byte[] ScanRecordBytes { get; private set; }
+
+        /// <summary>
+        /// In its bootloader or restarting: it neither advertises nor takes connections.
+        /// </summary>
+        public bool IsRestarting { get; private set; }
         public IReadOnlyList<Attribute> Attributes => _attributes;
 
         public static List<SimulatedManikin> LoadFromSetting()
@@ -155,6 +174,12 @@ namespace Android.Bluetooth
                         case "stop":
                             manikin._stop = ParseTrigger(rest);
                             break;
+                        case "firmware":
+                        {
+                            var fields = rest.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+                            manikin._firmware.Add((Guid.Parse(fields[0]), fields.Length > 1 ? ParseValue(fields[1]) : Array.Empty<byte>()));
+                            break;
+                        }
                         default:
                         {
                             var fields = rest.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -292,6 +317,49 @@ namespace Android.Bluetooth
                 else
                     StartReplay();
             }
+        }
+
+        /// <summary>
+        /// A buttonless firmware update starts: the manikin restarts into its bootloader, which drops its
+        /// connections. False, and nothing happens, when its file names no firmware values.
+        /// </summary>
+        public bool EnterBootloader()
+        {
+            if (_firmware.Count == 0) return false;
+
+            IsRestarting = true;
+            DropConnections();
+            return true;
+        }
+
+        /// <summary>
+        /// The bootloader takes the package packet by packet (progress from 0 to 1); the characteristics
+        /// take the values of the firmware statements.
+        /// </summary>
+        public async Task TakeFirmwareAsync(byte[] package, Action<double> progress)
+        {
+            for (var taken = 0; taken < package.Length;)
+            {
+                await Task.Delay(FirmwarePacketMs);
+                taken = Math.Min(package.Length, taken + FirmwarePacketSize);
+                progress((double)taken / package.Length);
+            }
+
+            foreach (var (id, value) in _firmware)
+            {
+                var attribute = Find(id);
+                if (attribute != null)
+                    lock (attribute) attribute.Value = value.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// The manikin restarts with its new firmware and advertises again.
+        /// </summary>
+        public async Task RestartAsync()
+        {
+            await Task.Delay(RestartMs);
+            IsRestarting = false;
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+// Part of the stand-in of the firmware-update (DFU) library; see DfuInstallation.cs.
 using System;
 using Zalrevel.Dfu.EventArgs;
 

@@ -1,3 +1,4 @@
+// Part of the stand-in of the firmware-update (DFU) library; see DfuInstallation.cs.
 using Zalrevel.Dfu.Enums;
 
 namespace Zalrevel.Dfu.EventArgs

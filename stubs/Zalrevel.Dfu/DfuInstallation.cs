@@ -1,9 +1,13 @@
-// Stand-in of the firmware-update (DFU) library the BLE library hands a package to: the types it names, with no
-// transport, since no device here can take firmware; Start checks the package file and then stops with
-// DeviceNotSupported.
+// Stand-in of the firmware-update (DFU) library the BLE library hands a package to: the types it names, and a
+// transport to the simulated manikin of the Android stand-in instead of the DFU protocol. Start checks the
+// package file, finds the manikin of the device id, restarts it into its bootloader, hands it the package and
+// waits for its restart, reporting the states and the progress as the library does.
 using System;
 using System.IO;
 using System.Threading.Tasks;
+using Android.App;
+using Android.Bluetooth;
+using Android.Content;
 using Zalrevel.Dfu.Enums;
 using Zalrevel.Dfu.EventArgs;
 
@@ -59,9 +63,7 @@ namespace Zalrevel.Dfu
         public event EventHandler<DfuState> StateChanged;
 
         /// <summary>
-        /// The package is checked first. The transfer itself needs the Nordic DFU transport of the
-        /// phone, which this build does not include, so the update then stops with
-        /// DeviceNotSupported.
+        /// Runs in the background; Task tells the end.
         /// </summary>
         public void Start()
         {
@@ -77,8 +79,39 @@ namespace Zalrevel.Dfu
             }
             else
             {
-                Fail(DfuError.DeviceNotSupported, $"No DFU transport available to update {DeviceId}");
+                _ = UpdateAsync(File.ReadAllBytes(FilePath));
             }
+        }
+
+        private async Task UpdateAsync(byte[] package)
+        {
+            var adapter = (Application.Context.GetSystemService(Context.BluetoothService) as BluetoothManager)?.Adapter;
+            var manikin = adapter?.FindManikin(DeviceId);
+            if (manikin == null || manikin.IsRestarting)
+            {
+                Fail(DfuError.FailedToConnect, $"{DeviceId} is not in range");
+                return;
+            }
+
+            SetState(DfuState.Starting);
+            SetState(DfuState.EnablingDfuMode);
+            if (!manikin.EnterBootloader())
+            {
+                Fail(DfuError.DeviceNotSupported, $"{DeviceId} has no DFU bootloader");
+                return;
+            }
+
+            SetState(DfuState.Uploading);
+            await manikin.TakeFirmwareAsync(package, progress =>
+            {
+                Progress = progress;
+                ProgressChanged?.Invoke(this, new DfuProgressChangedEventArgs(progress));
+            });
+            SetState(DfuState.Validating);
+            SetState(DfuState.Disconnecting);
+            await manikin.RestartAsync();
+            SetState(DfuState.Completed);
+            _completion.TrySetResult(true);
         }
 
         private void SetState(DfuState state)
