@@ -17,7 +17,7 @@ namespace TeamReporter.Tests.Recording
                 head.Until("[alert] No manikin connected");
                 head.Type("Connect");
                 Assert.Contains("label \"Searching for manikin...\"", head.Until("== ConnectionPage"));
-                head.Until("label \"Connected\"");
+                Assert.DoesNotContain("Updating firmware...", head.Until("label \"Connected\""));
                 head.Type("tap Continue");
 
                 Assert.Contains("== SessionLandingPage", head.Until("label \"Training session\""));
