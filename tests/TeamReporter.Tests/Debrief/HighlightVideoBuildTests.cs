@@ -22,8 +22,10 @@ namespace TeamReporter.Tests.Debrief
         {
             var app = DebriefApp.Start();
             var session = SessionRecordingManager.Selected;
-            var states = new List<HightlightVideoState> { session.HightlightVideoState };
-            session.PropertyChanged += (s, e) => states.Add(session.HightlightVideoState);
+            // The build runs on a pool thread: listen first, then note the state it may already have reached.
+            var states = new List<HightlightVideoState>();
+            session.PropertyChanged += (s, e) => { lock (states) states.Add(session.HightlightVideoState); };
+            lock (states) states.Insert(0, session.HightlightVideoState);
 
             Assert.True(app.WaitFor(() => session.HightlightVideoState == HightlightVideoState.Ready, 25), string.Join(",", states));
 
