@@ -31,6 +31,9 @@ namespace TeamReporter.Tests.Debrief
         {
             var debrief = new DebriefApp();
             Environment.SetEnvironmentVariable("TEAMREPORTER_DATA_DIR", debrief.DataFolder);
+            // No backend: whatever an earlier test left, an upload goes to this machine's port 9, where nothing answers.
+            Environment.SetEnvironmentVariable(UriConstants.BackendUrlSetting, "http://127.0.0.1:9");
+            Environment.SetEnvironmentVariable(UriConstants.S3ServiceUrlSetting, "http://127.0.0.1:9");
             HeadlessPlatform.Init(debrief.Screen);
             // What an earlier app left running (an upload, a navigation) ends on that app, not on this one.
             HeadlessPlatform.Execute("wait 1");
@@ -39,6 +42,8 @@ namespace TeamReporter.Tests.Debrief
             // This version ran before (VersionTracking reads this on its first call in the process).
             Preferences.Set("VersionTracking.Versions", AppInfo.VersionString, "xamarin.essentials.versiontracking");
             Preferences.Set(ApplicationPreferences.IsFirstLaunch, false);
+            // As a sign-in does, the host is read from the setting.
+            UriConstants.DefineHost(null);
             UserManager.Current.IsAuthenticated = signedIn;
             UserManager.Current.UserInfo = signedIn ? new UserInfoModel { FirstName = "Tess", LastName = "Trainee" } : null;
             if (signedIn && sessionFile != null)
@@ -79,6 +84,16 @@ namespace TeamReporter.Tests.Debrief
             foreach (var line in lines)
                 HeadlessPlatform.Execute(line);
             return Screen.ToString().Replace("\r", "");
+        }
+
+        // Waits for the end of the upload that Save and exit started: with nothing answering, its "Upload failed"
+        // alert, which it answers with Discard as a user would. False when the alert never came.
+        public bool DiscardFailedUpload()
+        {
+            if (!WaitFor(() => Screen.ToString().Contains("[alert] Upload failed"), 10))
+                return false;
+            Type("Discard");
+            return true;
         }
 
         // The number of the first item on the screen that reads so (e.g. `button "Save and exit"`).

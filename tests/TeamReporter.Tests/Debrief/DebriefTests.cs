@@ -82,6 +82,7 @@ namespace TeamReporter.Tests.Debrief
 
             var prompt = app.Type("tap " + app.Number("button \"Save and exit\""));
             var landing = app.Type("Morning drill");
+            Assert.True(app.DiscardFailedUpload());
 
             Assert.Contains("[prompt] Name the session", prompt);
             Assert.StartsWith("== SessionLandingPage", landing);
@@ -97,6 +98,7 @@ namespace TeamReporter.Tests.Debrief
             app.Type("tap Add other teammates", "wait 0.6");
             app.Type("type " + app.Number("entry") + " Tess and Sam", "tap Submit", "wait 0.3");
             var landing = app.Type("tap " + app.Number("tap \"Save and exit\""));
+            Assert.True(app.DiscardFailedUpload());
 
             Assert.StartsWith("== SessionLandingPage", landing);
             Assert.Contains("label \"Tess and Sam\"", landing);
