@@ -15,8 +15,8 @@ namespace JsonEvents.CPREvents.ClientSpecificClass.ApplicationInfo
 
         public string GetApplicationNameSpace()
         {
-            // Appends a trailing space, so the value is the package name plus " ".
-            return AppInfo.PackageName + " ";
+            // Returns the package name as is.
+            return AppInfo.PackageName;
         }
 
         public string GetApplicationVersion()
