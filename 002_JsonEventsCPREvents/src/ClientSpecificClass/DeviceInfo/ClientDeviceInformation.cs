@@ -44,7 +44,7 @@ namespace JsonEvents.CPREvents.ClientSpecificClass.DeviceInfo
         public override string GetMobileDeviceOsVersion()
         {
             // API level number as text, e.g. "27", not the release name.
-            return Build.VERSION.SdkInt.ToString();
+            return ((int)Build.VERSION.SdkInt).ToString();
         }
     }
 }
