@@ -9,8 +9,8 @@ namespace Zalrevel.Life.Charts
     public abstract class CanvasSynchronisationContext : BindableObject, ICanvasSynchronisationContext
     {
         /// <summary>
-        /// Guarded by lock only while adding or removing; the Contains checks and
-        /// RefreshSubscribers iterate without it.
+        /// Guarded by lock while adding, removing or copying for RefreshSubscribers; the
+        /// Contains checks iterate without it.
         /// </summary>
         private IList<ICanvas> InternalSubscribers { get; } = new List<ICanvas>();
 
@@ -103,7 +103,10 @@ namespace Zalrevel.Life.Charts
         {
             // Every Set ends up here, so each change of the window redraws all subscribed
             // canvases.
-            foreach (var canvas in InternalSubscribers)
+            List<ICanvas> snapshot;
+            lock (InternalSubscribers)
+                snapshot = new List<ICanvas>(InternalSubscribers);
+            foreach (var canvas in snapshot)
                 canvas.Refresh();
         }
 
