@@ -50,12 +50,6 @@ namespace Zalrevel.Life.Charts
         {
             Set(span, delay);
 
-            // Rate depends on display width, so it is recomputed when display info changes.
-            DeviceDisplay.MainDisplayInfoChanged += (sender, args) =>
-            {
-                UpdateRefreshRate();
-            };
-
             StartRefreshLoop();
         }
 
@@ -65,11 +59,6 @@ namespace Zalrevel.Life.Charts
         public LiveCanvasSynchronisationContext(DateTime from, DateTime to)
         {
             Set(from, to);
-
-            DeviceDisplay.MainDisplayInfoChanged += (sender, args) =>
-            {
-                UpdateRefreshRate();
-            };
 
             StartRefreshLoop();
         }
@@ -141,9 +130,16 @@ namespace Zalrevel.Life.Charts
 
         private CancellationTokenSource RefreshLoopsCts { get; set; }
 
+        // Rate depends on display width, so it is recomputed when display info changes.
+        private void OnMainDisplayInfoChanged(object sender, DisplayInfoChangedEventArgs args)
+        {
+            UpdateRefreshRate();
+        }
+
         public void StartRefreshLoop()
         {
             StopRefreshLoop();
+            DeviceDisplay.MainDisplayInfoChanged += OnMainDisplayInfoChanged;
             // Each loop captures its own token source, so cancelling stops that loop even after a
             // newer one replaces RefreshLoopsCts.
             var refreshLoopCts = new CancellationTokenSource();
@@ -161,6 +157,7 @@ namespace Zalrevel.Life.Charts
 
         public void StopRefreshLoop()
         {
+            DeviceDisplay.MainDisplayInfoChanged -= OnMainDisplayInfoChanged;
             if (RefreshLoopsCts != null)
             {
                 RefreshLoopsCts.Cancel();
