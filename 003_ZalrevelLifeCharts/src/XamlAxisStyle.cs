@@ -205,7 +205,7 @@ namespace Zalrevel.Life.Charts
 					// the text sits around that point. The default format ":ss" prints the time
 					// separator followed by two-digit seconds.
 					foreach (var date in labels)
-						drawingContext.Canvas.DrawText(date.ToString(this.ScaleLabelStepFormat), drawingContext.MapValueToPosition(date), labelOffset, paint);
+						drawingContext.Canvas.DrawText(date.ToString(this.ScaleLabelStepFormat), drawingContext.MapValueToPosition(date), drawingContext.DrawingRect.Top + labelOffset, paint);
 				}
 			}
 		}
