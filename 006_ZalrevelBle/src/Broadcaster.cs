@@ -297,8 +297,8 @@ namespace Zalrevel.Ble
         /// <summary>
         /// Funnels concurrent starts into one: a caller arriving while a start is pending awaits
         /// the same StartingTcs and returns, ignoring its own serviceGuids and mode. The TCS is
-        /// completed or failed only by OnStartSuccess or OnStartFailure, so without one of those
-        /// callbacks the await never ends.
+        /// completed or failed by OnStartSuccess or OnStartFailure, or failed when the start itself
+        /// throws; otherwise without one of those callbacks the await never ends.
         /// </summary>
         private async Task NativeStartBroadcastingAsync(IEnumerable<Guid> serviceGuids = null, IBroadcaster.AdvertisingMode? mode = null)
         {
@@ -337,6 +337,9 @@ namespace Zalrevel.Ble
                 // callback is already in use.
                 NativeInstances.BluetoothLeAdvertiser?.StopAdvertising(NativeInstances.AdvertiserLifecycleEventsListener);  //reset
 
+                if (NativeInstances.BluetoothLeAdvertiser == null)
+                    throw new InvalidOperationException("BLE advertising is not available on this device");
+
                 NativeInstances.BluetoothLeAdvertiser?.StartAdvertising(settingsBuilder.Build(), dataToBeAdvertised.Build(), NativeInstances.AdvertiserLifecycleEventsListener);
 
                 // Completes only when the advertiser callback reports back through OnStartSuccess
@@ -347,6 +350,8 @@ namespace Zalrevel.Ble
             {
                 // Clears the pending start so a later call can try again; otherwise every later
                 // caller would await the failed task.
+                if (StartingTcs != null && !StartingTcs.Task.IsCompleted)
+                    StartingTcs.SetException(ex);
                 StartingTcs = null;
                 this.Error(ex, "NoFlag", nameof(NativeStartBroadcastingAsync));
 
