@@ -83,7 +83,15 @@ namespace Zalrevel.Ble.CharacteristicAccess
 
             // The list is changed outside the semaphore; only the start and stop decision is
             // serialised.
-            await UpdateListeningStateAsync(characteristic);
+            try
+            {
+                await UpdateListeningStateAsync(characteristic);
+            }
+            catch
+            {
+                _listeners.Remove((characteristic, listener));
+                throw;
+            }
             return true;
         }
 
