@@ -401,7 +401,7 @@ namespace Zalrevel.Ble.CprMeter
 			// bytes and a 4-byte CRC, e.g. name length 8 and CRC length 8 give 1 + 8 + 4 + 8 + 4 =
 			// 25 bytes.
 			var total = add8 + dirNameLength + add32 + dirNameCrcLength + add32Two;
-			var tempBytes = file.Skip(2).ToArray().TrimEnd(0);
+			var tempBytes = file.Take((int)fileSize).Skip(2).ToArray();
 			// Entries are cut from the front one at a time; a remainder shorter than one entry
 			// ends the loop.
 			while (tempBytes.Any())
@@ -488,9 +488,9 @@ namespace Zalrevel.Ble.CprMeter
 			var recOffset = isNew ? 7 : file.ToByte(9);
 
 			var cprMeterSessionFile = new CprMeterSessionFile(fileVerMajor,fileVerMinor);
-			// Trailing zero bytes are trimmed before parsing, so zero padding after the last block
-			// does not turn into extra records.
-			var tempBytes = file.Skip(pos).ToArray().TrimEnd(0);
+			// Bytes past the reported file size are dropped before parsing, so padding after the
+			// last block does not turn into extra records.
+			var tempBytes = file.Take((int)fileSize).Skip(pos).ToArray();
 			while (tempBytes.Any())
 			{
 				// A record length under 7 cannot hold the timestamp, depth and rate fields, so
