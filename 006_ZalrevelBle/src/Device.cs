@@ -689,6 +689,7 @@ namespace Zalrevel.Ble
             catch (Exception exception)
             {
                 this.Error(exception, "Connection");
+                success = false;
                 ConnectionState = ConnectionState.Disconnected;
                 Scanner.Instance.Clean(this);
             }
@@ -1445,7 +1446,17 @@ namespace Zalrevel.Ble
             }
 
             // Check 3 services or less in Maintenance Mode
-            var servicesCount = (await GetServicesAsync()).Count();
+            int servicesCount;
+            try
+            {
+                await ExploreServicesAsync();
+                servicesCount = Services.Count;
+            }
+            catch (Exception exception)
+            {
+                this.Warn("", "Maintenance", exception);
+                return IsInDfuMode;
+            }
             if (servicesCount <= 3)
             {
                 this.Trace($"In DFU mode : {servicesCount} services are present", "Maintenance");
@@ -2196,11 +2207,10 @@ namespace Zalrevel.Ble
         #endregion
 
         /// <summary>
-        /// Static, so it is shared by every Device. While one connection attempt is pending, a call
-        /// on any other device awaits that same task, with its own 60 s limit, instead of starting
-        /// its own ConnectGatt.
+        /// One per Device. While a connection attempt is pending, another call on the same device
+        /// awaits that same task, with its own 60 s limit, instead of starting its own ConnectGatt.
         /// </summary>
-        static TaskCompletionSource<bool> NativeConnectionTcs { get; set; }
+        TaskCompletionSource<bool> NativeConnectionTcs { get; set; }
         protected async Task<bool> NativeConnectAsync()
         {
             if (NativeConnectionTcs != null && !NativeConnectionTcs.Task.IsDone())
@@ -2237,14 +2247,24 @@ namespace Zalrevel.Ble
                 Scanner.Instance.UseAutoConnect, NativeInstances.BluetoothGattCallback, BluetoothTransports.Le);
 
             // It's got to finish at some point. Worst case => timeout task wins
-            return await NativeConnectionTcs.Task.WithTimeoutInMs(milliseconds: 60 * 1000);
+            try
+            {
+                return await NativeConnectionTcs.Task.WithTimeoutInMs(milliseconds: 60 * 1000);
+            }
+            catch (Exception)
+            {
+                BluetoothGatt?.Disconnect();
+                BluetoothGatt?.Close();
+                BluetoothGatt = null;
+                throw;
+            }
         }
 
         /// <summary>
-        /// Static like NativeConnectionTcs, so one pending disconnection is shared across all
-        /// devices. A second call joins it rather than calling Disconnect again.
+        /// One per Device, like NativeConnectionTcs. A second call on the same device joins the
+        /// pending disconnection rather than calling Disconnect again.
         /// </summary>
-        static TaskCompletionSource<bool> NativeDisconnectionTcs { get; set; }
+        TaskCompletionSource<bool> NativeDisconnectionTcs { get; set; }
 
         /// <summary>
         /// Services are cleared before disconnecting, so later lookups rediscover them. The wait is
