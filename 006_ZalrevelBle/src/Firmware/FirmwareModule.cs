@@ -127,9 +127,10 @@ namespace Zalrevel.Ble.Firmware
         public bool IsUpdateAvailable => IsAppUpdateAvailable || IsLibUpdateAvailable;
 
         /// <summary>
-        /// A version of 0.0 in either the application or the library counts as requiring an update.
+        /// A version of 0.0 in the application, or in the library of a CAN module, counts as requiring an update.
         /// </summary>
-        public bool IsUpdateRequired => Version == new Version() || LibVersion == new Version();
+        public bool IsUpdateRequired => Version == new Version() ||
+                                        (FirmwareModuleType == FirmwareModuleType.CanModule && LibVersion == new Version());
 
         /// <summary>
         /// Returned when either update is available. For example, with app 2.0 installed, highest
