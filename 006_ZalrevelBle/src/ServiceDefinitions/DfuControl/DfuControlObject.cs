@@ -32,13 +32,13 @@ namespace Zalrevel.Ble.ServiceDefinitions.DfuControl
         private bool ShouldExitDfuModeAfterUpdate { get; set; }
 
         /// <summary>
-        /// A leading byte read as true selects the 4-byte form; the remaining fields are read at
+        /// A leading byte read as false selects the 4-byte form; the remaining fields are read at
         /// fixed indexes 1 to 3 rather than through position.
         /// </summary>
         public void FromByteArray(byte[] byteArray)
         {
             var position = 0;
-            IsInitDfuMode = byteArray.ToBoolean(ref position);
+            IsInitDfuMode = !byteArray.ToBoolean(ref position);
             if (IsInitDfuMode)
             {
                 NodeId = (CanModuleNodeId)byteArray[1];
@@ -50,8 +50,8 @@ namespace Zalrevel.Ble.ServiceDefinitions.DfuControl
 
         public byte[] ToByteArray()
         {
-            // The init form writes 0 in the first byte, while FromByteArray treats a true first
-            // byte as init, so the two directions use opposite markers.
+            // The init form writes 0 in the first byte, and FromByteArray treats a false first
+            // byte as init, so both directions use the same marker.
             if (IsInitDfuMode)
             {
                 var objectArray = new byte[4];
