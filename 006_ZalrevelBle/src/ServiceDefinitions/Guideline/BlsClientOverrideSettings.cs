@@ -35,7 +35,7 @@ namespace Zalrevel.Ble.ServiceDefinitions.Guideline
             IsHandPositionScoringEnabled = bitArrayAsInts[0] == 1;
             IsInflationTimeScoringEnabled = bitArrayAsInts[1] == 1;
             IsVentilationVolumeShallowScoringEnabled = bitArrayAsInts[2] == 1;
-            PreVentilationsUsage = (PreVentilationsUsageCommand) (Math.Pow(bitArrayAsInts[5], 2) + bitArrayAsInts[4]);
+            PreVentilationsUsage = (PreVentilationsUsageCommand) (bitArrayAsInts[5] * 2 + bitArrayAsInts[4]);
         }
 
         public byte[] ToByteArray()
