@@ -39,7 +39,7 @@ namespace Zalrevel.Ble.ServiceDefinitions.Guideline
             IsHandPositionScoringEnabledByDefault = defaultSettingsAsInts[0] == 1;
             IsInflationTimeScoringEnabledByDefault = defaultSettingsAsInts[1] == 1;
             IsVentilationVolumeShallowScoringEnabledByDefault = defaultSettingsAsInts[2] == 1;
-            PreVentilationsUsageByDefault = (PreVentilationsUsageCommand) (Math.Pow(defaultSettingsAsInts[5], 2) + defaultSettingsAsInts[4]);
+            PreVentilationsUsageByDefault = (PreVentilationsUsageCommand) (defaultSettingsAsInts[5] * 2 + defaultSettingsAsInts[4]);
             
 
             // The writable flags are read as a 32-bit value that advances the offset by four
@@ -51,7 +51,7 @@ namespace Zalrevel.Ble.ServiceDefinitions.Guideline
             // [3] N/A (padding)
             // [4] IsPreVentilationsUsageWritable
             // [5] N/A (padding)
-            var writableSettings = new BitArray(byteArray.Take(4).ToArray());
+            var writableSettings = new BitArray(byteArray.Skip(4).Take(4).ToArray());
             var writableSettingsAsInts = writableSettings.Cast<bool>().Select(bit => (bit == false ? 0 : 1)).ToArray();
             IsHandPositionScoringWritable = writableSettingsAsInts[0] == 1;
             IsInflationTimeScoringWritable = writableSettingsAsInts[1] == 1;
