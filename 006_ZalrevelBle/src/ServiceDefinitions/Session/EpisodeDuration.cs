@@ -26,14 +26,14 @@ namespace Zalrevel.Ble.ServiceDefinitions.Session
         }
 
         /// <summary>
-        /// Appends the three long properties in the same order as they are read.
+        /// Appends the three long properties as 32-bit unsigned values in the same order as they are read.
         /// </summary>
         public byte[] ToByteArray()
         {
             return new ByteArrayBuilder()
-                .Append(StartTimeStamp)
-                .Append(StopTimeStamp)
-                .Append(LengthOfEpisode)
+                .Append((uint)StartTimeStamp)
+                .Append((uint)StopTimeStamp)
+                .Append((uint)LengthOfEpisode)
                 .ToByteArray();
         }
     }
