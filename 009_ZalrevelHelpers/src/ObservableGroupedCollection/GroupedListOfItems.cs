@@ -10,7 +10,7 @@ namespace Zalrevel.Helpers.ObservableGroupedCollection {
     /// </summary>
     public class GroupedListOfItems<TKey, TItem> : ObservableCollection<GroupOfItems<TKey, TItem>> {
         private Comparison<GroupOfItems<TKey, TItem>> GroupReorderingFunction { get; }
-        private Func<GroupOfItems<TKey, TItem>, string> ToStringFunction { get; } = items => items.ToString();
+        private Func<GroupOfItems<TKey, TItem>, string> ToStringFunction { get; } = items => Convert.ToString(items.Key);
         private Func<TKey, TKey, bool> GroupKeyEqualsFunction { get; } = (key1, key2) => Equals(key1, key2);
         private Func<TItem, TItem, bool> ItemEqualsFunction { get; } = (item1, item2) => ReferenceEquals(item1, item2);
         /// <summary>
