@@ -30,9 +30,9 @@ namespace Zalrevel.Life.Converters.ByteArray
 
             foreach (var enumValue in Enum.GetValues(enumType)) //The grouping of bits - what flags are present
             {
-                // Unboxing to byte only works for byte-backed enums; any other type throws here,
-                // and this override has no catch.
-                var value1 = (byte) enumValue;
+                // The member value is widened to long so that enums of any signed underlying
+                // type up to int64 can be compared with the first byte.
+                var value1 = System.Convert.ToInt64(enumValue);
                 var value2 = byteArrayValue[0];
 
                 // A member is listed only when all its bits are set. With a first byte of 0x05,
