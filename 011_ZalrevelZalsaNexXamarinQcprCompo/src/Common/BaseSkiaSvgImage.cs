@@ -92,18 +92,14 @@ namespace Zalrevel.ZalsaNex.XamarinQcpr.Components.Common
                 case Aspect.Fill:
                     throw new Exception("Does not support Fill: TODO");
                 case Aspect.AspectFit:
-                    // The longer side of the picture is fitted; e.g. a 100x200 picture in a
-                    // 300x300 view scales by 1.5.
-                    scale = imageSize.Width < imageSize.Height
-                        ? viewSize.Height / imageSize.Height
-                        : viewSize.Width / imageSize.Width;
+                    // The smaller of the two axis ratios is used so the whole picture fits; e.g. a
+                    // 100x200 picture in a 300x300 view scales by 1.5.
+                    scale = Math.Min(viewSize.Width / imageSize.Width, viewSize.Height / imageSize.Height);
                     break;
                 case Aspect.AspectFill:
-                    // For a wide picture the height is matched, so the width overflows; e.g.
-                    // 200x100 in 300x300 scales by 3.
-                    scale = imageSize.Width > imageSize.Height
-                        ? viewSize.Height / imageSize.Height
-                        : viewSize.Width / imageSize.Width;
+                    // The larger of the two axis ratios is used so the view is covered and the other
+                    // side overflows; e.g. 200x100 in 300x300 scales by 3.
+                    scale = Math.Max(viewSize.Width / imageSize.Width, viewSize.Height / imageSize.Height);
                     break;
 
                 default:
@@ -119,10 +115,10 @@ namespace Zalrevel.ZalsaNex.XamarinQcpr.Components.Common
             switch (VerticalAlignment)
             {
                 case LayoutAlignment.Start:
-                    yTranslation = -1f * Math.Min(bounds.Height, info.Height / 2.0f);
+                    yTranslation = -info.Height / 2f / GetScaleFactor(bounds, info) - bounds.Top;
                     break;
                 case LayoutAlignment.End:
-                    yTranslation = info.Height - bounds.Height;
+                    yTranslation = info.Height / 2f / GetScaleFactor(bounds, info) - bounds.Bottom;
                     break;
                 default:
                     // Centre alignment moves the picture centre onto the canvas origin.
@@ -138,10 +134,10 @@ namespace Zalrevel.ZalsaNex.XamarinQcpr.Components.Common
             switch (HorizontalAlignment)
             {
                 case LayoutAlignment.Start:
-                    xTranslation = -bounds.Width;
+                    xTranslation = -info.Width / 2f / GetScaleFactor(bounds, info) - bounds.Left;
                     break;
                 case LayoutAlignment.End:
-                    xTranslation = 0;
+                    xTranslation = info.Width / 2f / GetScaleFactor(bounds, info) - bounds.Right;
                     break;
                 default:
                     xTranslation = -bounds.MidX;
