@@ -17,9 +17,9 @@ namespace Zalrevel.ZalsaNex.XamarinQcpr.Components.Common.Utils
                 
                 if (parameter is  string)
                 {
-                    // double.Parse uses the current culture, not the converter's culture argument,
+                    // double.Parse uses the invariant culture, as XAML parameters are written,
                     // and throws on a non-numeric parameter.
-                    return param*double.Parse((string) parameter);
+                    return param*double.Parse((string) parameter, CultureInfo.InvariantCulture);
                 }
                 
             }
