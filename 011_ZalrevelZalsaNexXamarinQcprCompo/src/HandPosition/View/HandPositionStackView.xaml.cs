@@ -122,7 +122,10 @@ namespace Zalrevel.ZalsaNex.XamarinQcpr.Components.HandPosition.View
 
             // FadeTo takes milliseconds, so the default 3000 gives a three-second fade.
             // AnimationTime is read only when a fade starts.
-            await GoodHandPosition.FadeTo(0, AnimationTime);
+            if (await GoodHandPosition.FadeTo(0, AnimationTime))
+            {
+                return;
+            }
             GoodHandPosition.IsVisible = false;
             GoodHandPosition.Opacity = 1;
         }
