@@ -88,10 +88,12 @@ namespace TeamReporter.Tests.Components
             Assert.Equal(90, view.FindByName<VisualElement>("RateNeedle").Rotation, 3);
             Assert.True(Shown(view, "RateNeedle"));
             Assert.True(Shown(view, "GoodRateBase"));
+            Assert.True(Shown(view, "GoodRate"));
 
             view.RateValue = 60;
             HeadlessPlatform.Execute("wait 0.6");
             Assert.True(Shown(view, "RateBottomTarget"));
+            Assert.False(Shown(view, "GoodRate"));
 
             view.Inactivity = true;
             Assert.False(Shown(view, "RateBottomTarget"));

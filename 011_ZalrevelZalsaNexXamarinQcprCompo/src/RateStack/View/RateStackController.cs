@@ -121,7 +121,7 @@ namespace Zalrevel.ZalsaNex.XamarinQcpr.Components.RateStack.View
                     break;
                 case RateStackStates.Middle:
                     _rateStackView.ActivateGoodTarget(true);
-                    _rateStackView.HighlightGoodTarget(false);
+                    _rateStackView.HighlightGoodTarget(true);
                     _rateStackView.ActivateNeedle(true);
                     break;
                 default:
