@@ -196,14 +196,16 @@ namespace Zalrevel.ZalsaNex.XamarinQcpr.Components.VentilationBarStack.View
             // Bars keep their absolute TranslationValue, so the stored offsets are rescaled when
             // the grid's aspect ratio changes.
             var ratio = BaseGridView.ChildGrid.Width / BaseGridView.ChildGrid.Height;
+            // Wider than tall, offsets are scaled by the ratio. Otherwise they use the stack
+            // ratio. Only the change from the last applied scale is applied to stored offsets.
+            var newRatio = ratio > 1 ? ratio : StackWidthHeightRatio;
+            var factor = _previousRatio / newRatio;
+            if (_barList.Count > 0)
+                _previousRatio = newRatio;
             _barList.ForEach(b =>
             {
-                // Wider than tall, offsets are divided by the ratio. Otherwise they are scaled
-                // back by the last wide ratio that was recorded.
-                var translation = ratio > 1 ? b.TranslationValue * (1 / ratio) : b.TranslationValue * (_previousRatio / StackWidthHeightRatio);
+                var translation = b.TranslationValue * factor;
                 b.TranslationValue = translation;
-                if(ratio > 1)
-                    _previousRatio = ratio;
                 b.InvalidateSurface();
                 Console.WriteLine($"Ratio: {ratio}");
                 Console.WriteLine($"Stack Ratio: {StackWidthHeightRatio}");
