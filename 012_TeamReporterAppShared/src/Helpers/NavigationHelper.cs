@@ -102,7 +102,7 @@ namespace TeamReporter.App.Shared.Helpers
             }
             else if (Application.Current.MainPage is T)
             {
-                return (T)await RedirectTo(typeof(T));
+                return (T)await RedirectTo(App.Container.Resolve(typeof(T)));
             }
 
             // Reached only when the stack has one page or fewer and MainPage is not a T.
