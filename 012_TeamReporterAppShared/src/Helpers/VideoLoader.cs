@@ -115,6 +115,7 @@ namespace TeamReporter.App.Shared.Helpers
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                throw;
             }
 
             return file;
