@@ -557,7 +557,7 @@ namespace TeamReporter.App.Shared.Models.RecordingSessionModule
             {
                 long pauseTime = UseManikinTimeStampRelations ? 
                     Convert.ToInt64((long)newValue.StartTime - (long)GetCurrentTimeFromManikinStartTime(lastShockEventTimeStamp)) :
-                    Convert.ToInt64((long)newValue.StartTime - lastShockEventTimeStamp);
+                    Convert.ToInt64((LastEventStartTime - lastShockEventTime.Value).TotalMilliseconds);
 
                 var lastShock = session.ShockData.Last();
                 // A negative gap means this compression started before the shock was handled. That
@@ -629,9 +629,8 @@ namespace TeamReporter.App.Shared.Models.RecordingSessionModule
 
         public void OnCompressionInactivityStartTimeEvent(uint newValue)
         {
-            // This toggles instead of setting. Two start events in a row switch inactivity back
-            // off.
-            CompressionInactivity = !CompressionInactivity;
+            // This switches inactivity on, whatever state earlier events left it in.
+            CompressionInactivity = true;
 
             var session = SessionRecordingManager.Current.CurrentSessionData;
             if (session.CompressionData.Any())
@@ -681,9 +680,9 @@ namespace TeamReporter.App.Shared.Models.RecordingSessionModule
                 newValue.StartTime = 0;
             }
 
-            // No shift is passed to the wall-clock path here, so there StartTime is the time the
-            // event was handled.
-            newValue.StartTime = UseManikinTimeStampRelations ? GetCurrentTimeFromManikinStartTime(newValue.StartTime) : GetCurrentTimeFromSessionStartTime();
+            // The wall-clock path steps back by InflationTime, so there StartTime marks when the
+            // ventilation began.
+            newValue.StartTime = UseManikinTimeStampRelations ? GetCurrentTimeFromManikinStartTime(newValue.StartTime) : GetCurrentTimeFromSessionStartTime(-(int)newValue.InflationTime);
 
             LastEventEndTime = DateTime.UtcNow;
             LastEventEndTimeStamp = Convert.ToInt64(newValue.StartTime + newValue.InflationTime);
