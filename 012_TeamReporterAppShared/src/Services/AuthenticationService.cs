@@ -68,7 +68,7 @@ namespace TeamReporter.App.Shared.Services
                 await UriConstants.DefineHost(organizationId);
                 // Basic credentials are "login:password" in Base64, e.g. "a:b" becomes "Basic
                 // YTpi".
-                var basicAuth = Encoding.ASCII.GetBytes($"{login}:{password}");
+                var basicAuth = Encoding.UTF8.GetBytes($"{login}:{password}");
 
                 restClient.AddHeader(JsonClientHeaders.AuthorizationHeader, $"Basic {Convert.ToBase64String(basicAuth)}");
                 restClient.AddHeader(JsonClientHeaders.RefererHeader, UriConstants.GetReferer(organizationId));
