@@ -184,6 +184,8 @@ namespace TeamReporter.App.Shared.Services
 
             // Prepare current saved custom guideline values
             var defaultCustomGuideline = (await device.ReadGuidelinesAsync()).FirstOrDefault(g => g.Description.Organization == GuidelinesOrganisation.Ahaheartcode)?.Details.ToCustomGuidelineDetails();
+            if (defaultCustomGuideline == null)
+                return;
             bool isVentRateNullable = false;
 
             // Compression and ventilation values come from the settings saved for this device
