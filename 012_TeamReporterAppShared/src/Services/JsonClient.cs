@@ -199,12 +199,13 @@ namespace TeamReporter.App.Shared.Services
         }
 
         /// <summary>
-        /// When CheckResponse returns null on an expired session, response.Content below throws, so
-        /// generic callers get an exception rather than null.
+        /// When CheckResponse returns null on an expired session, generic callers get null rather
+        /// than the error body.
         /// </summary>
         private async Task<T> GetResponse<T>(HttpResponseMessage response) where T : class
         {
-            await CheckResponse(response);
+            if (await CheckResponse(response) == null)
+                return null;
             var result = await response.Content.ReadAsStringAsync();
             // Strings are returned raw; deserializing would fail on a body that is not a JSON
             // string literal. This path returns before Dispose, so the response is left
