@@ -285,7 +285,9 @@ namespace TeamReporter.App.Shared.Services
 
                     // The retry reruns the whole sequence from new credentials. Earlier uploaded
                     // files are not reused.
-                    return await Upload(sessionData, notes, isRetry);
+                    var retried = await Upload(sessionData, notes, isRetry);
+                    isRetry = false;
+                    return retried;
                 }
 
                 return false;
@@ -299,7 +301,8 @@ namespace TeamReporter.App.Shared.Services
                 IsUploading = false;
 
                 // HasPendingSession is cleared only when isRetry is false. isRetry holds either
-                // the value passed in or the user's choice in the failure dialog.
+                // the value passed in or the user's choice in the failure dialog, and is reset
+                // once a retry has returned.
                 if(!isRetry)
                     Preferences.Set(HasPendingSession, false);
             }

@@ -4,7 +4,9 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
+using TeamReporter.App.Shared.Constants;
 using TeamReporter.App.Shared.Services;
+using Xamarin.Essentials;
 using Xamarin.Forms.Platform.Headless;
 using Xunit;
 using Zalrevel.Mobile.SSJEventWriter.SSJFileGenerator;
@@ -76,6 +78,29 @@ namespace TeamReporter.Tests.Feed
 
             Assert.False(upload.Result);
             Assert.False(SessionUploadingManager.Current.IsUploading);
+        }
+
+        [Fact]
+        public void ARetriedUploadThatSucceedsLeavesNoPendingSession()
+        {
+            var screen = new StringWriter();
+            HeadlessPlatform.Init(screen);
+            var session = fixture.RecordedSession();
+            SessionRecordingManager.Selected = session;
+            var highlight = Path.Combine(fixture.AppData, "files", session.CurrentSessionData.HighlightVideoFilePath);
+            File.Move(highlight, highlight + ".away");
+            Preferences.Set(ApplicationPreferences.HasPendingSession, true);
+
+            var upload = SessionUploadingManager.Current.Upload(session, "Retried");
+            for (var i = 0; i < 500 && !screen.ToString().Contains("[alert]"); i++)
+                Wait();
+            File.Move(highlight + ".away", highlight);
+            HeadlessPlatform.Execute("Retry");
+            for (var i = 0; i < 1000 && !upload.IsCompleted; i++)
+                Wait();
+
+            Assert.True(upload.Result);
+            Assert.False(Preferences.Get(ApplicationPreferences.HasPendingSession, true));
         }
 
         static void Wait()
