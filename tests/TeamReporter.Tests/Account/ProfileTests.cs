@@ -28,14 +28,16 @@ namespace TeamReporter.Tests.Account
         }
 
         [Fact]
-        public void ChangePasswordIsRefusedWithAWrongOldPasswordAndKeepsTheNewOne()
+        public void ChangePasswordIsRefusedWithARepeatThatDiffersOrAWrongOldPasswordAndKeepsTheNewOne()
         {
             using (var backend = new AccountBackend())
             using (var app = new AccountHead(backend))
             {
                 app.Type(AccountHead.SignIn).WaitFor("== SessionLandingPage");
                 app.Type("tap TopBarUserButton", "tap Change password").WaitFor("== ChangeProfilePasswordPage");
-                app.Type("type 4 wrong", "type 7 NewPass-1", "type 10 NewPass-1", "tap Save").WaitFor("[alert] Error");
+                app.Type("type 4 " + AccountBackend.Password, "type 7 NewPass-1", "type 10 NewPass-2", "tap Save").WaitFor("[alert] Error\n  The new passwords do not match");
+                Assert.DoesNotContain("PUT /api/users/password", backend.Log);
+                app.Type("Ok", "type 4 wrong", "type 10 NewPass-1", "tap Save").WaitFor("[alert] Error");
                 app.Type("Cancel", "type 4 " + AccountBackend.Password, "tap Save").WaitFor("Your password was successfully changed");
                 app.Type("Ok").WaitFor("== ProfilePage");
 

@@ -93,6 +93,12 @@ namespace TeamReporter.App.Shared.ViewModels.ProfileModule
 				// IsBusy is cleared in finally on every path, including after the error alert.
 				IsBusy = true;
 
+				if (!String.Equals(NewPassword, RepeatPassword, StringComparison.Ordinal))
+				{
+					await alertDialogService.AlertAsync("Error", "The new passwords do not match", "Ok");
+					return;
+				}
+
 				// Order matters: the local user info and the stored password are replaced only
 				// after the server call returns, so a failed call leaves both untouched.
 				var result = await profileService.ChangePassword(OldPassword, NewPassword);
