@@ -290,7 +290,7 @@ namespace TeamReporter.App.Shared.ViewModels.SetupCameraModule
             // display stays fixed at its initial text.
             if (SessionTimerCounter >= TimeSpan.FromMinutes(1) && SessionTimerCounter <= TimeSpan.FromMinutes(10))
             {
-                sessionTimerCallback = async () =>
+                sessionTimerCallback = () =>
                 {
                     SessionTimerCounter -= TimeSpan.FromSeconds(1);
                     SessionTimerText = GetFormattedSessionTimerCounter(SessionTimerCounter);
@@ -304,10 +304,20 @@ namespace TeamReporter.App.Shared.ViewModels.SetupCameraModule
 
                     // The record button is unchecked before finishing so that the UI matches the
                     // state the user would reach by stopping the recording by hand.
-                    IsRecordButtonChecked = false;
                     sessionTimer?.Stop();
 
-                    await FinishRecording();
+                    MainThread.BeginInvokeOnMainThread(async () =>
+                    {
+                        try
+                        {
+                            IsRecordButtonChecked = false;
+                            await FinishRecording();
+                        }
+                        catch
+                        {
+                            // ignored
+                        }
+                    });
                 };
             }
             else if (SessionTimerCounter == TimeSpan.FromMinutes(11))
