@@ -1048,7 +1048,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
                                CprConstants.BadInitialTimeTresholdInSec;
             // This area covers the span from session start to the first event. It marks the
             // initial assessment before CPR began.
-            var initialAssessmentAreaData = new InitialAssessmentArea(SessionData.SessionStartTime.DateTime, SessionData.FirstEventStartTime.DateTime, isGoodInitialTime);
+            var initialAssessmentAreaData = new InitialAssessmentArea(SessionData.SessionStartTime.UtcDateTime, SessionData.FirstEventStartTime.UtcDateTime, isGoodInitialTime);
             CompressionsChartData.Areas.Add(initialAssessmentAreaData);
 
             // Compressions with the same start time are drawn once.
@@ -1078,7 +1078,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
                         IsGoodPause(x),
                         shockTime: new DateTime()))
                 .Where(p => p.DurationInSec < 1)
-                .DistinctBy(p => p.ShockTime);
+                .DistinctBy(p => p.From);
 
             // Fixes hand indicator at start and end of pauses
             foreach (var pauseEvent in pauseEvents.DistinctBy(p => p.From))
