@@ -24,7 +24,8 @@ namespace TeamReporter.App.Shared.Views.Controls {
             returnType: typeof(IEnumerable<CycleModel>),
             declaringType: typeof(DataReviewTimeLineBar),
             defaultValue: Enumerable.Empty<CycleModel>(),
-            defaultBindingMode: BindingMode.TwoWay);
+            defaultBindingMode: BindingMode.TwoWay,
+            propertyChanged: SourceChanged);
 
     public IEnumerable<CycleModel> Source {
       get => (IEnumerable<CycleModel>)GetValue(SourceProperty);
@@ -136,6 +137,8 @@ namespace TeamReporter.App.Shared.Views.Controls {
       // Sizing can pass NaN before layout, and that would break the pixel maths.
       if (double.IsNaN(width) || double.IsNaN(height))
         return;
+
+      IsSizeAllocated = true;
 
       //Either populate with cycles after data and size are available or populate when frame is resiezed on widht
       if ((!IsPopulated && TotalDuration > 0) || PreviousWidth != width) {
