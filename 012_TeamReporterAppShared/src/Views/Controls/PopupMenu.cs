@@ -84,14 +84,15 @@ namespace TeamReporter.App.Shared.Views.Controls
         public void ShowPopup(View sender)
         {
             if (sender == null) return;
-            // Only the first effect of this type is compared. If it belongs to another menu, every
-            // such effect is removed so the view carries this menu's effect alone.
+            // Every effect of this type is removed, and this menu's effect is taken off any view it
+            // is still attached to, so the view carries this menu's effect alone.
             var called = sender.Effects.OfType<InternalPopupEffect>().ToList();
-            if (called.Count > 0 && called[0] != InternalEffect)
+            if (called.Count > 0)
             {
                 foreach (var c in called)
                     sender.Effects.Remove(c);
             }
+            InternalEffect.Element?.Effects.Remove(InternalEffect);
 
             sender.Effects.Add(InternalEffect);
 
