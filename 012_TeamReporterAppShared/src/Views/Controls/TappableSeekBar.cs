@@ -104,10 +104,16 @@ namespace TeamReporter.App.Shared.Views.Controls
         /// </summary>
         private static void AttachCommand(BindableObject bindable, object oldValue, object newValue)
         {
+            var layout = (TappableSeekBar)bindable;
+
+            if (oldValue is ICommand oldCommand)
+                foreach (var child in layout.Children)
+                    for (var g = child.GestureRecognizers.Count - 1; g >= 0; g--)
+                        if (child.GestureRecognizers[g] is TapGestureRecognizer oldTap && oldTap.Command == oldCommand)
+                            child.GestureRecognizers.RemoveAt(g);
+
             if (!(newValue is ICommand))
                 return;
-
-            var layout = (TappableSeekBar)bindable;
 
             foreach (var child in layout.Children)
             {
