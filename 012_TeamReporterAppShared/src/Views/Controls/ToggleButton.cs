@@ -159,14 +159,14 @@ namespace TeamReporter.App.Shared.Views.Controls
         }
 
         /// <summary>
-        /// Images set after construction are still null during Initialize, so the unchecked image
-        /// is applied again here. Every parent change shows UnCheckedImage, whatever Checked holds.
+        /// Images set after construction are still null during Initialize, so the image for the
+        /// current state is applied again here. Every parent change shows the image matching Checked.
         /// </summary>
         protected override void OnParentSet()
         {
             base.OnParentSet();
 
-            toggleImage.Source = UnCheckedImage;
+            toggleImage.Source = Checked ? CheckedImage : UnCheckedImage;
             Content = toggleImage;
         }
 
