@@ -70,6 +70,7 @@ namespace TeamReporter.App.Shared.Views.Pages.ConnectionModule
             base.OnAppearing();
             ManikinManager.Current.PropertyChanged += ConnectionStatePropertyChanged;
             DeviceDisplay.KeepScreenOn = true;
+            connectionActivityIsPaused = false;
             // If we are changing pages, we don´t want to search for more bluetooth devices close to us.
             if (!ManikinManager.Current.IsConnected)
             {
