@@ -76,8 +76,16 @@ namespace TeamReporter.App.Shared.Views.Pages.Development
         {
             var device = ManikinManager.Current.Device;
 
-            CompressionDepthGuideline = await GuidelinesServiceDefinition.CompressionDepth.ReadAsync(device, false);
-            VentilationVolumeGuideline = await GuidelinesServiceDefinition.VentilationVolume.ReadAsync(device, false);
+            try
+            {
+                CompressionDepthGuideline = await GuidelinesServiceDefinition.CompressionDepth.ReadAsync(device, false);
+                VentilationVolumeGuideline = await GuidelinesServiceDefinition.VentilationVolume.ReadAsync(device, false);
+            }
+            catch (Exception ex)
+            {
+                // A failed read leaves the remaining guideline rows blank.
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
         }
 
         private void Button_Clicked(object sender, EventArgs e)
