@@ -57,7 +57,7 @@ namespace TeamReporter.App.Shared.Views.Pages.PrebriefModule
 				  if (await ShowDiscardSessionAlert())
 				  {
 					  base.OnBackButtonPressed();
-					  var landingPage = await NavigationHelper.PopPagesUntil<SessionLandingPage>().ConfigureAwait(false);
+					  var landingPage = await NavigationHelper.PopPagesUntil<SessionLandingPage>();
 					  landingPage?.ChangeSelectedTab(1);
 				  }
 			  });
@@ -73,7 +73,7 @@ namespace TeamReporter.App.Shared.Views.Pages.PrebriefModule
 			// the landing page and selects tab 1.
 			if (await ShowDiscardSessionAlert())
 			{
-				var landingPage = await NavigationHelper.PopPagesUntil<SessionLandingPage>().ConfigureAwait(false);
+				var landingPage = await NavigationHelper.PopPagesUntil<SessionLandingPage>();
 				landingPage?.ChangeSelectedTab(1);
 			}
 		}
