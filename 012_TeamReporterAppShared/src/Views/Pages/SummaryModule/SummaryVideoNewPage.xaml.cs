@@ -431,7 +431,7 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
             // Sometimes updating other UI items will mess the media player for some reason (eg. will cause a black video).
             // After much headspinning we found that rebinding the .Media property again fixes the issue.
 
-            this.CurrentTip = this.tips.First();
+            this.CurrentTip = this.tips.FirstOrDefault();
             this.CurrentTipIndex = 0;
             // The Media is assigned only after the tips are set. The note above says that binding
             // Media again after other UI updates avoids a black video.
@@ -453,7 +453,7 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
             // boundaries are matched to the nearest second. For example, 4600 ms gives 5 and
             // already falls inside a tip that starts at 5.
             var ms = Math.Round(TimeSpan.FromMilliseconds(e.Time).TotalSeconds);
-            this.UpdateTipByPosiiton(ms);
+            MainThread.BeginInvokeOnMainThread(() => this.UpdateTipByPosiiton(ms));
         }
 
         private void MediaPlayer_Playing(object sender, EventArgs e)
@@ -612,7 +612,7 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
             // Finished is set once playback is more than one second past the last tip's start. It
             // is never cleared here, only by the previous and play buttons. While it is true, taps
             // on the video no longer pause, and the next arrow is hidden.
-            if (this.tips.Last() == newTip && position > (newTip.StartTimeStamp + 1))
+            if (newTip != null && this.tips.Last() == newTip && position > (newTip.StartTimeStamp + 1))
             {
                 this.IsFinished = true;
             }
