@@ -18,7 +18,7 @@ namespace TeamReporter.App.Shared.Views.Pages.ConnectionModule
     public partial class ConnectionPage : BaseContentPage
     {
         private readonly IAlertDialogService alertDialogService;
-        private AfterNavigationType adc;
+        private AfterNavigationType navigationOnConnected;
         private bool connectionActivityIsPaused;
 
         public ConnectionPage ()
@@ -54,13 +54,13 @@ namespace TeamReporter.App.Shared.Views.Pages.ConnectionModule
 
         public AfterNavigationType NavigationOnConnected
         {
-            get => adc;
+            get => navigationOnConnected;
             set
             {
                 // An equal value is ignored so that no redundant PropertyChanged event is raised.
-                if (adc == value)
+                if (navigationOnConnected == value)
                     return;
-                adc = value;
+                navigationOnConnected = value;
                 OnPropertyChanged();
             }
         }
