@@ -99,8 +99,7 @@ namespace Zalrevel.Ble.CharacteristicAccess
         {
             try
             {
-                var subscribeAsync = await SubscribeAsync(device, listener);
-                return subscribeAsync;
+                return await SubscribeAsync(device, listener);
             }
             catch (Exception e)
             {
@@ -132,8 +131,7 @@ namespace Zalrevel.Ble.CharacteristicAccess
         {
             try
             {
-                var unsubscribeAsync = await UnsubscribeAsync(device, listener);
-                return unsubscribeAsync;
+                return await UnsubscribeAsync(device, listener);
             }
             catch (Exception e)
             {
