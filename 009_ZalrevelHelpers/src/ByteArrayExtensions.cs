@@ -268,7 +268,7 @@ public static class ByteArrayExtensions
 
         var enumArrayValue = size switch
         {
-            1 => (ulong)array.ToByte(position),
+            1 => array.ToByte(position),
             2 => array.ToUInt16(position),
             4 => array.ToUInt32(position),
             8 => array.ToUInt64(position),

@@ -86,11 +86,11 @@ namespace Zalrevel.Ble.AdvertisementInfos
             BatteryLevel                             = VariableManufacturerDataBytes.ToByte(ref currOffset);
             // The score reductions are read with a fallback. A payload that ends before any of
             // them leaves that field and all later ones at 0.
-            CompressionFlowFractionScoreReduction    = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: (byte) 0);
-            ExcessiveVentilationVolumeScoreReduction = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: (byte) 0);
-            HandPositionScoreReduction               = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: (byte) 0);
-            PreVentsTooFewScoreReduction             = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: (byte) 0);
-            PreVentsTooManyScoreReduction            = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: (byte) 0);
+            CompressionFlowFractionScoreReduction    = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: 0);
+            ExcessiveVentilationVolumeScoreReduction = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: 0);
+            HandPositionScoreReduction               = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: 0);
+            PreVentsTooFewScoreReduction             = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: 0);
+            PreVentsTooManyScoreReduction            = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: 0);
         }
 
         /// <summary>

@@ -73,7 +73,7 @@ namespace Zalrevel.Ble.AdvertisementInfos
             AverageCompressionDepth             = VariableManufacturerDataBytes.ToByte(ref currOffset);
             // Read with a 0 fallback, but it sits before TotalVentilations, which is read
             // strictly. A fallback here does not shorten the layout needed by the next read.
-            PercentNoFlowTime                   = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: (byte) 0);
+            PercentNoFlowTime                   = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: 0);
             // The last field on the wire, even though it is declared before PercentNoFlowTime.
             TotalVentilations                   = VariableManufacturerDataBytes.ToUInt16(ref currOffset);
         }

@@ -279,7 +279,7 @@ namespace Zalrevel.Ble.CprMeter
 			if (response.Error)
 				throw new Exception("CprMeterCommandLogGetAllSummaryFilesEx Failed");
 
-			return (uint)response.FileSize;
+			return response.FileSize;
 		}
 
 		/// <summary>
@@ -294,7 +294,7 @@ namespace Zalrevel.Ble.CprMeter
 			if (response.Error)
 				throw new Exception("CprMeterCommandLogGetEpisodeList Failed");
 
-			return (uint)response.FileSize;
+			return response.FileSize;
 		}
 
 		/// <summary>
@@ -311,7 +311,7 @@ namespace Zalrevel.Ble.CprMeter
 			if (response.Error)
 				throw new Exception($"{nameof(CprMeterCommandLogSetSubdir)}({volumeNumber}, {episodeFolderName}) Failed");
 
-			return (uint)response.FileSize;
+			return response.FileSize;
 		}
 
 		/// <summary>
@@ -352,7 +352,7 @@ namespace Zalrevel.Ble.CprMeter
 			if (response.Error)
 				throw new Exception($"{nameof(CprMeterCommandLogGetSingleFile)}({fileName}) Failed");
 
-			return (uint)response.FileSize;
+			return response.FileSize;
 		}
 
 		/// <summary>

@@ -31,8 +31,8 @@ namespace Zalrevel.Ble.Guidelines
             {
                 // Record values are narrowed to byte. In an unchecked context a value above 255
                 // wraps rather than failing, so 300 would be stored as 44.
-                this.CompressionDepthGuideline_LowerLimit = (byte)value.LowerLimit;
-                this.CompressionDepthGuideline_UpperLimit = (byte)value.UpperLimit;
+                this.CompressionDepthGuideline_LowerLimit = value.LowerLimit;
+                this.CompressionDepthGuideline_UpperLimit = value.UpperLimit;
                 // The two flags are copied unchanged. They need no narrowing because both sides
                 // are bool.
                 this.CompressionDepthGuideline_DisableScorePenaltyOnToDeep = value.DisableScorePenaltyOnToDeep;
@@ -51,8 +51,8 @@ namespace Zalrevel.Ble.Guidelines
             {
                 // Release depth is narrowed to byte, but release force keeps a wider ushort range.
                 // Its default of 2500 would not fit in a byte.
-                this.CompressionReleaseGuideline_AcceptableReleaseDepth = (byte)value.AcceptableReleaseDepth;
-                this.CompressionReleaseGuideline_AcceptableReleaseForce= (ushort)value.AcceptableReleaseForce;
+                this.CompressionReleaseGuideline_AcceptableReleaseDepth = value.AcceptableReleaseDepth;
+                this.CompressionReleaseGuideline_AcceptableReleaseForce= value.AcceptableReleaseForce;
             }
         }
 
@@ -67,8 +67,8 @@ namespace Zalrevel.Ble.Guidelines
             {
                 // The upper limit is assigned before the lower limit. No range check happens here,
                 // so a record whose lower limit is above its upper limit is stored as it is.
-                this.CompressionRateGuideline_UpperLimit = (byte)value.UpperLimit;
-                this.CompressionRateGuideline_LowerLimit = (byte)value.LowerLimit;
+                this.CompressionRateGuideline_UpperLimit = value.UpperLimit;
+                this.CompressionRateGuideline_LowerLimit = value.LowerLimit;
             }
         }
 
@@ -88,13 +88,13 @@ namespace Zalrevel.Ble.Guidelines
             // unchecked context.
             set
             {
-                this.CompressionInactivityGuideline_MinimumAcceptedFlowTimePercentageForSingleRescuerCpr = (byte)value.MinimumAcceptedFlowTimePercentageForSingleRescuerCpr;
-                this.CompressionInactivityGuideline_MinimumAcceptedFlowTimePercentageForTwoRescuerCpr = (byte)value.MinimumAcceptedFlowTimePercentageForTwoRescuerCpr;
-                this.CompressionInactivityGuideline_MinimumAcceptedFlowTimePercentageForCompressionsOnly = (byte)value.MinimumAcceptedFlowTimePercentageForCompressionsOnly;
-                this.CompressionInactivityGuideline_WarningFeedbackTimeoutInSeconds = (byte)value.WarningFeedbackTimeoutInSeconds;
-                this.CompressionInactivityGuideline_MinorAlertFeedbackTimeoutInSeconds = (byte)value.MinorAlertFeedbackTimeoutInSeconds;
-                this.CompressionInactivityGuideline_ModerateAlertFeedbackTimeoutInSeconds = (byte)value.ModerateAlertFeedbackTimeoutInSeconds;
-                this.CompressionInactivityGuideline_HighAlertFeedbackTimeoutInSeconds = (byte)value.HighAlertFeedbackTimeoutInSeconds;
+                this.CompressionInactivityGuideline_MinimumAcceptedFlowTimePercentageForSingleRescuerCpr = value.MinimumAcceptedFlowTimePercentageForSingleRescuerCpr;
+                this.CompressionInactivityGuideline_MinimumAcceptedFlowTimePercentageForTwoRescuerCpr = value.MinimumAcceptedFlowTimePercentageForTwoRescuerCpr;
+                this.CompressionInactivityGuideline_MinimumAcceptedFlowTimePercentageForCompressionsOnly = value.MinimumAcceptedFlowTimePercentageForCompressionsOnly;
+                this.CompressionInactivityGuideline_WarningFeedbackTimeoutInSeconds = value.WarningFeedbackTimeoutInSeconds;
+                this.CompressionInactivityGuideline_MinorAlertFeedbackTimeoutInSeconds = value.MinorAlertFeedbackTimeoutInSeconds;
+                this.CompressionInactivityGuideline_ModerateAlertFeedbackTimeoutInSeconds = value.ModerateAlertFeedbackTimeoutInSeconds;
+                this.CompressionInactivityGuideline_HighAlertFeedbackTimeoutInSeconds = value.HighAlertFeedbackTimeoutInSeconds;
             }
         }
 
@@ -108,11 +108,11 @@ namespace Zalrevel.Ble.Guidelines
             };
             set
             {
-                this.CompressionCountGuideline_NumberOfCompressionsPerCycleForSingleRescuerCpr = (byte)value.NumberOfCompressionsPerCycleForSingleRescuerCpr;
-                this.CompressionCountGuideline_NumberOfCompressionsPerCycleForTwoRescuerCpr = (byte)value.NumberOfCompressionsPerCycleForTwoRescuerCpr;
+                this.CompressionCountGuideline_NumberOfCompressionsPerCycleForSingleRescuerCpr = value.NumberOfCompressionsPerCycleForSingleRescuerCpr;
+                this.CompressionCountGuideline_NumberOfCompressionsPerCycleForTwoRescuerCpr = value.NumberOfCompressionsPerCycleForTwoRescuerCpr;
                 // Unlike the per-cycle counts above it, this minimum is kept as ushort, so it can
                 // go beyond 255.
-                this.CompressionCountGuideline_MinimumNumberOfCompressionsPerCycleForCompressionsOnly = (ushort)value.MinimumNumberOfCompressionsPerCycleForCompressionsOnly;
+                this.CompressionCountGuideline_MinimumNumberOfCompressionsPerCycleForCompressionsOnly = value.MinimumNumberOfCompressionsPerCycleForCompressionsOnly;
             }
         }
 
@@ -127,8 +127,8 @@ namespace Zalrevel.Ble.Guidelines
             {
                 // Volumes are stored as ushort, which caps them at 65535 ml. A larger value wraps
                 // in an unchecked context.
-                this.VentilationVolumeGuideline_MinVentilationVolumeInMl = (ushort)value.MinVentilationVolumeInMl;
-                this.VentilationVolumeGuideline_MaxVentilationVolumeInMl = (ushort)value.MaxVentilationVolumeInMl;
+                this.VentilationVolumeGuideline_MinVentilationVolumeInMl = value.MinVentilationVolumeInMl;
+                this.VentilationVolumeGuideline_MaxVentilationVolumeInMl = value.MaxVentilationVolumeInMl;
             }
         }
 
@@ -141,8 +141,8 @@ namespace Zalrevel.Ble.Guidelines
             };
             set
             {
-                this.VentilationRateGuideline_LowerLimit = (byte)value.LowerLimit;
-                this.VentilationRateGuideline_UpperLimit = (byte)value.UpperLimit;
+                this.VentilationRateGuideline_LowerLimit = value.LowerLimit;
+                this.VentilationRateGuideline_UpperLimit = value.UpperLimit;
             }
         }
 
@@ -157,8 +157,8 @@ namespace Zalrevel.Ble.Guidelines
             {
                 // Inflation time limits use ushort because the default upper limit of 1500 is too
                 // big for a byte.
-                this.VentilationInflationTimeGuideline_LowerLimit = (ushort)value.LowerLimit;
-                this.VentilationInflationTimeGuideline_UpperLimit = (ushort)value.UpperLimit;
+                this.VentilationInflationTimeGuideline_LowerLimit = value.LowerLimit;
+                this.VentilationInflationTimeGuideline_UpperLimit = value.UpperLimit;
             }
         }
 
@@ -172,11 +172,11 @@ namespace Zalrevel.Ble.Guidelines
             };
             set
             {
-                this.VentilationCountGuideline_NumberOfVentilationsPerCycleForSingleRescuerCpr = (byte)value.NumberOfVentilationsPerCycleForSingleRescuerCpr;
-                this.VentilationCountGuideline_NumberOfVentilationsPerCycleForTwoRescuerCpr = (byte)value.NumberOfVentilationsPerCycleForTwoRescuerCpr;
+                this.VentilationCountGuideline_NumberOfVentilationsPerCycleForSingleRescuerCpr = value.NumberOfVentilationsPerCycleForSingleRescuerCpr;
+                this.VentilationCountGuideline_NumberOfVentilationsPerCycleForTwoRescuerCpr = value.NumberOfVentilationsPerCycleForTwoRescuerCpr;
                 // The ventilations-only minimum is kept as ushort, matching the compressions-only
                 // minimum above.
-                this.VentilationCountGuideline_MinimumNumberOfVentilationsForVentilationsOnly = (ushort)value.MinimumNumberOfVentilationsForVentilationsOnly;
+                this.VentilationCountGuideline_MinimumNumberOfVentilationsForVentilationsOnly = value.MinimumNumberOfVentilationsForVentilationsOnly;
             }
         }
 
@@ -192,9 +192,9 @@ namespace Zalrevel.Ble.Guidelines
             {
                 // The usage value is cast to the enum without a range check, so a number outside
                 // the defined members is stored unchanged.
-                this.PreVentilationGuideline_PreVentilationUsage = (PreVentilationsUsageCommand)value.PreVentilationUsage;
-                this.PreVentilationGuideline_MinimumNumber = (byte)value.MinimumNumber;
-                this.PreVentilationGuideline_MaximumNumber = (byte)value.MaximumNumber;
+                this.PreVentilationGuideline_PreVentilationUsage = value.PreVentilationUsage;
+                this.PreVentilationGuideline_MinimumNumber = value.MinimumNumber;
+                this.PreVentilationGuideline_MaximumNumber = value.MaximumNumber;
             }
         }
 

@@ -953,7 +953,7 @@ namespace TeamReporter.App.Shared.Services
                 var compressionInactivityDuration = CurrentSessionData.CompressionInactivityData?.Sum(inactivity => inactivity.InactivityDuration) ?? 0;
                 var totalPausesDuration = (sessionStats.SummaryQCPRStatistic.Pauses?.Sum(p => p.Value) ?? 0) + compressionInactivityDuration;
                 var flowTime = Convert.ToInt64(CurrentSessionData.EpisodeDuration.LengthOfEpisode * (sessionStats.SummaryStatisticTotalScore.FlowFraction / 100.0));
-                var totalPauseTime = CurrentSessionData.EpisodeDuration.LengthOfEpisode - (long)totalPausesDuration - flowTime;
+                var totalPauseTime = CurrentSessionData.EpisodeDuration.LengthOfEpisode - totalPausesDuration - flowTime;
 
                 // A positive remainder is always reported as an Other pause. A negative one within
                 // 2% of the episode (7200 ms of 360000) goes to the manikin duration instead, so

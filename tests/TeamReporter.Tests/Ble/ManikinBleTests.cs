@@ -97,7 +97,7 @@ namespace TeamReporter.Tests.Ble
             Assert.Equal((150, 53, 300, 110, false, HandPosition.Ok), ((int)first.TimeToPeak, (int)first.MaxCompressionDepth, (int)first.TimeToStop, (int)first.CompressionRate, first.IncompleteRelease, first.HandPosition));
             Assert.Equal(HandPosition.HandPosErrorLeft, compressions.Last().HandPosition);
             var ventilation = ventilations.Single();
-            Assert.Equal((10000L, 1000, 500, 10), ((long)ventilation.StartTime, (int)ventilation.InflationTime, (int)ventilation.PeakVolume, (int)ventilation.VentilationRate));
+            Assert.Equal((10000L, 1000, 500, 10), (ventilation.StartTime, ventilation.InflationTime, ventilation.PeakVolume, ventilation.VentilationRate));
         }
 
         [Fact]

@@ -31,7 +31,7 @@ namespace TeamReporter.Tests.Feed
             Assert.Contains("Video Start Time: 11:08:08", Texts(page));
             Assert.Contains("Session Duration: 8600", Texts(page));
             // 8 compressions, 2 ventilations, 1 compression inactivity, 1 shock.
-            Assert.Equal(12, ((System.Collections.IEnumerable)page.Descendants().OfType<EventCollectionView>().Single().EventList).Cast<object>().Count());
+            Assert.Equal(12, page.Descendants().OfType<EventCollectionView>().Single().EventList.Cast<object>().Count());
 
             page.FindByName<Button>("TipsButton").SendClicked();
             Assert.Contains(Texts(page), t => t.StartsWith("Performance level: "));

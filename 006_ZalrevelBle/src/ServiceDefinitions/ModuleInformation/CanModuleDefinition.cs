@@ -37,7 +37,7 @@ namespace Zalrevel.Ble.ServiceDefinitions.ModuleInformation
             ModuleCanLibId = (CanModuleCanLibId) ParseInt(splittedString, 3);
             // Only the low byte of the lib id decides this, so a value of 256 counts as not being
             // a CAN module.
-            IsCanModule = (byte) ModuleCanLibId != 0;
+            IsCanModule = ModuleCanLibId != 0;
             ModuleFilesystemType = (CanModuleFilesystemType) ParseInt(splittedString, 4);
             ModuleFilesystemContent = (CanModuleFilesystemContent) ParseInt(splittedString, 5);
             BootloadVersionString = ParseString(splittedString, 6);

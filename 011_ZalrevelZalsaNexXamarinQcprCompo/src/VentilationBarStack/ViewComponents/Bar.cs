@@ -26,11 +26,11 @@ namespace Zalrevel.ZalsaNex.XamarinQcpr.Components.VentilationBarStack.ViewCompo
             var roundRect = new SKRoundRect();
             // Zero volume maps to the canvas bottom and MaxLimit to 1% of the height. Limits must
             // be set before the first paint.
-            RemapEquation = MathUtils.CalculateTrendCurve(0, Limits.MaxLimit, ((double)Info.Height * 0.01), Info.Height);
+            RemapEquation = MathUtils.CalculateTrendCurve(0, Limits.MaxLimit, (Info.Height * 0.01), Info.Height);
             
             // _heightProgress holds the negated volume, so this is a negative height and the
             // rectangle extends upward from its bottom anchor.
-            var progressHeight = ((double) _heightProgress * RemapEquation.Item2) + RemapEquation.Item1;
+            var progressHeight = (_heightProgress * RemapEquation.Item2) + RemapEquation.Item1;
             var progressRect = new SKPoint
             {
                 X = BarWithRatio * Info.Width,

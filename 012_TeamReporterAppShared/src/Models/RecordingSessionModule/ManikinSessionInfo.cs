@@ -509,7 +509,7 @@ namespace TeamReporter.App.Shared.Models.RecordingSessionModule
         {
             CompressionComplete = new ComponentCommon.CompressionComplete
             {
-                MaxCompressionDepth = (int)newValue.MaxCompressionDepth,
+                MaxCompressionDepth = newValue.MaxCompressionDepth,
                 IncompleteRelease = newValue.IncompleteRelease
             };
 
@@ -556,7 +556,7 @@ namespace TeamReporter.App.Shared.Models.RecordingSessionModule
             if (isPreShockEvent && lastShockEventTime.HasValue)
             {
                 long pauseTime = UseManikinTimeStampRelations ? 
-                    Convert.ToInt64((long)newValue.StartTime - (long)GetCurrentTimeFromManikinStartTime(lastShockEventTimeStamp)) :
+                    Convert.ToInt64(newValue.StartTime - (long)GetCurrentTimeFromManikinStartTime(lastShockEventTimeStamp)) :
                     Convert.ToInt64((LastEventStartTime - lastShockEventTime.Value).TotalMilliseconds);
 
                 var lastShock = session.ShockData.Last();
@@ -682,7 +682,7 @@ namespace TeamReporter.App.Shared.Models.RecordingSessionModule
 
             // The wall-clock path steps back by InflationTime, so there StartTime marks when the
             // ventilation began.
-            newValue.StartTime = UseManikinTimeStampRelations ? GetCurrentTimeFromManikinStartTime(newValue.StartTime) : GetCurrentTimeFromSessionStartTime(-(int)newValue.InflationTime);
+            newValue.StartTime = UseManikinTimeStampRelations ? GetCurrentTimeFromManikinStartTime(newValue.StartTime) : GetCurrentTimeFromSessionStartTime(-newValue.InflationTime);
 
             LastEventEndTime = DateTime.UtcNow;
             LastEventEndTimeStamp = Convert.ToInt64(newValue.StartTime + newValue.InflationTime);

@@ -710,7 +710,7 @@ namespace TeamReporter.App.Shared.ViewModels.SetupCameraModule
                     Ventilations = new CprTrainingStatisticsVentilations
                     {
                         VentilationCount = sessionData.VentilationData.Count,
-                        AverageVentilationsPerCycleCount =(int)sessionStatistics.SummaryStatisticVentilation.AverageNumberOfVentilationsPerCycle,
+                        AverageVentilationsPerCycleCount = sessionStatistics.SummaryStatisticVentilation.AverageNumberOfVentilationsPerCycle,
                         PercentageVentilationPauses = longestVentilationPause,
                         AdequateVolumePercentage = sessionStatistics.SummaryStatisticVentilation.VentilationGoodPercent,
                         TooHighVolumePercentage = sessionStatistics.SummaryStatisticVentilation.VentilationHighPercent,

@@ -195,7 +195,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
                 // Null when there is no perishock text to show or the session duration is zero,
                 // which also avoids dividing by zero. Example: 12000 over 120000 gives 10.
                 return PerishockPauseString != "-" && TotalSessionDuration > 0
-                    ? (int?)Math.Round(((double)PerishockPauseValue / (double)TotalSessionDuration) * 100)
+                    ? (int?)Math.Round((PerishockPauseValue / (double)TotalSessionDuration) * 100)
                     : null;
             }
         }
@@ -309,7 +309,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
                 if (OtherPausesString != "-" && TotalSessionDuration > 0)
                 {
                     // The value is rounded to a whole percent before the remainder is added.
-                    int otherPausesPercent = (int)Math.Round(((double)OtherPausesValue / (double)TotalSessionDuration) * 100);
+                    int otherPausesPercent = (int)Math.Round((OtherPausesValue / (double)TotalSessionDuration) * 100);
                     // Other pauses absorb the rounding remainder so that hands-on, ventilation,
                     // perishock and other percentages add up to exactly 100. Missing percentages
                     // count as 0. Example: hands-on 70, ventilations 12, perishock 9 and other
@@ -362,7 +362,7 @@ namespace TeamReporter.App.Shared.ViewModels.SummaryModule
             {
                 // Null when there are no ventilation pauses or the duration is zero.
                 return VentilationsPauseString != "-" && TotalSessionDuration > 0
-                    ? (int?)Math.Round(((double)VentilationsPauseValue / (double)TotalSessionDuration) * 100)
+                    ? (int?)Math.Round((VentilationsPauseValue / (double)TotalSessionDuration) * 100)
                     : null;
             }
         }

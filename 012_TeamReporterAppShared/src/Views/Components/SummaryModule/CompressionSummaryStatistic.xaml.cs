@@ -63,7 +63,7 @@ namespace TeamReporter.App.Shared.Views.Components.SummaryModule
                 
                 // Calculation with upper limit part of the stack
                 var compressionBarHandPosition =
-                    compressionStackHeight * 0.52 * ((double)floatValue / (double)viewModel.CompressionLimits.LowerLimit);
+                    compressionStackHeight * 0.52 * (floatValue / (double)viewModel.CompressionLimits.LowerLimit);
 
                 // Y is stack padding plus 0.52 of the stack height per multiple of the lower
                 // limit. With height 178 and a mean depth equal to LowerLimit, that is 26.7 +

@@ -375,7 +375,7 @@ namespace TeamReporter.App.Shared.Views.Pages.SetupCameraModule
 
         private static ImageSource LoadImageResource(string source)
         {
-            return (ImageSource)((IMarkupExtension)new ImageResourceExtension { Source = source }).ProvideValue(null);
+            return (ImageSource)new ImageResourceExtension { Source = source }.ProvideValue(null);
         }
     }
 }
