@@ -23,13 +23,13 @@ namespace Zalrevel.Helpers
         {
             try
             {
-                // Logs the failure, then rethrows it wrapped with the original as inner exception.
+                // Logs the failure, which goes no further: thrown from this async void method it
+                // would end the process.
                 await task;
             }
             catch (Exception ex)
             {
                 Logger.Error(ex);
-                throw new Exception(ex.Message, ex);
             }
         }
 

@@ -14,7 +14,9 @@ namespace Zalrevel.Helpers.ThreadSafe {
     public class SynchronizedSortedList<TKey, TValue> : ICollection<KeyValuePair<TKey, TValue>>, IDictionary<TKey, TValue>, IReadOnlyCollection<KeyValuePair<TKey, TValue>>, IDictionary, IDisposable {
         protected readonly SynchronizationContext _context;
 
-        protected readonly ReaderWriterLockSlim _itemsLock = new ReaderWriterLockSlim();
+        // Recursive, so a read such as Count inside a foreach, which holds the read lock, takes it
+        // again.
+        protected readonly ReaderWriterLockSlim _itemsLock = new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion);
 
         protected readonly SortedList<TKey, TValue> _items;
 
@@ -84,10 +86,7 @@ namespace Zalrevel.Helpers.ThreadSafe {
 
         ICollection IDictionary.Values => _itemsLock.GetSafe(() => _items.Values) as ICollection;
 
-        /// <summary>
-        /// Reports read-only even though Add, Remove and the setters change the contents.
-        /// </summary>
-        public bool IsReadOnly => true;
+        public bool IsReadOnly => false;
 
         public bool IsSynchronized => true;
 

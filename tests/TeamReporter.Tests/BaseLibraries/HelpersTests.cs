@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
 using Zalrevel.Helpers;
@@ -63,7 +64,7 @@ namespace TeamReporter.Tests.BaseLibraries
         }
 
         [Fact]
-        public void SynchronizedSortedList_CopyTo_Writes_From_The_Given_Index()
+        public void SynchronizedSortedList_Is_Writable_Copies_From_The_Given_Index_And_Is_Read_While_Enumerated()
         {
             var list = new SynchronizedSortedList<int, string>();
             list.Add(1, "a");
@@ -72,7 +73,9 @@ namespace TeamReporter.Tests.BaseLibraries
 
             list.CopyTo(target, 1);
 
+            Assert.False(list.IsReadOnly);
             Assert.Equal(new[] { default, new KeyValuePair<int, string>(1, "a"), new KeyValuePair<int, string>(2, "b") }, target);
+            Assert.Equal(new[] { "a of 2", "b of 2" }, list.Select(pair => $"{list[pair.Key]} of {list.Count}").ToArray());
         }
     }
 }
