@@ -267,14 +267,14 @@ namespace Zalrevel.Life.Charts
                     area.Max.IsBetween(drawingContext.MinValue, drawingContext.MaxValue, true))
                 {
                     paint.StrokeWidth = (float) AreaBorderStrokeSize.Top;
-                    drawingContext.Canvas.DrawHorizontalLine(startX, endX, startY, paint);
+                    drawingContext.Canvas.DrawHorizontalLine(startX, endX, endY, paint);
                 }
 
                 if (AreaBorderSides.HasFlag(BorderSide.Bottom) &&
                     area.Min.IsBetween(drawingContext.MinValue, drawingContext.MaxValue, true))
                 {
                     paint.StrokeWidth = (float) AreaBorderStrokeSize.Bottom;
-                    drawingContext.Canvas.DrawHorizontalLine(startX, endX, endY, paint);
+                    drawingContext.Canvas.DrawHorizontalLine(startX, endX, startY, paint);
                 }
             }
         }

@@ -97,6 +97,21 @@ namespace TeamReporter.Tests.Components
         }
 
         [Fact]
+        public void An_area_cut_off_below_the_value_range_gets_its_top_border_at_its_maximum_and_none_along_the_cut()
+        {
+            var chart = CreateChart(new FixedCanvasSynchronisationContext(Start, Start.AddSeconds(10)));
+            ((XamlChartStyle)chart.ChartStyle).AreaBorderSides = BorderSide.Top | BorderSide.Bottom;
+            var area = (ChartArea)chart.ChartData.Areas[0];
+            area.Min = -50;
+            area.Max = 60;
+            HeadlessPlatform.RunUntilIdle();
+
+            // The area covers 1..2 s and values up to 60, 40 px from the top; its border is orange.
+            Assert.Equal(new SKColor(233, 113, 22), PixelAt(chart, 30, 40));
+            Assert.Equal(SKColors.Lime, PixelAt(chart, 30, 97));
+        }
+
+        [Fact]
         public void Moving_a_fixed_context_redraws_all_its_canvases_at_the_new_window()
         {
             var context = new FixedCanvasSynchronisationContext(Start, Start.AddSeconds(10));
