@@ -1171,8 +1171,8 @@ namespace Zalrevel.Ble
 
         /// <summary>
         /// The status notification is subscribed before the index is written, so the reply cannot
-        /// be missed. There is no timeout: the task finishes only when a status notification
-        /// arrives.
+        /// be missed. A device that sends no status within 10 s ends the wait with a
+        /// TimeoutException.
         /// </summary>
         private async Task<GuidelinesStatus> StageGuidelineInformationAsync(byte guidelineIndex)
         {
@@ -1181,7 +1181,7 @@ namespace Zalrevel.Ble
 
             await GuidelinesServiceDefinition.Status.SubscribeAsync(this, OnStatusReceived);
             await GuidelinesServiceDefinition.Enumeration.WriteAsync(this, Convert.ToByte(guidelineIndex));
-            GuidelinesStatus output = await taskCompletionSource.Task;
+            GuidelinesStatus output = await taskCompletionSource.Task.WithTimeoutInMs(10 * 1000);
 
             await GuidelinesServiceDefinition.Status.UnsubscribeAsync(this, OnStatusReceived);
 

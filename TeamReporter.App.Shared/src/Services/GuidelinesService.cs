@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using TeamReporter.App.Shared.AOP.Attributes;
 using TeamReporter.App.Shared.Helpers;
 using TeamReporter.App.Shared.Models.Common;
+using Zalrevel.Helpers;
 using static Zalrevel.Ble.ServiceDefinitions.GuidelinesServiceDefinition;
 
 namespace TeamReporter.App.Shared.Services
@@ -30,7 +31,8 @@ namespace TeamReporter.App.Shared.Services
             await Status.SubscribeAsync(device, onStatusReceived);
             // Convert.ToByte throws OverflowException for numbers below 0 or above 255.
             await Enumeration.WriteAsync(device, Convert.ToByte(number));
-            result = await taskCompletionSource.Task;
+            result = await taskCompletionSource.Task.WithTimeoutInMs(10 * 1000);
+            // A device that sends no status within 10 s ends the wait with a TimeoutException.
             // Unsubscribe only after the result arrives, so the handler is not left attached
             // between calls.
             await Status.UnsubscribeAsync(device, onStatusReceived);
@@ -45,7 +47,7 @@ namespace TeamReporter.App.Shared.Services
             CharacteristicAccessService<GuidelinesStatus>.OnNotificationReceived onStatusReceived = (newValue) => taskCompletionSource.TrySetResult(newValue);
             await Status.SubscribeAsync(device, onStatusReceived);
             await Activation.WriteAsync(device, Convert.ToByte(guidelineNumber));
-            result = await taskCompletionSource.Task;
+            result = await taskCompletionSource.Task.WithTimeoutInMs(10 * 1000);
             await Status.UnsubscribeAsync(device, onStatusReceived);
             return result;
         }

@@ -4,8 +4,8 @@ using Zalrevel.Helpers;
 namespace Zalrevel.Ble.AdvertisementInfos
 {
     /// <summary>
-    /// Parses the little scoring payload: timestamp, compression counts, averages, no-flow
-    /// percentage and ventilation count.
+    /// Parses the little scoring payload: timestamp, compression counts, averages, ventilation
+    /// count and no-flow percentage.
     /// </summary>
     public class ExtendedAdvertisementInfoLittleScoring : ExtendedAdvertisementInfo
     {
@@ -71,11 +71,9 @@ namespace Zalrevel.Ble.AdvertisementInfos
             TotalCompressionsWithLeaning        = VariableManufacturerDataBytes.ToUInt16(ref currOffset);
             AverageCompressionRate              = VariableManufacturerDataBytes.ToByte(ref currOffset);
             AverageCompressionDepth             = VariableManufacturerDataBytes.ToByte(ref currOffset);
-            // Read with a 0 fallback, but it sits before TotalVentilations, which is read
-            // strictly. A fallback here does not shorten the layout needed by the next read.
-            PercentNoFlowTime                   = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: 0);
-            // The last field on the wire, even though it is declared before PercentNoFlowTime.
             TotalVentilations                   = VariableManufacturerDataBytes.ToUInt16(ref currOffset);
+            // The last field on the wire, read with a 0 fallback when the payload omits it.
+            PercentNoFlowTime                   = VariableManufacturerDataBytes.ToByteOrDefault(ref currOffset, defaultValue: 0);
         }
 
         /// <summary>

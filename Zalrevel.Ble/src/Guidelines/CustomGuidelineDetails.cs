@@ -283,8 +283,8 @@ namespace Zalrevel.Ble.Guidelines
         }
 
         /// <summary>
-        /// Default inactivity feedback timeouts in seconds: warning 3, minor 10, moderate 20, high
-        /// 15.
+        /// Default inactivity feedback timeouts in seconds, rising with the alert level: warning 3,
+        /// minor 10, moderate 15, high 20.
         /// </summary>
         public byte CompressionInactivityGuideline_WarningFeedbackTimeoutInSeconds
         {
@@ -300,13 +300,13 @@ namespace Zalrevel.Ble.Guidelines
 
         public byte CompressionInactivityGuideline_ModerateAlertFeedbackTimeoutInSeconds
         {
-            get => GetValue<byte>(20);
+            get => GetValue<byte>(15);
             set => SetValue(value);
         }
 
         public byte CompressionInactivityGuideline_HighAlertFeedbackTimeoutInSeconds
         {
-            get => GetValue<byte>(15);
+            get => GetValue<byte>(20);
             set => SetValue(value);
         }
 

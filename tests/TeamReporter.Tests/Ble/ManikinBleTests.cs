@@ -4,12 +4,15 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
 using Zalrevel.Ble;
+using Zalrevel.Ble.AdvertisementInfos;
+using Zalrevel.Ble.CharacteristicAccess;
 using Zalrevel.Ble.Constants;
 using Zalrevel.Ble.Constants.Enums;
 using Zalrevel.Ble.Exceptions;
 using Zalrevel.Ble.ServiceDefinitions;
 using Zalrevel.Ble.ServiceDefinitions.Compression;
 using Zalrevel.Ble.ServiceDefinitions.Guideline;
+using Zalrevel.Ble.ServiceDefinitions.Lsu;
 using Zalrevel.Ble.ServiceDefinitions.Session;
 using Zalrevel.Ble.ServiceDefinitions.Ventilation;
 
@@ -98,6 +101,21 @@ namespace TeamReporter.Tests.Ble
             Assert.Equal(HandPosition.HandPosErrorLeft, compressions.Last().HandPosition);
             var ventilation = ventilations.Single();
             Assert.Equal((10000L, 1000, 500, 10), (ventilation.StartTime, ventilation.InflationTime, ventilation.PeakVolume, ventilation.VentilationRate));
+        }
+
+        [Fact]
+        public void Payloads_ReadEachFieldFromItsOwnBytes()
+        {
+            // Time stamp, three compression counts, rate and depth, 7 ventilations, then the optional 12 % no-flow time.
+            var scoring = new byte[] { 0, 0, 0, 0, 30, 0, 25, 0, 2, 0, 110, 52, 7, 0, 12 };
+            var full = new ExtendedAdvertisementInfoLittleScoring(scoring);
+            var withoutNoFlowTime = new ExtendedAdvertisementInfoLittleScoring(scoring[..^1]);
+            var ioResponse = System.Text.Encoding.UTF8.GetBytes("{\"IO\":\"Valve\",\"OP\":\"Get\",\"Value\":\"Open\"}");
+
+            Assert.Equal((7, 12), (full.TotalVentilations, full.PercentNoFlowTime));
+            Assert.Equal((7, 0), (withoutNoFlowTime.TotalVentilations, withoutNoFlowTime.PercentNoFlowTime));
+            Assert.True(PredefinedReadableCharacteristicObjectExtensions.TryParseFromBytes(ioResponse, out LsuDiagnosticIoControlPointResponse response));
+            Assert.Equal(("Valve", "Get", "Open"), (response.IO, response.OP, response.Value));
         }
 
         [Fact]
