@@ -448,11 +448,11 @@ namespace Zalrevel.TeamReporter.SummaryVideoLabelCreator
 
                     if (lastEvent.EventType == EventType.ShockDelivered)
                     {
-                        var precedingEvent = list.LastOrDefault(x => x.EventType == EventType.ShockDelivered);
+                        var precedingEvent = list.LastOrDefault(x => x.EventType == EventType.Inactivity);
 
                         if (lastEvent.EventType == EventType.ShockDelivered || lastEvent.EventType == EventType.Ventilation)
                         {
-                            if (lastEvent.EventStartTime > precedingEvent.EventStartTime && lastEvent.EventStartTime < precedingEvent.EventStartTime + precedingEvent.EventDuration * 1000)
+                            if (precedingEvent != null && lastEvent.EventStartTime > precedingEvent.EventStartTime && lastEvent.EventStartTime < precedingEvent.EventStartTime + precedingEvent.EventDuration * 1000)
                             {
                                 AddLastCompressionInactivity(lastEvent, precedingEvent.EventStartTime, precedingEvent.EventDuration * 1000, transitions, TransitionType.CompressionShockCompression);
                             }

@@ -137,6 +137,12 @@ namespace TeamReporter.Tests.SummaryVideo
             var totals = SessionCalculations.Default.GetAveragedPeriShockInformation(events);
             Assert.Equal((2550, 3050, 5600, 5100, 6100, 11200),
                          (totals.AveragedPreShockPause, totals.AveragedPostShockPause, totals.AveragedPeriShockPause, totals.SumTimeOfPreShockPause, totals.SumTimeOfPostShockPause, totals.SumTimeOfPeriShockPause));
+
+            // A session that ends on a shock within its last inactivity keeps that pause as a shock pause.
+            var endingOnAShock = DataIngestion.Default.GetListOfEventsFromCprEvents(Compressions, Ventilations, Inactivities.Append(new Inactivity {StartTime = 23000, InactivityDuration = 5}),
+                                                                                    Shocks.Append(new ShockDelivered {StartTime = 24000})).ToList();
+            Assert.Contains((TransitionType.CompressionShockCompression, 23000L, 5000L),
+                            SessionCalculations.Default.GetShockTransitions(endingOnAShock, true).Select(t => (t.TransitionType, t.StartTransitionTimeStamp, t.TransitionDuration)));
         }
 
         [Fact]
