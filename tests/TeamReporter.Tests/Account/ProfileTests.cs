@@ -64,18 +64,31 @@ namespace TeamReporter.Tests.Account
         }
 
         [Fact]
-        public void LogOutTellsTheBackendClearsTheUserAndLeavesTheLoginPageAlone()
+        public void LogOutTellsTheBackendClearsTheUserAndLeavesTheLoginPageAloneAndAFailedLogOutCanBeRepeated()
         {
             using (var backend = new AccountBackend())
-            using (var app = new AccountHead(backend))
             {
-                app.Type(AccountHead.SignIn).WaitFor("== SessionLandingPage");
-                app.Type("tap TopBarUserButton", "tap Log out").WaitFor("== LoginPage");
-                var back = app.Type("back").WaitFor("[back]");
+                // A logout the backend cannot take says so, and can be tried again.
+                using (var failing = new AccountHead(backend))
+                {
+                    failing.Type(AccountHead.SignIn).WaitFor("== SessionLandingPage");
+                    failing.Type("tap TopBarUserButton").WaitFor("label \"trainee@example.com\"", show: true);
+                    backend.Stop();
+                    failing.Type("tap Log out").WaitFor("Something went wrong while logout!");
+                    failing.Type("Cancel", "tap Log out").WaitFor("Something went wrong while logout!");
+                    backend.Start();
+                }
 
-                Assert.Contains("POST /api/logout -> 200", backend.Log);
-                Assert.Contains("at the first page", back);
-                Assert.Null(app.InDataFolder(() => SecureStorage.GetAsync(ApplicationPreferences.EmailSecureStorageKey).Result));
+                using (var app = new AccountHead(backend))
+                {
+                    app.Type(AccountHead.SignIn).WaitFor("== SessionLandingPage");
+                    app.Type("tap TopBarUserButton", "tap Log out").WaitFor("== LoginPage");
+                    var back = app.Type("back").WaitFor("[back]");
+
+                    Assert.Contains("POST /api/logout -> 200", backend.Log);
+                    Assert.Contains("at the first page", back);
+                    Assert.Null(app.InDataFolder(() => SecureStorage.GetAsync(ApplicationPreferences.EmailSecureStorageKey).Result));
+                }
             }
         }
     }

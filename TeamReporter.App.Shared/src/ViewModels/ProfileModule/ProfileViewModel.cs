@@ -122,12 +122,11 @@ namespace TeamReporter.App.Shared.ViewModels.ProfileModule
             {
                 IsBusy = true;
 
-                // Runs outside the try block, so a logout failure skips the login navigation and
-                // the alert below.
-                await authenticationService.Logout();
-                 
                 try
                 {
+                    // A logout failure skips the login navigation and shows the alert below.
+                    await authenticationService.Logout();
+
                     // The login page is pushed first so the stack is never empty when the earlier
                     // pages are removed.
                     await Application.Current.MainPage.Navigation.PushAsync(new LoginPage());
