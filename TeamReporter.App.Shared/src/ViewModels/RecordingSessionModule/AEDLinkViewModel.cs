@@ -17,6 +17,8 @@ namespace TeamReporter.App.Shared.ViewModels.RecordingSessionModule
     using TeamReporter.App.Shared.AOP.Attributes;
     using TeamReporter.App.Shared.Helpers;
     using TeamReporter.App.Shared.Services.Interfaces;
+    using TeamReporter.App.Shared.Extensions;
+    using Microsoft.AppCenter.Crashes;
 
     /// <summary>
     /// View model for the defibrillator skin's rhythm buttons. A tap sets the running rhythm at
@@ -44,10 +46,17 @@ namespace TeamReporter.App.Shared.ViewModels.RecordingSessionModule
             {
                 // The rhythm starts as VF whenever this view model is built. The selected button
                 // then follows the value read back from the device, not the value that was
-                // requested.
+                // requested. The read-back runs on the UI thread once the write has succeeded, and
+                // a failure of either is reported.
                 aedLinkService
                     .SetCurrentRhythm(ManikinManager.Current.Device, AedEcgRhythms.VentricularFibrillation)
-                    .ContinueWith(async r => UpdateEcgRhytm(await AedLinkServiceDefinition.EcgRhythm.ReadAsync(ManikinManager.Current.Device, false)));
+                    .ContinueWith(async r =>
+                    {
+                        await r;
+                        await UpdateEcgRhytm(await AedLinkServiceDefinition.EcgRhythm.ReadAsync(ManikinManager.Current.Device, false));
+                    }, TaskScheduler.FromCurrentSynchronizationContext())
+                    .Unwrap()
+                    .Forget();
 
                 var data = UserManager.Current.RestoreShockLinkButtonData();
 
@@ -194,32 +203,43 @@ namespace TeamReporter.App.Shared.ViewModels.RecordingSessionModule
                 // RhytmIsChanging stays true while the device write and read-back are awaited.
                 RhytmIsChanging = true;
 
-                // Tapping the queued rhythm cancels the queue and leaves the running rhythm as it
-                // is.
-                if (AwaitingRhytm == model.Rhytm)
+                try
                 {
-                    // Zero marks that no rhythm is queued.
-                    AwaitingRhytm = 0;
+                    // Tapping the queued rhythm cancels the queue and leaves the running rhythm as
+                    // it is.
+                    if (AwaitingRhytm == model.Rhytm)
+                    {
+                        // Zero marks that no rhythm is queued.
+                        AwaitingRhytm = 0;
+                    }
+                    else if (SelectedRhytm != model.Rhytm)
+                    {
+                        // The rhythm is written and then read back. SelectedRhytm reflects what
+                        // the device reports, not the button that was tapped.
+                        await aedLinkService.SetCurrentRhythm(ManikinManager.Current.Device, (AedEcgRhythms)(byte)model.Rhytm);
+                        var readData = await AedLinkServiceDefinition.EcgRhythm.ReadAsync(ManikinManager.Current.Device, false);
+                        await UpdateEcgRhytm(readData);
+
+                        AnalyticProvider.TrackEvent(nameof(AEDLinkViewModel), InteractionType.Click, ((AedEcgRhythms)(byte)model.Rhytm).ToString());
+
+                        // The count is raised only after a real rhythm change, so cancels and
+                        // repeat taps do not affect the button order.
+                        model.Priority++;
+                        // The count is written into the shared store under the rhythm value. It
+                        // is read back as the data argument of GetPriority on the next build.
+                        UserManager.Current.ShockLinkButtonData[model.Rhytm] = model.Priority;
+                    }
                 }
-                else if (SelectedRhytm != model.Rhytm)
+                catch (Exception exception)
                 {
-                    // The rhythm is written and then read back. SelectedRhytm reflects what the
-                    // device reports, not the button that was tapped.
-                    await aedLinkService.SetCurrentRhythm(ManikinManager.Current.Device, (AedEcgRhythms)(byte)model.Rhytm);
-                    var readData = await AedLinkServiceDefinition.EcgRhythm.ReadAsync(ManikinManager.Current.Device, false);
-                    await UpdateEcgRhytm(readData);
-
-                    AnalyticProvider.TrackEvent(nameof(AEDLinkViewModel), InteractionType.Click, ((AedEcgRhythms)(byte)model.Rhytm).ToString());
-
-                    // The count is raised only after a real rhythm change, so cancels and repeat
-                    // taps do not affect the button order.
-                    model.Priority++;
-                    // The count is written into the shared store under the rhythm value. It is
-                    // read back as the data argument of GetPriority on the next build.
-                    UserManager.Current.ShockLinkButtonData[model.Rhytm] = model.Priority;
+                    // A failed write or read-back, e.g. after a disconnection, is reported and
+                    // leaves the running rhythm as it was.
+                    Crashes.TrackError(exception);
                 }
-
-                RhytmIsChanging = false;
+                finally
+                {
+                    RhytmIsChanging = false;
+                }
             });
 
         public ICommand LongTapCommand => new Command(
@@ -285,23 +305,35 @@ namespace TeamReporter.App.Shared.ViewModels.RecordingSessionModule
                     // AwaitingRhytm means nothing is queued.
                     RhytmIsChanging = true;
 
-                    await aedLinkService.SetCurrentRhythm(ManikinManager.Current.Device, (AedEcgRhythms)(byte)AwaitingRhytm);
-                    var readData = await AedLinkServiceDefinition.EcgRhythm.ReadAsync(ManikinManager.Current.Device, false);
-                    await UpdateEcgRhytm(readData);
+                    try
+                    {
+                        await aedLinkService.SetCurrentRhythm(ManikinManager.Current.Device, (AedEcgRhythms)(byte)AwaitingRhytm);
+                        var readData = await AedLinkServiceDefinition.EcgRhythm.ReadAsync(ManikinManager.Current.Device, false);
+                        await UpdateEcgRhytm(readData);
 
-                    // AwaitingRhytm is still the queued value here, since it is only cleared below
-                    // after the priority update.
-                    var model = ItemsSource.FirstOrDefault(b => b.Rhytm == AwaitingRhytm);
+                        // AwaitingRhytm is still the queued value here, since it is only cleared
+                        // below after the priority update.
+                        var model = ItemsSource.FirstOrDefault(b => b.Rhytm == AwaitingRhytm);
 
-                    // If no button matches the awaiting rhythm, this returns before AwaitingRhytm
-                    // is cleared and before RhytmIsChanging is reset. Both keep their current
-                    // values until a later command sets them.
-                    if (model == null) return;
+                        // If no button matches the awaiting rhythm, this returns before
+                        // AwaitingRhytm is cleared, which keeps its value until a later command
+                        // sets it.
+                        if (model == null) return;
 
-                    model.Priority++;
-                    UserManager.Current.ShockLinkButtonData[model.Rhytm] = model.Priority;
-                    AwaitingRhytm = 0;
-                    RhytmIsChanging = false;
+                        model.Priority++;
+                        UserManager.Current.ShockLinkButtonData[model.Rhytm] = model.Priority;
+                        AwaitingRhytm = 0;
+                    }
+                    catch (Exception exception)
+                    {
+                        // A failed write or read-back is reported; the rhythm stays queued for
+                        // the next shock.
+                        Crashes.TrackError(exception);
+                    }
+                    finally
+                    {
+                        RhytmIsChanging = false;
+                    }
                 }
             }
         }
