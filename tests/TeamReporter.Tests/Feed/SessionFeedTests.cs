@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using TeamReporter.App.Shared.Helpers;
 using TeamReporter.App.Shared.Services;
+using TeamReporter.App.Shared.Views.Components.Common;
 using TeamReporter.App.Shared.ViewModels.SessionFeedModule;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -50,6 +52,16 @@ namespace TeamReporter.Tests.Feed
             await feed.PullDownRefreshCommand.ExecuteAsync();
             Assert.Equal("new", Shown().First());
             Assert.False(feed.IsPullDownRefreshing);
+        }
+
+        [Fact]
+        public void TheActiveTabOfTheLandingPageShowsItsActiveIconAndColour()
+        {
+            var items = new SessionLandingViewModel().MenuItems;
+            var feedTab = (StackLayout)new BottomNavigationBar { MenuItems = items }.Children[0];
+
+            Assert.Equal(items[0].ActiveIconSource, ((UriImageSource)((Image)feedTab.Children[0]).Source).Uri.OriginalString);
+            Assert.Equal(StyleHelper.GetColor("ColorPrimary"), ((Label)feedTab.Children[1]).TextColor);
         }
 
         [Fact]

@@ -207,10 +207,12 @@ namespace TeamReporter.App.Shared.Views.Components.Common
 			};
 
 			// The trigger value is compared as text, and bool.ToString() yields "True" or "False".
+			// Triggers that hold at the start apply in this order and the last one wins, so the
+			// not-disabled one comes first and leaves an active item its active icon.
+			svgIcon.Triggers.Add(this.GetDataTrigger<SvgCachedImage>(nameof(MenuItemModel.IsDisabled), item, false.ToString(), normalIcon));
 			svgIcon.Triggers.Add(this.GetDataTrigger<SvgCachedImage>(nameof(MenuItemModel.IsActive), item, true.ToString(), activeIcon));
 			svgIcon.Triggers.Add(this.GetDataTrigger<SvgCachedImage>(nameof(MenuItemModel.IsActive), item, false.ToString(), normalIcon));
 			svgIcon.Triggers.Add(this.GetDataTrigger<SvgCachedImage>(nameof(MenuItemModel.IsDisabled), item, true.ToString(), disabledIcon));
-			svgIcon.Triggers.Add(this.GetDataTrigger<SvgCachedImage>(nameof(MenuItemModel.IsDisabled), item, false.ToString(), normalIcon));
 
 			var menuItemLabel = new Label
 			{
@@ -249,10 +251,10 @@ namespace TeamReporter.App.Shared.Views.Components.Common
 				}
 			};
 
+			menuItemLabel.Triggers.Add(this.GetDataTrigger<Label>(nameof(MenuItemModel.IsDisabled), item, false.ToString(), blackColor));
 			menuItemLabel.Triggers.Add(this.GetDataTrigger<Label>(nameof(MenuItemModel.IsActive), item, true.ToString(), primaryColor));
 			menuItemLabel.Triggers.Add(this.GetDataTrigger<Label>(nameof(MenuItemModel.IsActive), item, false.ToString(), blackColor));
 			menuItemLabel.Triggers.Add(this.GetDataTrigger<Label>(nameof(MenuItemModel.IsDisabled), item, true.ToString(), disabledTextColor));
-			menuItemLabel.Triggers.Add(this.GetDataTrigger<Label>(nameof(MenuItemModel.IsDisabled), item, false.ToString(), blackColor));
 
 			stackLayout.Children.Add(svgIcon);
 			stackLayout.Children.Add(menuItemLabel);
