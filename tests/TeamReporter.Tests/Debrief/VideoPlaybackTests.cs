@@ -87,6 +87,23 @@ namespace TeamReporter.Tests.Debrief
             Assert.InRange(centre, 40, 42);
             Assert.InRange(seekBar.Value, 40, 42);
             Assert.StartsWith("0:00:4", page.FindByName<Label>("Timer").Text);
+
+            // A pan 60 px to the left in three running updates moves the charts' centre by 60 px of the compressions chart.
+            var chart = page.FindByName<View>("CompressionsChart");
+            var panned = (View)chart.Parent;
+            var pan = (IPanGestureController)panned.GestureRecognizers.OfType<PanGestureRecognizer>().Single();
+            var before = page.SynchronisationContext.CenterTime;
+            pan.SendPanStarted(panned, 1);
+            foreach (var totalX in new[] { -20, -40, -60 })
+                pan.SendPan(panned, totalX, 0, 1);
+            pan.SendPanCompleted(panned, 1);
+            Assert.Equal(60 / (chart.Width * 2) * page.IntervalWindow, (page.SynchronisationContext.CenterTime - before).TotalSeconds, 1);
+
+            // Set after the video has ended, the seek bar plays it again from there.
+            app.Type("type " + app.Number("slider") + " 72");
+            Assert.True(app.WaitFor(() => player.State == VLCState.Ended, 15));
+            app.Type("type " + app.Number("slider") + " 20");
+            Assert.True(app.WaitFor(() => player.Time >= 20000, 5), $"at {player.Time} ms");
         }
 
         static System.Collections.Generic.IEnumerable<Element> Elements(Element element) =>

@@ -415,6 +415,13 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
                 ViewModel.IsOverlayVisible = false;
 
                 Paused = false;
+
+                // A seek stored by a replay is made once the media plays again.
+                if (hasToBeSeekTo >= 0)
+                {
+                    mediaPlayer.SeekTo(TimeSpan.FromMilliseconds(hasToBeSeekTo));
+                    hasToBeSeekTo = -1;
+                }
             });
         }
 
@@ -455,7 +462,8 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
 
             var time = TimeSpan.FromMilliseconds(e.Time);
 
-            SeekBarControl.Value = time.TotalSeconds;
+            // TimeChanged is raised off the UI thread, so the seek bar is moved on the main thread.
+            await MainThread.InvokeOnMainThreadAsync(() => SeekBarControl.Value = time.TotalSeconds);
 
             await ChangeTimerPosition(time.TotalSeconds);
 
@@ -602,13 +610,13 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
                     // moves the centre earlier.
                     var chartPosition = (-e.TotalX / (CompressionsChart.Width * 2)) * IntervalWindow;
                     // e.TotalX is cumulative from the start of the gesture, so the running value
-                    // is turned into a per-update delta. For a cumulative total of 2.5 s after a
-                    // previous 1.0, the step applied is 1.5 s.
-                    currentPanPosition = chartPosition - currentPanPosition;
-
-                    // The new centre is only accumulated here; the charts are not moved until the
-                    // gesture completes, so a pan does not cause a series of Set calls.
-                    updatedCenterTime += TimeSpan.FromSeconds(currentPanPosition);
+                    // is turned into a per-update delta against the previous total, which
+                    // currentPanPosition keeps. For a cumulative total of 2.5 s after a previous
+                    // 1.0, the step applied is 1.5 s. The new centre is only accumulated here; the
+                    // charts are not moved until the gesture completes, so a pan does not cause a
+                    // series of Set calls.
+                    updatedCenterTime += TimeSpan.FromSeconds(chartPosition - currentPanPosition);
+                    currentPanPosition = chartPosition;
 
                     // ChartPositionChanging is true for the whole pan, so
                     // SeekBarControl_ValueChanged returns at once and does not move the charts
@@ -677,8 +685,8 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
 
         private void SeekAfterReplay(long milliseconds)
         {
-            // The target is only stored here. Nothing shown reads it back, so a seek after a
-            // replay starts from the beginning.
+            // The target is only stored here; MediaPlayer_Playing seeks to it once the reloaded
+            // media plays.
             hasToBeSeekTo = milliseconds;
         }
     }
