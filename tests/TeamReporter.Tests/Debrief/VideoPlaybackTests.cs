@@ -66,6 +66,9 @@ namespace TeamReporter.Tests.Debrief
             var page = (SummaryVideoReviewPage)app.App.MainPage.Navigation.ModalStack.Last();
             var player = page.FindByName<VideoView>("VideoPlayer").MediaPlayer;
             var seekBar = page.FindByName<SeekBarSlider>("SeekBarControl");
+            // A tap on the video and a drag of the seek bar before the video has loaded leave the page to load it and play.
+            app.Type("tap VideoPlayer");
+            app.Type("type " + app.Number("slider") + " 1");
             Assert.True(app.WaitFor(() => player?.Time > 1000, 10));
 
             // The charts come from the session's events: four ventilations, and the pauses between its cycles.

@@ -640,8 +640,9 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
         private void SeekTo(long milliseconds)
         {
             // An ended media item no longer takes a seek, so it is reloaded instead. Replay takes
-            // whole seconds, so anything below a second is dropped.
-            if (sessionVideoItem.State == VLCState.Ended)
+            // whole seconds, so anything below a second is dropped. In the first half second the
+            // media is not loaded yet, and the player, which holds nothing, ignores the seek.
+            if (sessionVideoItem?.State == VLCState.Ended)
             {
                 Replay((long)TimeSpan.FromMilliseconds(milliseconds).TotalSeconds);
             }
@@ -669,7 +670,8 @@ namespace TeamReporter.App.Shared.Views.Pages.SummaryModule
         private void PlayPause(double seconds = 0)
         {
             // An ended item is started again from zero, because plain Play would not restart it.
-            if (sessionVideoItem.State == VLCState.Ended)
+            // Before the media is loaded, Play finds nothing to play.
+            if (sessionVideoItem?.State == VLCState.Ended)
             {
                 Replay();
             }
